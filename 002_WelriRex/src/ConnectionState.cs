@@ -1,0 +1,11 @@
+/// <summary>
+/// Connection states; Disconnected is zero and therefore the default value.
+/// </summary>
+public enum ConnectionState
+{
+  Disconnected,
+  Scanning,
+  Connecting,
+  Connected,
+  Error,
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Delegate signature taking one int and returning an int.
+/// </summary>
+public delegate int DelegateIntInt(int i);
