@@ -585,7 +585,7 @@ public class ISDKCallback{
 
 
 public class ISDKConstant{
-    public static readonly string SERVER_IP = "https://www.vrstore.example";
+    public static string SERVER_IP { get { return ISDKServerConfig.ServerAddress; } }
 
     # region 公共约定参数
     public static readonly string USER_LOGIN_URL = "/user/login"; //POST

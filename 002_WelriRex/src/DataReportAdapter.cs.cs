@@ -28,7 +28,7 @@ public class DataReportAdapter
 	/*获得当前播放源类型*/
 	private string GetCurrentVideoType()
 	{
-		LorsaNex.ContentItemVO curPlayItem = LorsaNex.LorsaNexManager.CurrentPlayVideo;
+		ContentItemVO curPlayItem = LorsaNex.LorsaNexManager.CurrentPlayVideo;
 		string type = "unknown";
 		// 获取当前播放的视频类型 直播或者点播
 		if (curPlayItem == null)

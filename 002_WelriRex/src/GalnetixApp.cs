@@ -143,35 +143,35 @@ public class GalnetixApp : MonoBehaviour {
 	void OnSlideRight()
 	{
 		WelriRexPage.TriggerOnInputEvent(WelriRexPage.InputEvent.SlideRight);
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(ApplicationFacade.INPUT_SLIDE_RIGHT);
+		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(GalnetixNote.INPUT_SLIDE_RIGHT);
     }
 	void OnSlideLeft()
 	{
 		WelriRexPage.TriggerOnInputEvent(WelriRexPage.InputEvent.SlideLeft);
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(ApplicationFacade.INPUT_SLIDE_LEFT);
+		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(GalnetixNote.INPUT_SLIDE_LEFT);
 	}
 
 	void OnSlideUp()
 	{
 		WelriRexPage.TriggerOnInputEvent(WelriRexPage.InputEvent.SlideUp);
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(ApplicationFacade.INPUT_SLIDE_UP);
+		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(GalnetixNote.INPUT_SLIDE_UP);
 	}
 	void OnSlideDown()
 	{
 		WelriRexPage.TriggerOnInputEvent(WelriRexPage.InputEvent.SlideDown);
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(ApplicationFacade.INPUT_SLIDE_DOWN);
+		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(GalnetixNote.INPUT_SLIDE_DOWN);
 	}
 	void OnSlidingUp(){
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(ApplicationFacade.INPUT_SLIDING_UP);
+		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(GalnetixNote.INPUT_SLIDING_UP);
 	}
 	void OnSlidingDown(){
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(ApplicationFacade.INPUT_SLIDING_DOWN);
+		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(GalnetixNote.INPUT_SLIDING_DOWN);
 	}
 	void OnSlidingLeft(){
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(ApplicationFacade.INPUT_SLIDING_LEFT);
+		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(GalnetixNote.INPUT_SLIDING_LEFT);
 	}
 	void OnSlidingRight(){
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(ApplicationFacade.INPUT_SLIDING_RIGHT);
+		((ApplicationFacade)ApplicationFacade.Instance).SendNotification(GalnetixNote.INPUT_SLIDING_RIGHT);
 	}
 	void OnLongSlideUp(VRStandardAssets.Utils.VRInput.SLIDESTATE slidState)
 	{
@@ -226,7 +226,7 @@ public class GalnetixApp : MonoBehaviour {
 		}
 		else
 		{
-			ApplicationFacade.Instance.SendNotification(ApplicationFacade.INPUT_BACK);
+			ApplicationFacade.Instance.SendNotification(GalnetixNote.INPUT_BACK);
 			WelriRexPage.TriggerOnInputBack();
 		}
 	}
@@ -243,7 +243,7 @@ public class GalnetixApp : MonoBehaviour {
 		// while a live show is getting ready or the network screen is up.
 		if(LorsaNexManager.PLAY_SCENE || LorsaNexManager.PLAY_LIVE_TRAILER_SCENE){
 			if(!LorsaNexManager.PLAY_LIVE_READY_SCENE && !LorsaNexNetworkManager.NETWORK_SCENE){
-					((ApplicationFacade)ApplicationFacade.Instance).SendNotification(ApplicationFacade.SHOW_CONTROL_PLAY);
+					((ApplicationFacade)ApplicationFacade.Instance).SendNotification(GalnetixNote.SHOW_CONTROL_PLAY);
 			}
 		}
 		

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using LorsaNex;
+using WelriRex;
 
 public class GalnetixScreenManager : MonoBehaviour
 {

@@ -3,6 +3,8 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
 using WelriRex;
+using GalnetixNotes = GalnetixNote;
+using TencentDataNotes = GalnetixNote;
 
 /// <summary>
 /// Mediator for the cinema card grid. One instance is registered per name (home or sub-list), each

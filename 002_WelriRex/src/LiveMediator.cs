@@ -3,6 +3,8 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
 using WelriRex;
+using GalnetixNotes = GalnetixNote;
+using TencentDataNotes = GalnetixNote;
 
 /// <summary>
 /// Mediator for the live-event card grid. Paging goes straight to LiveProxy, with no lock id unlike

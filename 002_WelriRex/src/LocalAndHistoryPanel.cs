@@ -53,7 +53,7 @@ public class LocalAndHistoryPanel : MonoBehaviour
                 if (OnSearchClick != null)
                 {
                     OnSearchClick();
-                    GalnetixReportManager.ReportKoovrGazeHome("Click_searchPanel");
+                    GalnetixReportManager.ReportBeltetecGazeHome("Click_searchPanel");
                 }
             };
         }
@@ -66,7 +66,7 @@ public class LocalAndHistoryPanel : MonoBehaviour
             {
                 ClickLocalVideos();
                 //ut埋点
-                GalnetixReportManager.ReportKoovrGazeHome("local");
+                GalnetixReportManager.ReportBeltetecGazeHome("local");
                 GalnetixUtReportManager.OnNavigationButtonClick("Page_Navigation", "Click_tab_local");
             };
             BtnHistory.gameObject.SetActive(true);
@@ -93,7 +93,7 @@ public class LocalAndHistoryPanel : MonoBehaviour
             //TT埋点
             GalnetixReportManager.ReportkoovrChannelClick(HistoryChannelName);
             //ut埋点
-            GalnetixReportManager.ReportKoovrGazeHome("history");
+            GalnetixReportManager.ReportBeltetecGazeHome("history");
             GalnetixUtReportManager.OnNavigationButtonClick("Page_Navigation", "Click_tab_history");
         }
     }

@@ -51,7 +51,7 @@ public class LoginPanel: MonoBehaviour {
 			if (OnPageClose != null) {
                 OnPageClose();                
 
-                GalnetixReportManager.ReportKoovrAccountLogin("exit");
+                GalnetixReportManager.ReportBeltetecAccountLogin("exit");
 			}
 		};
 
@@ -61,7 +61,7 @@ public class LoginPanel: MonoBehaviour {
 
 	private void OnLoginClickHandle() {
 
-        GalnetixReportManager.ReportKoovrAccountLogin("login");
+        GalnetixReportManager.ReportBeltetecAccountLogin("login");
 
         if (CheckInput() && OnLoginClick != null) {
 			OnLoginClick(mPassport, mPassword, mCapthchaCode, mCaptchaKey);
@@ -69,7 +69,7 @@ public class LoginPanel: MonoBehaviour {
 	}
 
 	private void OnKeyFunctionClick() {
-        GalnetixReportManager.ReportKoovrAccountLogin("textinput");
+        GalnetixReportManager.ReportBeltetecAccountLogin("textinput");
 
         // The keyboard's function key steps the focus from account to password to picture code. On
         // the last visible field it submits the form.

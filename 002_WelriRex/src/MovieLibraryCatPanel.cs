@@ -68,7 +68,7 @@ public class MovieLibraryCatPanel : UnityEngine.MonoBehaviour
         RefreshCategoryItemTitle(false);
         if (OnPrevious != null)
         {
-            GalnetixReportManager.ReportKoovrGazeHome("up");
+            GalnetixReportManager.ReportBeltetecGazeHome("up");
         }
 
     }
@@ -78,7 +78,7 @@ public class MovieLibraryCatPanel : UnityEngine.MonoBehaviour
         RefreshCategoryItemTitle(true);
         if (OnNext != null)
         {
-            GalnetixReportManager.ReportKoovrGazeHome("down");
+            GalnetixReportManager.ReportBeltetecGazeHome("down");
         }
 
     }

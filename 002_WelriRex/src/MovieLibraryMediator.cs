@@ -53,13 +53,13 @@ public class MovieLibraryMediator : Mediator
     void CardPanel_OnPrevious()
     {
         SendNotification("LOAD_CARD_MOVIELIBRARY_PREVIOUS_PAGE");
-        GalnetixReportManager.ReportKoovrPianku("previous");
+        GalnetixReportManager.ReportBeltetecPianku("previous");
     }
 
     void CardPanel_OnNext()
     {
         SendNotification("LOAD_CARD_MOVIELIBRARY_NEXT_PAGE");
-        GalnetixReportManager.ReportKoovrPianku("next");
+        GalnetixReportManager.ReportBeltetecPianku("next");
     }
 
     public void ShowCardListPanel(bool firstUpdateComplete = true)
@@ -137,7 +137,7 @@ public class MovieLibraryMediator : Mediator
                     // which send none.
                     SendNotification("LOAD_CARD_MOVIELIBRARY_NEXT_PAGE", LockManager.Instance.GenNextLoadCardListLockId());
 
-                    GalnetixReportManager.ReportKoovrGazeHome("slideleft");
+                    GalnetixReportManager.ReportBeltetecGazeHome("slideleft");
                 }
                 break;
             case "INPUT_SLIDE_RIGHT":
@@ -145,7 +145,7 @@ public class MovieLibraryMediator : Mediator
                 {
                     SendNotification("LOAD_CARD_MOVIELIBRARY_PREVIOUS_PAGE", LockManager.Instance.GenNextLoadCardListLockId());
 
-                    GalnetixReportManager.ReportKoovrGazeHome("slideright");
+                    GalnetixReportManager.ReportBeltetecGazeHome("slideright");
                 }
                 break;
             // Any notification not listed in ListNotificationInterests lands here and is only
@@ -214,7 +214,7 @@ public class MovieLibraryMediator : Mediator
         }
 
         // Reported for both branches right after the click, before any load or fade finishes.
-        GalnetixReportManager.ReportKoovrPianku("play");
+        GalnetixReportManager.ReportBeltetecPianku("play");
     }
 
 	public void ExitClearCard()

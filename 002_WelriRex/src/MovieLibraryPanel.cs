@@ -84,7 +84,7 @@ public class MovieLibraryPanel : MonoBehaviour
 		if (OnPrevious != null)
 		{
 			OnPrevious();
-			GalnetixReportManager.ReportKoovrGazeHome("left");
+			GalnetixReportManager.ReportBeltetecGazeHome("left");
 		}
 	}
 
@@ -94,7 +94,7 @@ public class MovieLibraryPanel : MonoBehaviour
 		if (OnNext != null)
 		{
 			OnNext();
-			GalnetixReportManager.ReportKoovrGazeHome("right");
+			GalnetixReportManager.ReportBeltetecGazeHome("right");
 		}
 	}
 

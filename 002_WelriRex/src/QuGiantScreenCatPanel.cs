@@ -21,7 +21,7 @@ public class QuGiantScreenCatPanel : BaseQueMember
     {
         GameObject giantScreenCatObject = GameObject.Instantiate(resourceRequest.asset as GameObject) as GameObject;
 
-        GiantScreenCatPanel giantScreenCatPanel = giantScreenCatObject.GetComponentInChildren<GiantScreenCatPanel>();
+        CategoryListPanel giantScreenCatPanel = giantScreenCatObject.GetComponentInChildren<CategoryListPanel>();
         ApplicationFacade.Instance.RegisterMediator(new GiantScreenCatMediator(giantScreenCatPanel));
 
         // Parented after registration; the screen keeps its default instance name.

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using VRStandardAssets.Utils;
+using WelriRex;
 
 public class ResumePlayPanel : MonoBehaviour {
 

@@ -11,6 +11,7 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using VRStandardAssets.Utils;
 using WelriRex;
+using AppFacade = GalnetixNote;
 
 /// <summary>
 /// Mediator for the search result screen: shows result or recommendation cards, pages through them

@@ -80,7 +80,7 @@ public class SearchResultPanel : MonoBehaviour
             // Analytics is reported only when a listener exists, after the page has been changed.
             OnPrevious(); // 回调执行页码相减操作
 
-            GalnetixReportManager.ReportKoovrGazeHome ("left");
+            GalnetixReportManager.ReportBeltetecGazeHome ("left");
         }
     }
 
@@ -92,7 +92,7 @@ public class SearchResultPanel : MonoBehaviour
         {
             OnNext(); // 回调执行页码相加操作
 
-            GalnetixReportManager.ReportKoovrGazeHome ("right");	
+            GalnetixReportManager.ReportBeltetecGazeHome ("right");	
         }
     }
 

@@ -91,7 +91,7 @@ namespace WelriRex
                 OnClick();
                 // Reported only when a handler is attached, so the report runs once per handled
                 // click.
-                GalnetixReportManager.ReportKoovrGazeHome("play");
+                GalnetixReportManager.ReportBeltetecGazeHome("play");
             }
         }
 

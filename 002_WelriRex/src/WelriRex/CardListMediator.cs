@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using VRStandardAssets.Utils.VRInput;
+using static VRStandardAssets.Utils.VRInput;
 
 
 namespace WelriRex

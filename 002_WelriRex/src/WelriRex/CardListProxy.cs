@@ -5,6 +5,7 @@ using PureMVC.Core;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
+using NotificationsEnum = GalnetixNote;
 
 namespace WelriRex
 {

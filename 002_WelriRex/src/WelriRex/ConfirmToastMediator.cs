@@ -76,20 +76,20 @@ namespace WelriRex
         {
             get
             {
-                return new List<string> { Config.Notification.POP_CONFIRM_TOAST, Config.Notification.HIDE_CONFIRM_TOAST };
+                return new List<string> { GalnetixNote.POP_CONFIRM_TOAST, GalnetixNote.HIDE_CONFIRM_TOAST };
             }
         }
         public override void HandleNotification(INotification note)
         {
             switch (note.Name)
             {
-                case Notification.POP_CONFIRM_TOAST:
+                case GalnetixNote.POP_CONFIRM_TOAST:
                     // "as" gives null for a body of another type; ShowView then reads text from
                     // this payload.
                     _clickCallFuncs = note.Body as ConfirmToastMediatorMessageVO;
                     ShowView();
                     break;
-                case Config.Notification.HIDE_CONFIRM_TOAST:
+                case GalnetixNote.HIDE_CONFIRM_TOAST:
                     HideView();
                     break;
                 default:

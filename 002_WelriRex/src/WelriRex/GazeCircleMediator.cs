@@ -3,6 +3,7 @@ using System.Collections;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using System.Collections.Generic;
+using Notification = GalnetixNote;
 
 namespace WelriRex
 {

@@ -3,6 +3,7 @@ using System.Collections;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using System.Collections.Generic;
+using Notification = GalnetixNote;
 
 namespace WelriRex
 {
@@ -17,7 +18,7 @@ namespace WelriRex
 
         private GiantScreenCatProxy cateProxy;
 
-        public GiantScreenCatMediator(GiantScreenCatPanel ViewComponent) : base(NAME, ViewComponent)
+        public GiantScreenCatMediator(CategoryListPanel ViewComponent) : base(NAME, ViewComponent)
         {
             this.ViewComponent = ViewComponent;
             // The panel starts hidden until ShowCategoryPanel is called.
@@ -25,11 +26,11 @@ namespace WelriRex
             View.OnCategoryClick += CategoryItem_LoadList;
         }
 
-        private GiantScreenCatPanel View
+        private CategoryListPanel View
         {
             get
             {
-                return (GiantScreenCatPanel)ViewComponent;
+                return (CategoryListPanel)ViewComponent;
             }
         }
 
@@ -70,7 +71,7 @@ namespace WelriRex
             {
                 IList<string> notificationList = new List<string>();
 
-                notificationList.Add(Notification.UPDATE_CATEGIANTSREENCAT_LIST);
+                notificationList.Add(Notification.UPDATE_CATEGIANTSCREENCAT_LIST);
                 notificationList.Add(Notification.SAVE_CARD_LIST_PN);
 
                 return notificationList;
@@ -81,7 +82,7 @@ namespace WelriRex
         {
             switch (note.Name)
             {
-                case Notification.UPDATE_CATEGIANTSREENCAT_LIST:
+                case Notification.UPDATE_CATEGIANTSCREENCAT_LIST:
                     GiantScreenCatProxy cateProxy = (GiantScreenCatProxy)Facade.RetrieveProxy(GiantScreenCatProxy.NAME);
                     // Expects at least one category item. The first item becomes the current
                     // cinema category before the list is drawn.

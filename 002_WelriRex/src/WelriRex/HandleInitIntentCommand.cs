@@ -3,6 +3,7 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using LorsaNex;
 using UnityEngine;
+using PMConstants = GalnetixNote;
 
 namespace WelriRex
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
+using GalnetixNotes = GalnetixNote;
 
 namespace WelriRex
 {

@@ -4,6 +4,7 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
 using UnityEngine.UI;
+using GalnetixNotes = GalnetixNote;
 
 namespace WelriRex
 {

@@ -90,7 +90,7 @@ namespace WelriRex
             // The entry item is set before START_PLAY_VIDEO is sent, so listeners that read it see
             // this trailer.
             PagePlayVideo.entryContentItemVO = refreshData;
-            ApplicationFacade.Instance.SendNotification(GalnetixNotes.START_PLAY_VIDEO, refreshData);
+            ApplicationFacade.Instance.SendNotification(GalnetixNote.START_PLAY_VIDEO, refreshData);
             infoMediator.ViewComponent = View.getInfoPanel();
             infoMediator.RegisterCallbacks();
             // Overrides the info panel's gaze-out hook, so a poster refresh afterwards keeps

@@ -7,6 +7,7 @@ using UnityEngine;
 using CardImageDict = System.Collections.Generic.Dictionary<int, UnityEngine.Texture2D>;
 using CardVideoPlayerDict = System.Collections.Generic.Dictionary<int, LorsaNex.GalnetixVideoPlayer>;
 using LorsaNex;
+using MessengerIdManager = GalnetixNote;
 //====================
 
 namespace WelriRex

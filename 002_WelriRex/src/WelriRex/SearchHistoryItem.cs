@@ -37,7 +37,7 @@ namespace WelriRex
             if (OnClick != null)
             {
                 OnClick(index);
-                GalnetixReportManager.ReportKoovrGazeHome("Click_histroySearch");
+                GalnetixReportManager.ReportBeltetecGazeHome("Click_histroySearch");
             }
 
         }

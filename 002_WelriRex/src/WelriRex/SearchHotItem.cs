@@ -47,7 +47,7 @@ namespace WelriRex
             if (OnClick != null)
             {
                 OnClick(index);
-                GalnetixReportManager.ReportKoovrGazeHome("Click_hotSearch");
+                GalnetixReportManager.ReportBeltetecGazeHome("Click_hotSearch");
             }
         }
 

@@ -10,6 +10,7 @@ using LitJson;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using VRStandardAssets.Utils;
+using AppFacade = GalnetixNote;
 
 namespace WelriRex
 {

@@ -118,7 +118,7 @@ namespace WelriRex
                 OnPrevious(); // 回调执行页码相减操作
                 currentPageNumber--;
 
-                GalnetixReportManager.ReportKoovrGazeHome ("left");
+                GalnetixReportManager.ReportBeltetecGazeHome ("left");
             }
         }
 
@@ -131,7 +131,7 @@ namespace WelriRex
                 OnNext(); // 回调执行页码相加操作               
                 currentPageNumber++;
 
-                GalnetixReportManager.ReportKoovrGazeHome ("right");	
+                GalnetixReportManager.ReportBeltetecGazeHome ("right");	
             }
         }
 

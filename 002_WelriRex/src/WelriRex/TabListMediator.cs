@@ -90,7 +90,7 @@ namespace WelriRex
             get
             {
                 IList<string> interests = new List<string>();
-                interests.Add(AppFacade.SHOW_MAIN_TAB);
+                interests.Add(GalnetixNote.SHOW_MAIN_TAB);
                 return interests;
             }
         }
@@ -99,7 +99,7 @@ namespace WelriRex
         {
             switch (note.Name)
             {
-                case AppFacade.SHOW_MAIN_TAB:
+                case GalnetixNote.SHOW_MAIN_TAB:
                     {
                         LoadTabData();
                         break;

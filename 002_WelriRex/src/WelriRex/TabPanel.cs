@@ -48,7 +48,7 @@ namespace WelriRex
                 {
                     // The displayed title is reported, so changing the text set in Awake changes
                     // the reported value.
-                    GalnetixReportManager.EventID_koovrClickTab(itemCinema.txtTitle.text);
+                    GalnetixReportManager.EventID_beltetecClickTab(itemCinema.txtTitle.text);
 
                     GalnetixUtReportManager.OnNavigationButtonClick("Page_Navigation", "Click_tab_cinema");
 
@@ -62,7 +62,7 @@ namespace WelriRex
 
                 if (OnLoadPano360 != null)
                 {
-                    GalnetixReportManager.EventID_koovrClickTab(itemPano360.txtTitle.text);
+                    GalnetixReportManager.EventID_beltetecClickTab(itemPano360.txtTitle.text);
 
                     GalnetixUtReportManager.OnNavigationButtonClick("Page_Navigation", "Click_tab_360");
 
@@ -76,7 +76,7 @@ namespace WelriRex
 
                 if (OnLoadLive != null)
                 {
-                    GalnetixReportManager.EventID_koovrClickTab(itemLive.txtTitle.text);
+                    GalnetixReportManager.EventID_beltetecClickTab(itemLive.txtTitle.text);
 
                     GalnetixUtReportManager.OnNavigationButtonClick("Page_Navigation", "Click_tab_live");
 

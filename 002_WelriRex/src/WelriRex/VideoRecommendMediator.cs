@@ -102,8 +102,8 @@ namespace WelriRex{
                      // Only the first result is used. An empty contents list throws inside the
                      // callback and nothing plays.
                      PagePlayVideo.entryVideoId= result.contents[0].videoID;
-                     SendNotification(ApplicationFacade.START_PLAY_VIDEO, result.contents[0]);
-                     SendNotification(ApplicationFacade.UPDATE_VIDEO_SELECTION_ALBUM,content);
+                     SendNotification(GalnetixNote.START_PLAY_VIDEO, result.contents[0]);
+                     SendNotification(GalnetixNote.UPDATE_VIDEO_SELECTION_ALBUM,content);
                 }, (string errorMsg) => {
                 // A failed fetch only shows a toast. The category switch made above is not undone.
                 GalnetixToast.ShowDataFail();
@@ -115,8 +115,8 @@ namespace WelriRex{
                 GalnetixDataManager.SetMovieLibraryCategory();
                 SingletonMono<CgiManager>.Instance.LoadVideoDataByMovieLibrary(GalnetixDataManager.currentActiveCategory.data.data.id, delegate(ResultContents result) { 
                     PagePlayVideo.entryVideoId= result.contents[0].videoID;
-                    SendNotification(ApplicationFacade.START_PLAY_VIDEO, result.contents[0]);
-                    SendNotification(ApplicationFacade.UPDATE_VIDEO_SELECTION_ALBUM,content);
+                    SendNotification(GalnetixNote.START_PLAY_VIDEO, result.contents[0]);
+                    SendNotification(GalnetixNote.UPDATE_VIDEO_SELECTION_ALBUM,content);
                 }, (string errorMsg) => {
                     GalnetixToast.ShowDataFail();
                 },
@@ -124,7 +124,7 @@ namespace WelriRex{
             }else{
                  // A plain video card carries the video itself, so it plays directly with no
                  // fetch.
-                 SendNotification(ApplicationFacade.START_PLAY_VIDEO, content);
+                 SendNotification(GalnetixNote.START_PLAY_VIDEO, content);
             }
                   
             // This runs right after the request is sent, not from inside the async callbacks. For
@@ -132,7 +132,7 @@ namespace WelriRex{
             // started.
             OnClickRefreshRecommendData(content);
             // Reports and view counts are sent even for album cards whose fetch may still fail.
-            ApplicationFacade.Instance.SendNotification(ApplicationFacade.REPORT_VODVV);
+            ApplicationFacade.Instance.SendNotification(GalnetixNote.REPORT_VODVV);
             GalnetixReportManager.ReportkoovrGazeMovie("Recommend");
         }
         //item点击成功后，立马拉取最新的剧集播单页的数据，其实是局部更新界面
@@ -271,15 +271,15 @@ namespace WelriRex{
             {
                 return new List<string>
                 {
-                    ApplicationFacade.REFRESH_RECOMMEND_LIST,
-                    ApplicationFacade.SHOW_CONTROL_PLAY,
-                    ApplicationFacade.HIDE_CONTROL_PLAY,
-                    ApplicationFacade.INPUT_SLIDE_UP,
-                    ApplicationFacade.INPUT_SLIDE_DOWN,
-                    ApplicationFacade.SHOW_PANEL_VIDEO_RECOMMEND,
-                    ApplicationFacade.HIDE_PANEL_VIDEO_RECOMMEND,
-                    ApplicationFacade.UPDATE_RECOMMEND_FOR_PREVIOUS_VIDEO,
-                    ApplicationFacade.UPDATE_RECOMMEND_FOR_NEXT_VIDEO,
+                    GalnetixNote.REFRESH_RECOMMEND_LIST,
+                    GalnetixNote.SHOW_CONTROL_PLAY,
+                    GalnetixNote.HIDE_CONTROL_PLAY,
+                    GalnetixNote.INPUT_SLIDE_UP,
+                    GalnetixNote.INPUT_SLIDE_DOWN,
+                    GalnetixNote.SHOW_PANEL_VIDEO_RECOMMEND,
+                    GalnetixNote.HIDE_PANEL_VIDEO_RECOMMEND,
+                    GalnetixNote.UPDATE_RECOMMEND_FOR_PREVIOUS_VIDEO,
+                    GalnetixNote.UPDATE_RECOMMEND_FOR_NEXT_VIDEO,
                 };
             }
         }
@@ -295,7 +295,7 @@ namespace WelriRex{
                 switch (note.Name)
                 {
                     //播放器消息体
-                    case ApplicationFacade.REFRESH_RECOMMEND_LIST:
+                    case GalnetixNote.REFRESH_RECOMMEND_LIST:
                         {
 
                             //从数据层收到更新推荐面板消息，点击跳转可能不会走这里
@@ -312,7 +312,7 @@ namespace WelriRex{
                         break;
                     // Live and tidbit videos never get this panel. The panel is also hidden rather
                     // than shown empty when the proxy holds no items.
-                    case ApplicationFacade.SHOW_CONTROL_PLAY:
+                    case GalnetixNote.SHOW_CONTROL_PLAY:
                         {
                             // 限制操作条件
                             if (WelriRexPage.IsTopPage<PagePlayVideo>() &&
@@ -334,13 +334,13 @@ namespace WelriRex{
                             }
                         }
                         break;
-                    case ApplicationFacade.HIDE_CONTROL_PLAY:
+                    case GalnetixNote.HIDE_CONTROL_PLAY:
                         {
                             HideView();
                         }
                         break;
                     // 直接显示
-                    case ApplicationFacade.SHOW_PANEL_VIDEO_RECOMMEND:
+                    case GalnetixNote.SHOW_PANEL_VIDEO_RECOMMEND:
                         {
                             // 限制操作条件
                             if (WelriRexPage.IsTopPage<PagePlayVideo>() &&
@@ -361,14 +361,14 @@ namespace WelriRex{
                             }
                         }
                         break;
-                    case ApplicationFacade.HIDE_PANEL_VIDEO_RECOMMEND:
+                    case GalnetixNote.HIDE_PANEL_VIDEO_RECOMMEND:
                         {
                             HideView();
                         }
                         break;
 
                     // 操作响应
-                    case ApplicationFacade.INPUT_SLIDE_UP:
+                    case GalnetixNote.INPUT_SLIDE_UP:
                         {
                             // Swipes are global input, so they are ignored unless this panel is
                             // visible and currently under the gaze reticle. Otherwise both panels
@@ -383,7 +383,7 @@ namespace WelriRex{
                             GalnetixReportManager.ReportkoovrGazeMovie("RecommendScroll");
                         }
                         break;
-                    case ApplicationFacade.INPUT_SLIDE_DOWN:
+                    case GalnetixNote.INPUT_SLIDE_DOWN:
                         {
                             if (!ViewVideoRecommendPanel.gameObject.activeInHierarchy ||
                                 !ViewVideoRecommendPanel.activeForReticle)
@@ -395,7 +395,7 @@ namespace WelriRex{
                         }
                         break;
                     //推荐数据不再当播放器的子面板（highlight）,点击第一个推荐项跳转，本身不需要去刷新数据
-                    case ApplicationFacade.UPDATE_RECOMMEND_FOR_PREVIOUS_VIDEO:
+                    case GalnetixNote.UPDATE_RECOMMEND_FOR_PREVIOUS_VIDEO:
                         {
                             // A hidden panel is not refreshed. It only catches up on the next
                             // REFRESH_RECOMMEND_LIST or click.
@@ -405,7 +405,7 @@ namespace WelriRex{
                         }
                         break;
                     //故意这样写，将来区别对待更清晰
-                    case ApplicationFacade.UPDATE_RECOMMEND_FOR_NEXT_VIDEO:
+                    case GalnetixNote.UPDATE_RECOMMEND_FOR_NEXT_VIDEO:
                         {
                             if (!ViewVideoRecommendPanel.gameObject.activeInHierarchy)
                                 return;

@@ -99,10 +99,10 @@ namespace WelriRex{
         void OnItemClick(ContentItemVO content,int index)
         {
             LorsaNex.LorsaNexManager.PLAYING=false;
-            SendNotification(ApplicationFacade.RELOAD_VIDEO, content);
+            SendNotification(GalnetixNote.RELOAD_VIDEO, content);
             VideoSelectionProxy selectionProxy = (VideoSelectionProxy)Facade.RetrieveProxy(VideoSelectionProxy.NAME);
             selectionProxy.LoadSelectionsByPage(ViewVideoSelectionPanel.CurrentAlbum, ViewVideoSelectionPanel.CurrentPage);
-            ApplicationFacade.Instance.SendNotification(ApplicationFacade.UPDATE_RECOMMEND_FOR_NEXT_VIDEO,content);
+            ApplicationFacade.Instance.SendNotification(GalnetixNote.UPDATE_RECOMMEND_FOR_NEXT_VIDEO,content);
             if (ViewVideoSelectionPanel.CurrentAlbum.needVideoSelection)
             {
                 GalnetixReportManager.ReportkoovrGazeMovie("Episode");
@@ -120,16 +120,16 @@ namespace WelriRex{
             {
                 return new List<string>
                 {
-                    ApplicationFacade.REFRESH_SELECTION_LIST,
-                    ApplicationFacade.SHOW_CONTROL_PLAY,
-                    ApplicationFacade.HIDE_CONTROL_PLAY,
-                    ApplicationFacade.INPUT_SLIDE_UP,
-                    ApplicationFacade.INPUT_SLIDE_DOWN,
-                    ApplicationFacade.SHOW_PANEL_VIDEO_SELECTION,
-                    ApplicationFacade.HIDE_PANEL_VIDEO_SELECTION,
-                    ApplicationFacade.UPDATE_SELECTION_FOR_PREVIOUS_VIDEO,
-                    ApplicationFacade.UPDATE_SELECTION_FOR_NEXT_VIDEO,
-                    ApplicationFacade.UPDATE_VIDEO_SELECTION_ALBUM,
+                    GalnetixNote.REFRESH_SELECTION_LIST,
+                    GalnetixNote.SHOW_CONTROL_PLAY,
+                    GalnetixNote.HIDE_CONTROL_PLAY,
+                    GalnetixNote.INPUT_SLIDE_UP,
+                    GalnetixNote.INPUT_SLIDE_DOWN,
+                    GalnetixNote.SHOW_PANEL_VIDEO_SELECTION,
+                    GalnetixNote.HIDE_PANEL_VIDEO_SELECTION,
+                    GalnetixNote.UPDATE_SELECTION_FOR_PREVIOUS_VIDEO,
+                    GalnetixNote.UPDATE_SELECTION_FOR_NEXT_VIDEO,
+                    GalnetixNote.UPDATE_VIDEO_SELECTION_ALBUM,
                 };
             }
         }
@@ -155,13 +155,13 @@ namespace WelriRex{
         {
             switch (note.Name)
             {
-                case ApplicationFacade.UPDATE_VIDEO_SELECTION_ALBUM:
+                case GalnetixNote.UPDATE_VIDEO_SELECTION_ALBUM:
                     {
                          ContentItemVO data = note.Body as ContentItemVO;
                          UpdateAlbumData(data);
                     }
                     break;
-                case ApplicationFacade.REFRESH_SELECTION_LIST:
+                case GalnetixNote.REFRESH_SELECTION_LIST:
                     {
                         if (NeedSelectionForCurrentAlbum())
                         {
@@ -185,7 +185,7 @@ namespace WelriRex{
                         }
                     }
                     break;
-                case ApplicationFacade.SHOW_CONTROL_PLAY:
+                case GalnetixNote.SHOW_CONTROL_PLAY:
                     {
                         if (NeedSelectionForCurrentAlbum())
                         {
@@ -197,12 +197,12 @@ namespace WelriRex{
                         }
                     }
                     break;
-                case ApplicationFacade.HIDE_CONTROL_PLAY:
+                case GalnetixNote.HIDE_CONTROL_PLAY:
                     {
                         HideView();
                     }
                     break;
-                case ApplicationFacade.SHOW_PANEL_VIDEO_SELECTION:
+                case GalnetixNote.SHOW_PANEL_VIDEO_SELECTION:
                      {
                         if (NeedSelectionForCurrentAlbum())
                         {
@@ -214,12 +214,12 @@ namespace WelriRex{
                         }
                     }
                     break;
-                case ApplicationFacade.HIDE_PANEL_VIDEO_SELECTION:
+                case GalnetixNote.HIDE_PANEL_VIDEO_SELECTION:
                      {
                         HideView();
                     }
                     break;
-                case ApplicationFacade.INPUT_SLIDE_UP:
+                case GalnetixNote.INPUT_SLIDE_UP:
                     {
                         // Only the panel under the reticle pages on a swipe, which keeps it apart
                         // from the recommendations panel.
@@ -232,7 +232,7 @@ namespace WelriRex{
                         ReportScrollEvent();
                     }
                     break;
-                case ApplicationFacade.INPUT_SLIDE_DOWN:
+                case GalnetixNote.INPUT_SLIDE_DOWN:
                     {
                         if (!ViewVideoSelectionPanel.gameObject.activeInHierarchy ||
                             !ViewVideoSelectionPanel.activeForReticle)
@@ -246,7 +246,7 @@ namespace WelriRex{
                     }
                     break;
                 //推荐数据不再当播放器的子面板（highlight）,点击第一个推荐项跳转，本身不需要去刷新数据
-                case ApplicationFacade.UPDATE_SELECTION_FOR_PREVIOUS_VIDEO:
+                case GalnetixNote.UPDATE_SELECTION_FOR_PREVIOUS_VIDEO:
                     {
                         // Hidden panels skip the refresh for the previous or next video.
                         if (!ViewVideoSelectionPanel.gameObject.activeInHierarchy)
@@ -254,7 +254,7 @@ namespace WelriRex{
                         ViewVideoSelectionPanel.FreshForPrevious();
                     }
                     break;
-                case ApplicationFacade.UPDATE_SELECTION_FOR_NEXT_VIDEO:
+                case GalnetixNote.UPDATE_SELECTION_FOR_NEXT_VIDEO:
                     {
                         if (!ViewVideoSelectionPanel.gameObject.activeInHierarchy)
                             return;

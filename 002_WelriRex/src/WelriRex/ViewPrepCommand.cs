@@ -70,7 +70,7 @@ namespace WelriRex
 				Facade.RegisterMediator(new LoginMediator(loginPanel));
 				
 				GameObject giantScreenCatPanelGO = GameObject.Instantiate(ResManager.Load("UI/GiantScreenCatPanel") as GameObject) as GameObject;
-				GiantScreenCatPanel giantScreenCatPanel =  giantScreenCatPanelGO.GetComponentInChildren<GiantScreenCatPanel>();
+				CategoryListPanel giantScreenCatPanel =  giantScreenCatPanelGO.GetComponentInChildren<CategoryListPanel>();
 				Facade.RegisterMediator(new GiantScreenCatMediator(giantScreenCatPanel));
 				
 				GameObject movieLibraryCatPanelGO = GameObject.Instantiate(ResManager.Load("UI/MovieLibraryCatPanel") as GameObject) as GameObject;

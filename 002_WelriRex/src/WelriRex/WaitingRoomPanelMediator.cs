@@ -44,40 +44,40 @@ namespace WelriRex
 		public override IEnumerable<string> ListNotificationInterests {
 			get {
 				IList<string> list = new List<string>();
-				list.Add(ApplicationFacade.START_PLAY_LIVEHOUSE);
-				list.Add(ApplicationFacade.SHOW_WAITING_ROOM);
-				list.Add(ApplicationFacade.LIVE_COUNT_DOWN);
-				list.Add(ApplicationFacade.LIVE_HOUSE_STATUS_OBSERVE);
-				list.Add(ApplicationFacade.UPDATE_LIVE_HOUSE_INFO);
-				list.Add(ApplicationFacade.PAUSE_VIDEO);
-				list.Add(ApplicationFacade.RESUME_VIDEO);
-				list.Add(ApplicationFacade.STOP_VIDEO_AND_GOHOME);
-				list.Add(ApplicationFacade.HIDE_WAITING_ROOM);
+				list.Add(GalnetixNote.START_PLAY_LIVEHOUSE);
+				list.Add(GalnetixNote.SHOW_WAITING_ROOM);
+				list.Add(GalnetixNote.LIVE_COUNT_DOWN);
+				list.Add(GalnetixNote.LIVE_HOUSE_STATUS_OBSERVE);
+				list.Add(GalnetixNote.UPDATE_LIVE_HOUSE_INFO);
+				list.Add(GalnetixNote.PAUSE_VIDEO);
+				list.Add(GalnetixNote.RESUME_VIDEO);
+				list.Add(GalnetixNote.STOP_VIDEO_AND_GOHOME);
+				list.Add(GalnetixNote.HIDE_WAITING_ROOM);
 				return list;
 			}
 		}
 		public override void HandleNotification (INotification note)
 		{
 			switch (note.Name) {
-			case ApplicationFacade.PAUSE_VIDEO:
+			case GalnetixNote.PAUSE_VIDEO:
 				if(LorsaNexManager.LIVE_HOUSE_SCENE){
 					View.PauseOutside();
 				}
 				break;
-			case ApplicationFacade.RESUME_VIDEO:
+			case GalnetixNote.RESUME_VIDEO:
 				if(LorsaNexManager.LIVE_HOUSE_SCENE){
 					View.ResumeOutside();
 				}
 				break;
-			case ApplicationFacade.START_PLAY_LIVEHOUSE:
+			case GalnetixNote.START_PLAY_LIVEHOUSE:
 				NeedReportVodvv = true;
 				liveHouseContent = note.Body as ContentItemVO;
 				StartPlayVideo(liveHouseContent);
 				break;
-			case ApplicationFacade.SHOW_WAITING_ROOM:
+			case GalnetixNote.SHOW_WAITING_ROOM:
 				View.ShowPanel();
 				break;
-			case ApplicationFacade.LIVE_COUNT_DOWN:
+			case GalnetixNote.LIVE_COUNT_DOWN:
 				// Body is expected as "x|value"; only the part after the first '|' is shown, so a
 				// body without '|' would throw on val[1].
 				string countval = note.Body.ToString();
@@ -87,7 +87,7 @@ namespace WelriRex
 				string[] val = countval.Split(new char[]{'|'});
 				View.SetCountDownTime(val[1]);
 				break;
-			case ApplicationFacade.LIVE_HOUSE_STATUS_OBSERVE:
+			case GalnetixNote.LIVE_HOUSE_STATUS_OBSERVE:
 				// Only a changed status triggers a detail fetch; the stored status is updated
 				// right away so repeated polls with the same value do nothing.
 				int activityStatus = int.Parse(note.Body.ToString());
@@ -96,7 +96,7 @@ namespace WelriRex
 					liveHouseContent.liveHouseStatus = activityStatus;
 				}
 				break;
-			case ApplicationFacade.UPDATE_LIVE_HOUSE_INFO:
+			case GalnetixNote.UPDATE_LIVE_HOUSE_INFO:
 				liveHouseContent = note.Body as ContentItemVO;
 				// Status 1 means live; the fade to black and back masks the switch from waiting
 				// room to stream.
@@ -107,13 +107,13 @@ namespace WelriRex
 				View.ShowPanel();
 				updateLiveHouseInfo();
 				break;
-			case ApplicationFacade.STOP_VIDEO_AND_GOHOME:
+			case GalnetixNote.STOP_VIDEO_AND_GOHOME:
 				if(LorsaNexManager.LIVE_HOUSE_SCENE){
 					LorsaNexNetworkManager.Instance.Deactivate();
 					OnPageBack();
 				}
 				break;
-			case ApplicationFacade.HIDE_WAITING_ROOM:
+			case GalnetixNote.HIDE_WAITING_ROOM:
 				View.HidePanel();
 				break;
 			default:
@@ -138,7 +138,7 @@ namespace WelriRex
 			base.OnRemove();
 		}
 		public void OnBack(){
-			((ApplicationFacade)ApplicationFacade.Instance).SendNotification(ApplicationFacade.STOP_BGM_DIRECT);
+			((ApplicationFacade)ApplicationFacade.Instance).SendNotification(GalnetixNote.STOP_BGM_DIRECT);
 			LorsaNexManager.PLAYING = false;
 			LorsaNexManager.movieCtrl.Stop();
 			LorsaNexManager.movieCtrl.UnLoad();

@@ -50,28 +50,28 @@ namespace WelriRex
 			// The thumbnail is the default image. Live and big-screen cards replace it with
 			// bigPic.
 			this.UpdateCardImg (cardData.videoThumb);
-			if (cardData.data.liveStatus == ContentItemVO.Status.TRAILER)
+			if (cardData.data.liveStatus == ContentItemVO.LIVE_NOT_READY)
 			{ 
 				TrailerTag.SetActive(true);
 			}
 
-			if (cardData.data.liveStatus == ContentItemVO.Status.LIVE)  //直播
+			if (cardData.data.liveStatus == ContentItemVO.LIVE_PLAYING)  //直播
 			{ 
 				LiveTag.SetActive(true);
 				this.UpdateCardImg (cardData.data.bigPic);
 			}
 
-			if (cardData.data.liveStatus == ContentItemVO.Status.BACK_SEE) //回放
+			if (cardData.data.liveStatus == ContentItemVO.LIVE_PLAYBACK) //回放
 			{ 
 				BackSeeTag.SetActive(true);
 			}
 
-            if (cardData.type == ContentItemVO.CardContentType.Video360)
+            if (cardData.isVideo)
             {
                 Obj360Tag.SetActive(true);
             }
 
-            if (cardData.type == ContentItemVO.CardContentType.GiantScreen)
+            if (cardData.isMovieOrMovieLibrarySeries)
             {
                 GiantScreenTag.SetActive(true);
                 this.UpdateCardImg(cardData.data.bigPic);

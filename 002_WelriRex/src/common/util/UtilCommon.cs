@@ -2,7 +2,7 @@ using System;
 using System.Net.NetworkInformation;
 
 using UnityEngine;
-namespace common.util
+namespace Galnetix.common.util
 {
     public class UtilCommon
     {

@@ -1,0 +1,7 @@
+namespace Galnetix.VRPro.Ups
+{
+    /// <summary>
+    /// Called with the resolved streams of a video.
+    /// </summary>
+    public delegate void UpsCallback(UVideoInfo videoInfo);
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// The reply to the VIP identity request.
+/// </summary>
+public class ResultUserIden
+{
+    public int code;
+    public ResultVip result;
+}

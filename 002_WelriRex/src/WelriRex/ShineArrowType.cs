@@ -1,0 +1,11 @@
+namespace WelriRex
+{
+    /// <summary>
+    /// The card list arrow to flash.
+    /// </summary>
+    public enum ShineArrowType
+    {
+        ShineLeftArrow,
+        ShineRightArrow,
+    }
+}

@@ -1,0 +1,68 @@
+// Stand-in for the Unity engine's UnityEngine.Debug: the log goes to standard output, one line an
+// entry marked with its level; the drawing helpers draw nothing (there is no renderer).
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        private static void Write(string level, object message)
+        {
+            Console.Out.WriteLine(level + (message == null ? "Null" : message.ToString()));
+        }
+
+        public static void Log(object message)
+        {
+            Write("", message);
+        }
+
+        public static void Log(object message, Object context)
+        {
+            Write("", message);
+        }
+
+        public static void LogFormat(string format, params object[] args)
+        {
+            Write("", string.Format(format, args));
+        }
+
+        public static void LogWarning(object message)
+        {
+            Write("[Warning] ", message);
+        }
+
+        public static void LogWarning(object message, Object context)
+        {
+            Write("[Warning] ", message);
+        }
+
+        public static void LogError(object message)
+        {
+            Write("[Error] ", message);
+        }
+
+        public static void LogError(object message, Object context)
+        {
+            Write("[Error] ", message);
+        }
+
+        public static void LogErrorFormat(string format, params object[] args)
+        {
+            Write("[Error] ", string.Format(format, args));
+        }
+
+        public static void LogException(Exception exception)
+        {
+            Write("[Exception] ", exception);
+        }
+
+        public static void LogException(Exception exception, Object context)
+        {
+            Write("[Exception] ", exception);
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end)
+        {
+        }
+    }
+}

@@ -1,0 +1,105 @@
+// Part of the Unity engine stand-in: blank objects, made for prefabs that don't exist here. A blank
+// object acts as the prefab would for the code that asks: a component asked of it is added, the
+// added component's serialized references (public or [SerializeField], of GameObject or component
+// types, also in base classes) that are null get blank children named after the field (a list or
+// array of them 12 entries, the most any page of the app shows), and Transform.Find gives a blank
+// child of the asked name. Other field values keep what the code initialises.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class EngineBlank
+    {
+        internal const int ListSize = 12;
+        // Fields of components on objects this deep are left as they are (stops self-referring types).
+        private const int MaxDepth = 4;
+
+        internal static GameObject MakePrefab(string name)
+        {
+            GameObject prefab = new GameObject(name, true);
+            prefab.m_Blank = true;
+            // Prefab parts are mostly UI: a RectTransform from the start spares a later swap.
+            prefab.MakeRectTransform();
+            return prefab;
+        }
+
+        internal static GameObject MakeChild(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name, parent.m_IsAsset);
+            child.m_Blank = true;
+            child.m_BlankDepth = parent.m_BlankDepth + 1;
+            child.MakeRectTransform();
+            child.m_Transform.SetParent(parent.m_Transform, false);
+            return child;
+        }
+
+        internal static bool IsSerialized(FieldInfo field)
+        {
+            return !field.IsStatic && !field.IsInitOnly && !field.IsLiteral && !field.IsNotSerialized
+                && (field.IsPublic || field.IsDefined(typeof(SerializeField), false));
+        }
+
+        private static bool IsReference(Type type)
+        {
+            return type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract);
+        }
+
+        internal static void Fill(Component component)
+        {
+            GameObject go = component.m_GameObject;
+            if (go.m_BlankDepth >= MaxDepth)
+                return;
+            for (Type type = component.GetType(); type != null && type.Assembly != typeof(Object).Assembly; type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (IsSerialized(field))
+                        FillField(component, field);
+                }
+            }
+        }
+
+        private static void FillField(Component component, FieldInfo field)
+        {
+            GameObject go = component.m_GameObject;
+            Type type = field.FieldType;
+            if (IsReference(type))
+            {
+                if (!(field.GetValue(component) as Object))
+                    field.SetValue(component, MakeReference(go, type, field.Name));
+            }
+            else if (type.IsArray && type.GetArrayRank() == 1 && IsReference(type.GetElementType()))
+            {
+                Array array = field.GetValue(component) as Array;
+                if (array != null && array.Length > 0)
+                    return;
+                array = Array.CreateInstance(type.GetElementType(), ListSize);
+                for (int i = 0; i < ListSize; i++)
+                    array.SetValue(MakeReference(go, type.GetElementType(), field.Name + i), i);
+                field.SetValue(component, array);
+            }
+            else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && IsReference(type.GetGenericArguments()[0]))
+            {
+                IList list = field.GetValue(component) as IList;
+                if (list == null)
+                {
+                    list = (IList)Activator.CreateInstance(type);
+                    field.SetValue(component, list);
+                }
+                if (list.Count > 0)
+                    return;
+                for (int i = 0; i < ListSize; i++)
+                    list.Add(MakeReference(go, type.GetGenericArguments()[0], field.Name + i));
+            }
+        }
+
+        private static Object MakeReference(GameObject parent, Type type, string name)
+        {
+            GameObject child = MakeChild(parent, name);
+            return type == typeof(GameObject) ? (Object)child : child.GetComponent(type);
+        }
+    }
+}

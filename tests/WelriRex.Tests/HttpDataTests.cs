@@ -1,0 +1,225 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using UnityEngine;
+using VRStandardAssets.Utils;
+using Xunit;
+
+namespace WelriRex.Tests
+{
+    /// <summary>
+    /// The HTTP and data layer as the program joins it: the app started from GalnetixStarter, its
+    /// commands and proxies loading through CgiManager, HttpAPIManager and WWWHelper from the backend
+    /// replacement (started in this process by TestHost).
+    /// </summary>
+    public class HttpDataTests : TestHost
+    {
+        private const BindingFlags Statics = BindingFlags.NonPublic | BindingFlags.Static;
+        private readonly List<INotification> m_Notes = new List<INotification>();
+
+        public HttpDataTests()
+        {
+            // The page stack, the facade and the signed-in user are process-wide: each test starts a new app.
+            ((IDictionary)typeof(WelriRexPage).GetField("_pages", Statics).GetValue(null)).Clear();
+            ((IList)typeof(WelriRexPage).GetField("_stack", Statics).GetValue(null)).Clear();
+            typeof(ApplicationFacade).GetField("m_instance", Statics).SetValue(null, null);
+            typeof(GalnetixUserManager).GetField("_instance", Statics).SetValue(null, null);
+
+            GameObject head = new GameObject("Head");
+            head.AddComponent<VRInput>();
+            head.AddComponent<VREyeRaycaster>();
+            new GameObject("Starter").AddComponent<GalnetixStarter>();
+            Until(() => WelriRexPage.IsTopPage<PageEnterApp>());
+        }
+
+        // Keeps the notifications of these names that the app sends.
+        private class Recorder : Mediator
+        {
+            private readonly string[] m_Names;
+            private readonly List<INotification> m_Notes;
+
+            public Recorder(string[] names, List<INotification> notes) : base("HttpDataTests.Recorder", null)
+            {
+                m_Names = names;
+                m_Notes = notes;
+            }
+
+            public override IEnumerable<string> ListNotificationInterests { get { return m_Names; } }
+
+            public override void HandleNotification(INotification notification)
+            {
+                m_Notes.Add(notification);
+            }
+        }
+
+        private void Record(params string[] names)
+        {
+            ApplicationFacade.Instance.RegisterMediator(new Recorder(names, m_Notes));
+        }
+
+        private static void Until(System.Func<bool> condition, float seconds = 10)
+        {
+            Assert.True(EngineHost.RunUntil(condition, seconds));
+        }
+
+        private static T Proxy<T>(string name)
+        {
+            return (T)ApplicationFacade.Instance.RetrieveProxy(name);
+        }
+
+        private static string Ids(IEnumerable<ContentItemVO> items)
+        {
+            return string.Join(",", items.Select(i => i.videoID));
+        }
+
+        private static bool Shows(string text)
+        {
+            return Object.FindObjectsOfType<UnityEngine.UI.Text>().Any(t => t.gameObject.activeInHierarchy && t.text == text);
+        }
+
+        private static void LookAndTap(GameObject target)
+        {
+            EngineHost.LookAt(target);
+            EngineHost.RunFrame();
+            EngineHost.Tap();
+            EngineHost.RunFrame();
+        }
+
+        [Fact]
+        public void Pano360ListsItsCategoriesAndPagesACategorysCards()
+        {
+            ApplicationFacade.Instance.SendNotification(GalnetixNote.SHOW_MAIN_TAB);
+            CategoryListProxy categories = Proxy<CategoryListProxy>("CategoryListProxy");
+            CardListProxy cards = Proxy<CardListProxy>("CardListProxy");
+            Until(() => categories.Items.Count > 0 && cards.Items.Count > 0);
+
+            // Category 76 is dropped; the first category's first page of six comes with it.
+            Assert.Equal(new[] { "风景", "极限运动", "音乐现场" }, categories.Items.Select(c => c.name));
+            Assert.Equal("401,v1001,v1002,v1003,v1004,v1005", Ids(cards.Items));
+
+            YKCategoryItem sports = Object.FindObjectsOfType<YKCategoryItem>()
+                .First(i => i.gameObject.activeInHierarchy && i.categoryData != null && i.categoryData.name == "极限运动");
+            LookAndTap(sports.YKButton.gameObject);
+            Until(() => Ids(cards.Items).StartsWith("v1101"));
+
+            // A swipe loads the next page; the last of the 14 holds two.
+            ApplicationFacade.Instance.SendNotification("INPUT_SLIDE_LEFT");
+            Until(() => Ids(cards.Items) == "v1107,v1108,v1109,v1110,v1111,v1112");
+            ApplicationFacade.Instance.SendNotification("INPUT_SLIDE_LEFT");
+            Until(() => Ids(cards.Items) == "v1113,v1114");
+            Assert.Equal(14, GalnetixDataManager.currentActiveCategory.TotalVideoCount);
+        }
+
+        [Fact]
+        public void CinemaListsItsCategoriesAndTheLibraryFiltersItsShows()
+        {
+            ApplicationFacade.Instance.SendNotification(GalnetixNote.SHOW_MAIN_TAB);
+            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+            WelriRexPage.ExchangePage<PageTabCinema>(null);
+            GiantScreenCatProxy cinema = Proxy<GiantScreenCatProxy>("GiantScreenCatProxy");
+            Until(() => cinema.Items.Count > 0);
+            Assert.Equal(new[] { "电影", "纪录片" }, cinema.Items.Select(c => c.name));
+
+            // The "all movies" entry of the first category opens its library: five conditions, then
+            // the first page of ten shows, the most watched first.
+            WelriRexPage.ShowPage<PageMovieLibrary>();
+            ApplicationFacade.Instance.SendNotification("GET_MOVIELIBRARY_INFO", cinema.Items[0]);
+            MovieLibraryCatProxy conditions = Proxy<MovieLibraryCatProxy>("MovieLibraryCatProxy");
+            MovieLibraryProxy shows = Proxy<MovieLibraryProxy>("MovieLibraryProxy");
+            Until(() => shows.Items.Count > 0);
+            Assert.Equal(new[] { "地区", "类型", "年代", "付费", "排序" }, conditions.Items.Select(c => c.name));
+            Assert.Equal(10, shows.Items.Count);
+            Assert.Equal("m2012", shows.Items[0].videoID);
+
+            // Choosing an area filters the shows.
+            MovieLibrarySelectProxy.Instance.UpdateCurrentSelectopions(0, conditions.Items[0].options[1][1]);
+            ApplicationFacade.Instance.SendNotification("LOAD_CATE_MOVIELIBRARY_LIST");
+            Until(() => shows.Items.Count == 4);
+            Assert.Equal("m2010,m2007,m2004,m2001", Ids(shows.Items));
+            Assert.Equal(4, MovieLibrarySelectProxy.Instance.TotalVideoCount);
+        }
+
+        [Fact]
+        public void HistoryListsWhatWasWatchedAndClears()
+        {
+            // Episode 2 of a series watched for 30 s (as the player reports it).
+            HistoryUploadVO watched = new HistoryUploadVO { boxId = "401", boxType = 6, seq = 2, objType = 1, objId = "v1202", seconds = 30, percent = 0.05 };
+            bool reported = false;
+            HttpAPIManager.ReportPlayLogPlayVideo(watched, msg => reported = true);
+            Until(() => reported);
+
+            WelriRexPage.ShowPage<PageHistoryVideo>();
+            SubHistoryListProxy history = Proxy<SubHistoryListProxy>("SubHistoryListProxy");
+            Until(() => history.Items.Count == 1);
+            Assert.Equal("401", history.Items[0].videoID);
+            Assert.Equal(2, history.Items[0].history.seq);
+
+            // Clearing empties the backend's list: the reload shows nothing.
+            ApplicationFacade.Instance.SendNotification(GalnetixNote.HIDE_HISTORY_CARD_LIST);
+            EngineHost.RunFrames(2);
+            ((LocalHistoryListMediator)ApplicationFacade.Instance.RetrieveMediator("LocalHistoryListMediator")).RefreshHistory();
+            Until(() => history.Items.Count == 0);
+        }
+
+        [Fact]
+        public void SearchFindsByTextAndPinyinAndRecommendsWhenNothingMatches()
+        {
+            Record("SEARCH_RESULT_BACK", "SEARCH_RECOMAND_BACK");
+            WelriRexPage.ShowPage<PageSearch>();
+            SearchPanel search = Object.FindObjectsOfType<SearchPanel>().First();
+            EngineHost.RunFrame();
+
+            search.searchString("极光");
+            Until(() => m_Notes.Count == 1);
+            Assert.Equal("v1004", Ids(((ResultContents)m_Notes[0].Body).contents));
+
+            search.searchString("gkts");
+            Until(() => m_Notes.Count == 2);
+            Assert.Equal("v1101", Ids(((ResultContents)m_Notes[1].Body).contents));
+
+            search.searchString("没有的节目");
+            Until(() => m_Notes.Count == 3);
+            Assert.Equal("SEARCH_RECOMAND_BACK", m_Notes[2].Name);
+            Assert.Equal(6, ((ResultRecomand)m_Notes[2].Body).recommended.Count);
+        }
+
+        [Fact]
+        public void SignInWithAWrongPasswordAsksForACaptchaThenTheRightOneSignsIn()
+        {
+            WelriRexPage.ShowPage<PageLogin>();
+            LoginPanel panel = Object.FindObjectsOfType<LoginPanel>().First();
+            FieldInfo captchaKey = typeof(LoginPanel).GetField("mCaptchaKey", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            panel.OnLoginClick("viewer@example.com", "wrong", null, null);
+            Until(() => captchaKey.GetValue(panel) != null);
+            Assert.True(Shows("账号或密码错误"));
+            Assert.False(GalnetixUserManager.Instance.isLogin);
+
+            string key = (string)captchaKey.GetValue(panel);
+            panel.OnLoginClick("viewer@example.com", "viewer-pass", Backend.Users.CaptchaAnswer(key), key);
+            Until(() => GalnetixUserManager.Instance.isLogin);
+            Assert.Equal("10001", GalnetixUserManager.Instance.userId);
+            // The identity check that follows finds an ordinary user.
+            EngineHost.RunSeconds(1);
+            Assert.False(GalnetixUserManager.Instance.isVIP);
+        }
+
+        [Fact]
+        public void BackendDownShowsTheFailureAndTheCategoryListRetries()
+        {
+            int port = new System.Uri(BaseUrl).Port;
+            Backend.Stop();
+            ApplicationFacade.Instance.SendNotification(GalnetixNote.SHOW_MAIN_TAB);
+            CategoryListProxy categories = Proxy<CategoryListProxy>("CategoryListProxy");
+            Until(() => Shows(GalnetixToast.TOAST_DATA_FAIL), 3);
+            Assert.Empty(categories.Items);
+
+            // The proxy asks again every 5 s while the tab is on top.
+            Backend.Start(port);
+            Until(() => categories.Items.Count == 3, 12);
+        }
+    }
+}

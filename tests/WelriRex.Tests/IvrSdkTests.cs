@@ -1,0 +1,173 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using IVR;
+using UnityEngine;
+using Xunit;
+
+namespace WelriRex.Tests
+{
+    /// <summary>
+    /// The headset SDK's store client (ISDK) against the store server stand-in, started in this
+    /// process on a free port with the SDK's server setting pointed at it.
+    /// </summary>
+    public class IvrSdkTests : TestHost
+    {
+        private readonly Store.StoreServer m_Store = new Store.StoreServer();
+
+        public IvrSdkTests()
+        {
+            ISDKServerConfig.ServerAddress = m_Store.Start(0);
+            new GameObject("ISDKPoster").AddComponent<ISDKPoster>();
+        }
+
+        public override void Dispose()
+        {
+            m_Store.Stop();
+            ISDKServerConfig.ServerAddress = null;
+            base.Dispose();
+        }
+
+        // Makes the call and runs frames until ISDK answers for that request type.
+        private static int Answer(ISDK.PostMsgType type, Action call)
+        {
+            int? code = null;
+            ISDKCallback.RespondCallback callback = (t, c) => { if (t == type) code = c; };
+            ISDKCallback.RegisterRespondCallback(callback);
+            try
+            {
+                call();
+                EngineHost.RunUntil(() => code != null, 60f);
+            }
+            finally
+            {
+                ISDKCallback.UnregisterRespondCallback(callback);
+            }
+            Assert.True(code.HasValue, "no answer to " + type);
+            return code.Value;
+        }
+
+        private static void LogIn()
+        {
+            Assert.Equal(200, Answer(ISDK.PostMsgType.PMT_LOGIN, () => ISDK.Instance.DoLogin("10000000001", "demo123")));
+        }
+
+        [Fact]
+        public void LoginWithTheRightPasswordSignsTheUserIn()
+        {
+            LogIn();
+
+            Assert.True(ISDK.Instance.IsLogin());
+            Assert.Equal("Demo User", ISDK.Instance.GetAccountInfo().Name);
+            Assert.Equal("1 Example Road", ISDK.Instance.GetAccountInfo().Address);
+        }
+
+        [Fact]
+        public void LoginWithAWrongPasswordIsRefused()
+        {
+            int code = Answer(ISDK.PostMsgType.PMT_LOGIN, () => ISDK.Instance.DoLogin("10000000001", "wrong"));
+
+            Assert.Equal((int)ISDKProperty.ResultCode.WRONG_PW, code);
+            Assert.False(ISDK.Instance.IsLogin());
+        }
+
+        [Fact]
+        public void AppListOfOneTypeHoldsThatTypesApps()
+        {
+            LogIn();
+
+            Assert.Equal(200, Answer(ISDK.PostMsgType.PMT_REFRESH_APP_LIST, () => ISDK.Instance.RefreshAppList(ISDK.ApplicationType.Video)));
+
+            ISDKAppItem app = Assert.Single(ISDK.Instance.GetOnlineAppList());
+            Assert.Equal("Ocean Theatre", app.AppName);
+            Assert.Equal((int)ISDK.ApplicationType.Video, app.AppType);
+        }
+
+        [Fact]
+        public void OwnershipCheckAnswersNotOwned()
+        {
+            LogIn();
+
+            Assert.Equal(200, Answer(ISDK.PostMsgType.PMT_APP_CHECK, () => ISDK.Instance.CheckAppInfo("2001")));
+
+            Assert.Equal(0, ISDK.Instance.GetOnlineAppList().Single(a => a.AppID == "2001").Ownship);
+        }
+
+        [Fact]
+        public void PurchaseIsRefused()
+        {
+            LogIn();
+
+            int code = Answer(ISDK.PostMsgType.PMT_BUY_APP, () => ISDK.Instance.BuyApp("2001", "123456"));
+
+            Assert.NotEqual((int)ISDKProperty.ResultCode.SUCCESS, code);
+        }
+
+        [Fact]
+        public void AppBoughtBeforeHandGivesItsDownloadAddress()
+        {
+            m_Store.SetPurchase("10001", "2003");
+            LogIn();
+
+            Assert.Equal(200, Answer(ISDK.PostMsgType.PMT_BUY_APP, () => ISDK.Instance.BuyApp("2003", "123456")));
+            Assert.Equal(200, Answer(ISDK.PostMsgType.PMT_APP_DOWNLOAD, () => ISDK.Instance.RequestAppDownloadUrl("2003")));
+
+            Assert.EndsWith("/test.store.skynotes.apk", ISDK.Instance.GetAppDownloadUrl());
+        }
+
+        [Fact]
+        public void LoginCheckThatFailsLogsInAgainWithTheStoredPassword()
+        {
+            LogIn();
+            // The store restarts and no longer knows the session.
+            Store.StoreServer restarted = new Store.StoreServer();
+            ISDKServerConfig.ServerAddress = restarted.Start(0);
+            try
+            {
+                Assert.Equal(200, Answer(ISDK.PostMsgType.PMT_LOGIN, () => ISDK.Instance.DoVerifyLogin()));
+
+                Assert.True(ISDK.Instance.IsLogin());
+            }
+            finally
+            {
+                restarted.Stop();
+            }
+        }
+
+        [Fact]
+        public void ReplyThatIsNotJsonTakesTheErrorPath()
+        {
+            // A server that answers every request with a web page instead of JSON.
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener page = new HttpListener();
+            page.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            page.Start();
+            page.BeginGetContext(AnswerWithPage, page);
+            ISDKServerConfig.ServerAddress = "http://127.0.0.1:" + port;
+            try
+            {
+                int code = Answer(ISDK.PostMsgType.PMT_REFRESH_APP_LIST, () => ISDK.Instance.RefreshAppList());
+
+                Assert.Equal(ISDKHandler.SERVER_INTERNAL_ERROR_CODE, code);
+            }
+            finally
+            {
+                page.Close();
+            }
+        }
+
+        private static void AnswerWithPage(IAsyncResult pending)
+        {
+            HttpListenerContext context = ((HttpListener)pending.AsyncState).EndGetContext(pending);
+            byte[] body = Encoding.UTF8.GetBytes("<html><body>Please sign in to the network</body></html>");
+            context.Response.ContentType = "text/html";
+            context.Response.OutputStream.Write(body, 0, body.Length);
+            context.Response.Close();
+        }
+    }
+}

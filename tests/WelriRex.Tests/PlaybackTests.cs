@@ -1,0 +1,141 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using LorsaNex;
+using UnityEngine;
+using VRStandardAssets.Utils;
+using Xunit;
+
+namespace WelriRex.Tests
+{
+    /// <summary>
+    /// Playback as the program joins it: a card through PagePlayVideo, the play address from the
+    /// stream service (the PlayManager replacement and the backend), the decoder stand-in, the end
+    /// of a video, the trial limit and the decoder's errors.
+    /// </summary>
+    public class PlaybackTests : TestHost
+    {
+        private const BindingFlags Statics = BindingFlags.NonPublic | BindingFlags.Static;
+
+        public PlaybackTests()
+        {
+            // The page stack, the facade and the player's state are process-wide: each test starts a new app.
+            ((IDictionary)typeof(WelriRexPage).GetField("_pages", Statics).GetValue(null)).Clear();
+            ((IList)typeof(WelriRexPage).GetField("_stack", Statics).GetValue(null)).Clear();
+            typeof(ApplicationFacade).GetField("m_instance", Statics).SetValue(null, null);
+            LorsaNexManager.PLAYING = false;
+            LorsaNexManager.CurrentPlayVideo = null;
+
+            // The head as the start scene holds it: the gaze ray and the touchpad.
+            GameObject head = new GameObject("Head");
+            head.AddComponent<VRInput>();
+            head.AddComponent<VREyeRaycaster>();
+            new GameObject("Starter").AddComponent<GalnetixStarter>();
+            Until(() => WelriRexPage.IsTopPage<PageEnterApp>());
+        }
+
+        private static void Until(System.Func<bool> condition, float seconds = 10)
+        {
+            Assert.True(EngineHost.RunUntil(condition, seconds));
+        }
+
+        private static GalnetixMovieCtrl Decoder
+        {
+            get { return LorsaNexManager.movieCtrl; }
+        }
+
+        private static bool Playing(string vid)
+        {
+            return Decoder != null && Decoder.GetCurrentState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING
+                && LorsaNexManager.CurrentPlayVideo != null && LorsaNexManager.CurrentPlayVideo.videoID == vid;
+        }
+
+        private string StreamOf(string vid)
+        {
+            // The best stream the backend lists for a video.
+            return BaseUrl + "/media/video/" + vid + "/mp4hd3.m3u8";
+        }
+
+        private static void Play(string vid, int paid)
+        {
+            ContentItemVO item = new ContentItemVO { type = 11, data = new ContentData { id = vid, name = vid, paid = paid } };
+            WelriRexIntent intent = new WelriRexIntent();
+            intent.PutData("data", item);
+            WelriRexPage.ShowPage<PagePlayVideo>(intent);
+        }
+
+        private static VideoControlPanelMediator ControlPanel
+        {
+            get { return (VideoControlPanelMediator)ApplicationFacade.Instance.RetrieveMediator("VideoControlPanelMediator"); }
+        }
+
+        [Fact]
+        public void CardPlaysTheStreamTheBackendGives()
+        {
+            ApplicationFacade.Instance.SendNotification(GalnetixNote.SHOW_MAIN_TAB);
+            BaseCardItem card = null;
+            Until(() => (card = Object.FindObjectsOfType<BaseCardItem>().FirstOrDefault(c => c.gameObject.activeInHierarchy
+                && c.cardData != null && c.cardData.videoID == "v1001")) != null);
+
+            EngineHost.LookAt(card.YKButton.gameObject);
+            EngineHost.RunFrame();
+            EngineHost.Tap();
+            Until(() => Playing("v1001"));
+
+            Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
+            Assert.Equal(StreamOf("v1001"), Decoder.m_strFileName);
+        }
+
+        [Fact]
+        public void EndOfVideoShowsTheResumePanelThenPlaysTheNext()
+        {
+            ApplicationFacade.Instance.SendNotification(GalnetixNote.SHOW_MAIN_TAB);
+            Until(() => GalnetixDataManager.currentActiveCategory != null);
+            Play("v1001", 0);
+            Until(() => Playing("v1001"));
+
+            ControlPanel.Seek(0.99f, Decoder.GetDuration() / 1000);
+            ResumePlayPanel panel = (ResumePlayPanel)ApplicationFacade.Instance.RetrieveMediator("ResumePlayMediator").ViewComponent;
+            Until(() => panel.gameObject.activeInHierarchy);
+            Assert.Equal("海上落日", panel.playNextLabel.text);
+
+            // Nobody answers: the next video plays by itself.
+            Until(() => Playing("v1002"));
+            Assert.Equal(StreamOf("v1002"), Decoder.m_strFileName);
+        }
+
+        [Fact]
+        public void TrialVideoStopsAtItsTrialLimitForAnOrdinaryUser()
+        {
+            Play("m2002", 1);
+            Until(() => Playing("m2002"));
+
+            // The backend gives an ordinary user 300 s; the user skips to just before.
+            ControlPanel.Seek(0.49f, 600);
+            var trial = (TrySeeMessToatMediator)ApplicationFacade.Instance.RetrieveMediator("TrySeeMessToatMediator");
+            Until(() => trial.isShown);
+            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED, Decoder.GetCurrentState());
+            Assert.InRange(Decoder.GetSeekPosition() / 1000, 300, 302);
+
+            // Nor does a seek past the limit go through.
+            ControlPanel.Seek(0.9f, 600);
+            Assert.InRange(Decoder.GetSeekPosition() / 1000, 300, 302);
+        }
+
+        [Fact]
+        public void DecoderErrorShowsItsToast()
+        {
+            // A live-house show on air whose stream address the decoder can't open.
+            ContentItemVO show = new ContentItemVO { type = 8, data = new ContentData { id = "6009", name = "6009", status = 1 } };
+            show.data.streams = new List<LiveStream> { new LiveStream { address = "" } };
+            WelriRexIntent intent = new WelriRexIntent();
+            intent.PutData("data", show);
+            WelriRexPage.ShowPage<PagePlayVideo>(intent);
+
+            GalnetixToast toast = null;
+            Until(() => (toast = Object.FindObjectOfType<GalnetixToast>()) != null && toast.noteGo.activeSelf);
+            Assert.Equal("播放失败，暂时不支持此格式", toast.txtMsg.text);
+        }
+    }
+}

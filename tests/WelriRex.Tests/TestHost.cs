@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using Xunit;
+
+// The engine stand-in, the app's singletons and the settings are process-wide: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace WelriRex.Tests
+{
+    /// <summary>
+    /// The shared test host: a fresh temp folder for the engine's data and PlayerPrefs
+    /// (UNITY_DATA_ROOT, UNITY_PLAYERPREFS), the backend replacement started in this process on a
+    /// free 127.0.0.1 port with the app's Constants pointed at it, and the engine reset.
+    /// Use it as a base class (xunit makes one per test and disposes it) or with `using`.
+    /// </summary>
+    public class TestHost : IDisposable
+    {
+        public Backend.BackendServer Backend { get; private set; }
+        public string BaseUrl { get; private set; }
+        public string DataRoot { get; private set; }
+
+        public TestHost()
+        {
+            DataRoot = Path.Combine(Path.GetTempPath(), "welrirex-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(DataRoot);
+            Environment.SetEnvironmentVariable("UNITY_DATA_ROOT", DataRoot);
+            Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", DataRoot);
+            Backend = new Backend.BackendServer();
+            BaseUrl = Backend.Start(0);
+            Constants.SetBelteTecDomain(BaseUrl);
+            UnityEngine.EngineHost.Reset();
+        }
+
+        public virtual void Dispose()
+        {
+            Backend.Stop();
+            UnityEngine.EngineHost.Reset();
+            Constants.SetBelteTecDomain(null);
+            try { Directory.Delete(DataRoot, true); } catch (IOException) { }
+        }
+    }
+}
