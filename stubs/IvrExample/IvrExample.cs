@@ -3,8 +3,9 @@
 // answer. It starts the store server stand-in where the SDK's setting points (ISDKServerConfig) and
 // runs the engine's frames, since ISDK posts from a scene component (ISDKPoster) with coroutines.
 //   dotnet run --project stubs/IvrExample [-- <phone or e-mail> <password>]
-#if IVR_EXAMPLE
 using System;
+using System.Diagnostics;
+using System.Threading;
 using IVR;
 using UnityEngine;
 
@@ -49,9 +50,14 @@ public static class IvrExample
         ISDKCallback.RespondCallback callback = (t, c) => { if (t == type) code = c; };
         ISDKCallback.RegisterRespondCallback(callback);
         call();
-        EngineHost.RunUntil(() => code != null, 60f);
+        // ISDK parses replies on a worker thread, so frames run until it answers in real time.
+        Stopwatch clock = Stopwatch.StartNew();
+        while (code == null && clock.Elapsed < TimeSpan.FromSeconds(20))
+        {
+            EngineHost.RunFrame();
+            Thread.Sleep(1);
+        }
         ISDKCallback.UnregisterRespondCallback(callback);
         return code == null ? "no answer" : code == 200 ? "200 (success)" : code + " (refused)";
     }
 }
-#endif

@@ -3,7 +3,6 @@
 // JSON with a "code" (200 success, 400 not logged in, 403 wrong password, 404 no such user or app,
 // 402 refused). It is a store with nothing paid: no app is owned and every purchase is refused,
 // unless a test's own call to SetPurchase says otherwise.
-#if STORE_SERVER
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -235,4 +234,3 @@ namespace Store
         }
     }
 }
-#endif

@@ -1,6 +1,5 @@
 // Stand-in for the headset store's server (see StoreServer.cs), run on its own:
 //   dotnet run --project stubs/StoreServer [-- <port>]   (default port 8097, as the IVR setting names)
-#if STORE_SERVER
 using System;
 using System.Threading;
 
@@ -21,4 +20,3 @@ namespace Store
         }
     }
 }
-#endif

@@ -3,7 +3,9 @@
 // added component's serialized references (public or [SerializeField], of GameObject or component
 // types, also in base classes) that are null get blank children named after the field (a list or
 // array of them 12 entries, the most any page of the app shows), and Transform.Find gives a blank
-// child of the asked name. Other field values keep what the code initialises.
+// child of the asked name. Other field values keep what the code initialises. Once a blank prefab
+// is in the scene, GameObject.Find of a name no object has gives a blank object at the top (the
+// app expects it in a prefab or in the scene, neither of which exists here).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,8 +16,8 @@ namespace UnityEngine
     internal static class EngineBlank
     {
         internal const int ListSize = 12;
-        // Fields of components on objects this deep are left as they are (stops self-referring types).
-        private const int MaxDepth = 4;
+        // Blank objects this many fills down get no more (stops self-referring types).
+        internal const int MaxDepth = 6;
 
         internal static GameObject MakePrefab(string name)
         {
@@ -26,11 +28,19 @@ namespace UnityEngine
             return prefab;
         }
 
+        internal static GameObject MakeRoot(string name)
+        {
+            GameObject root = new GameObject(name);
+            root.m_Blank = true;
+            root.MakeRectTransform();
+            return root;
+        }
+
         internal static GameObject MakeChild(GameObject parent, string name)
         {
             GameObject child = new GameObject(name, parent.m_IsAsset);
             child.m_Blank = true;
-            child.m_BlankDepth = parent.m_BlankDepth + 1;
+            child.m_BlankDepth = parent.m_BlankDepth;
             child.MakeRectTransform();
             child.m_Transform.SetParent(parent.m_Transform, false);
             return child;
@@ -99,6 +109,7 @@ namespace UnityEngine
         private static Object MakeReference(GameObject parent, Type type, string name)
         {
             GameObject child = MakeChild(parent, name);
+            child.m_BlankDepth++;
             return type == typeof(GameObject) ? (Object)child : child.GetComponent(type);
         }
     }

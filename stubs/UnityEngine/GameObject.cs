@@ -212,8 +212,18 @@ namespace UnityEngine
             Collect(this, typeof(T), false, true, found);
             if (found.Count > 0)
                 return found[0];
+            // In a prefab such a component sits deeper, on a panel inside a container (code reaches
+            // up with transform.parent.parent): here two blank levels named after it.
             if (CanAddBlank(typeof(T)))
-                return (T)(object)AddComponent(typeof(T));
+            {
+                GameObject holder = this;
+                if (m_BlankDepth < EngineBlank.MaxDepth)
+                {
+                    holder = EngineBlank.MakeChild(EngineBlank.MakeChild(this, typeof(T).Name), typeof(T).Name);
+                    holder.m_BlankDepth++;
+                }
+                return (T)(object)holder.AddComponent(typeof(T));
+            }
             return default(T);
         }
 
@@ -259,17 +269,26 @@ namespace UnityEngine
             bool fromRoot = name.StartsWith("/");
             int slash = path.IndexOf('/');
             string first = slash < 0 ? path : path.Substring(0, slash);
+            bool named = false;
             foreach (GameObject go in EngineHost.s_Objects.ToArray())
             {
-                if (go.m_Destroyed || go.name != first || !go.activeInHierarchy || (fromRoot && go.m_Transform.m_Parent != null))
+                if (go.m_Destroyed || go.name != first || (fromRoot && go.m_Transform.m_Parent != null))
+                    continue;
+                named = true;
+                if (!go.activeInHierarchy)
                     continue;
                 if (slash < 0)
                     return go;
-                Transform found = go.m_Transform.FindNoBlank(path.Substring(slash + 1));
+                Transform found = go.m_Transform.Find(path.Substring(slash + 1));
                 if (found != null && found.m_GameObject.activeInHierarchy)
                     return found.m_GameObject;
             }
-            return null;
+            // Once the app runs on blank prefabs, an object it expects in a prefab or in the scene
+            // (neither exists here) is a blank object of that name at the top.
+            if (named || !EngineHost.s_Objects.Exists(go => go.m_Blank && !go.m_Destroyed))
+                return null;
+            GameObject blank = EngineBlank.MakeRoot(first);
+            return slash < 0 ? blank : blank.m_Transform.Find(path.Substring(slash + 1)).m_GameObject;
         }
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for the Unity engine's UnityEngine.Resources: loads assets by path. A TextAsset is read
-// from 002_WelriRex/Resources/<path>.json, .txt or .bytes; no prefab, sprite or other asset files
-// exist here, so those load as blank placeholders: a blank GameObject for a prefab (see
-// EngineBlank), a new instance of the asked type for the rest. The same path gives the same asset.
+// Stand-in for the Unity engine's UnityEngine.Resources: loads assets by path from
+// 002_WelriRex/Resources: a TextAsset from <path>.json, .txt or .bytes, a texture (or sprite) from
+// <path>.png or .jpg. Other assets (prefabs, most images, clips) don't exist here and load as blank
+// placeholders: a blank GameObject for a prefab or an untyped load (see EngineBlank), a new
+// instance of the asked type for the rest. The same path gives the same asset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,6 +12,7 @@ namespace UnityEngine
     public static class Resources
     {
         private static readonly string[] TextExtensions = { ".json", ".txt", ".bytes" };
+        private static readonly string[] ImageExtensions = { ".png", ".jpg" };
         private static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
         private static string s_RepoRoot;
 
@@ -55,6 +57,23 @@ namespace UnityEngine
                 }
                 if (type == typeof(TextAsset))
                     return null;
+            }
+            if (type.IsAssignableFrom(typeof(Texture2D)) || type == typeof(Sprite))
+            {
+                foreach (string extension in ImageExtensions)
+                {
+                    string file = Path.Combine(RepoRoot, "002_WelriRex", "Resources", path + extension);
+                    if (!File.Exists(file))
+                        continue;
+                    Texture2D texture = new Texture2D(2, 2);
+                    texture.LoadImage(File.ReadAllBytes(file));
+                    texture.name = name;
+                    if (type != typeof(Sprite))
+                        return texture;
+                    Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                    sprite.name = name;
+                    return sprite;
+                }
             }
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {

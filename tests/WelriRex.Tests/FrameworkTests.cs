@@ -101,9 +101,9 @@ namespace WelriRex.Tests
             StartApp();
             var confirm = (ConfirmToastMediator)ApplicationFacade.Instance.RetrieveMediator("Mediator");
             Assert.False(confirm.isShown);
-            ApplicationFacade.Instance.SendNotification("POP_CONFIRM_TOAST", new ConfirmToastMediatorMessageVO(null, null, "?"));
+            ApplicationFacade.Instance.SendNotification(GalnetixNote.POP_CONFIRM_TOAST, new ConfirmToastMediatorMessageVO(null, null, "?"));
             Assert.True(confirm.isShown);
-            ApplicationFacade.Instance.SendNotification("HIDE_CONFIRM_TOAST");
+            ApplicationFacade.Instance.SendNotification(GalnetixNote.HIDE_CONFIRM_TOAST);
             Assert.False(confirm.isShown);
         }
     }

@@ -1,8 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using IVR;
 using UnityEngine;
 using Xunit;
@@ -39,7 +41,13 @@ namespace WelriRex.Tests
             try
             {
                 call();
-                EngineHost.RunUntil(() => code != null, 60f);
+                // ISDK parses replies on a worker thread, so frames run until it answers in real time.
+                Stopwatch clock = Stopwatch.StartNew();
+                while (code == null && clock.Elapsed < TimeSpan.FromSeconds(20))
+                {
+                    EngineHost.RunFrame();
+                    Thread.Sleep(1);
+                }
             }
             finally
             {

@@ -31,6 +31,11 @@ namespace WelriRex.Tests
             GameObject head = new GameObject("Head");
             head.AddComponent<VRInput>();
             head.AddComponent<VREyeRaycaster>();
+            // The player as the start scene's screens hold it: the decoder, the screens and the play manager.
+            GameObject screens = (GameObject)Object.Instantiate(Resources.Load("Screens/Screens"));
+            screens.GetComponent<GalnetixMovieCtrl>();
+            screens.GetComponent<GalnetixScreenManager>();
+            screens.GetComponent<LorsaNexManager>();
             new GameObject("Starter").AddComponent<GalnetixStarter>();
             Until(() => WelriRexPage.IsTopPage<PageEnterApp>());
         }
@@ -96,7 +101,7 @@ namespace WelriRex.Tests
             Until(() => Playing("v1001"));
 
             ControlPanel.Seek(0.99f, Decoder.GetDuration() / 1000);
-            ResumePlayPanel panel = (ResumePlayPanel)ApplicationFacade.Instance.RetrieveMediator("ResumePlayMediator").ViewComponent;
+            ResumePlayPanel panel = (ResumePlayPanel)((PureMVC.Patterns.Mediator)ApplicationFacade.Instance.RetrieveMediator("ResumePlayMediator")).ViewComponent;
             Until(() => panel.gameObject.activeInHierarchy);
             Assert.Equal("海上落日", panel.playNextLabel.text);
 

@@ -8,8 +8,8 @@ using Xunit;
 namespace WelriRex.Tests
 {
     /// <summary>
-    /// The shared test host: a fresh temp folder for the engine's data and PlayerPrefs
-    /// (UNITY_DATA_ROOT, UNITY_PLAYERPREFS), the backend replacement started in this process on a
+    /// The shared test host: a fresh temp folder for the engine's data (UNITY_DATA_ROOT) and its
+    /// PlayerPrefs file (UNITY_PLAYERPREFS), the backend replacement started in this process on a
     /// free 127.0.0.1 port with the app's Constants pointed at it, and the engine reset.
     /// Use it as a base class (xunit makes one per test and disposes it) or with `using`.
     /// </summary>
@@ -24,7 +24,7 @@ namespace WelriRex.Tests
             DataRoot = Path.Combine(Path.GetTempPath(), "welrirex-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataRoot);
             Environment.SetEnvironmentVariable("UNITY_DATA_ROOT", DataRoot);
-            Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", DataRoot);
+            Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(DataRoot, "playerprefs.txt"));
             Backend = new Backend.BackendServer();
             BaseUrl = Backend.Start(0);
             Constants.SetBelteTecDomain(BaseUrl);
