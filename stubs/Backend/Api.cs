@@ -390,7 +390,7 @@ namespace Backend
             return new Reply { Json = o };
         }
 
-        /// <summary>Whether the letters begin the title's pinyin initials, or its pinyin from some word on ("gaokong tiaosan": "gk", "tiaos").</summary>
+        /// <summary>Whether the letters begin the title's pinyin initials, or its pinyin from some word on ("gaokong tiaosan": "gt", "tiaos").</summary>
         private bool PinyinMatches(string id, string letters)
         {
             string[] words = (catalog.Tag(id, "py") ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries);

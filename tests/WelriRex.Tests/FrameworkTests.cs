@@ -1,5 +1,3 @@
-using System.Collections;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,16 +10,6 @@ namespace WelriRex.Tests
     /// </summary>
     public class FrameworkTests : TestHost
     {
-        private const BindingFlags Statics = BindingFlags.NonPublic | BindingFlags.Static;
-
-        public FrameworkTests()
-        {
-            // The page stack and the facade are process-wide: each test starts a new app.
-            ((IDictionary)typeof(WelriRexPage).GetField("_pages", Statics).GetValue(null)).Clear();
-            ((IList)typeof(WelriRexPage).GetField("_stack", Statics).GetValue(null)).Clear();
-            typeof(ApplicationFacade).GetField("m_instance", Statics).SetValue(null, null);
-        }
-
         private static void StartApp()
         {
             new GameObject("Starter").AddComponent<GalnetixStarter>();

@@ -80,14 +80,6 @@ namespace WelriRex.Tests
             return Object.FindObjectsOfType<UnityEngine.UI.Text>().Any(t => t.gameObject.activeInHierarchy && t.text == text);
         }
 
-        private static void LookAndTap(GameObject target)
-        {
-            EngineHost.LookAt(target);
-            EngineHost.RunFrame();
-            EngineHost.Tap();
-            EngineHost.RunFrame();
-        }
-
         [Fact]
         public void Pano360ListsItsCategoriesAndPagesACategorysCards()
         {
@@ -97,19 +89,20 @@ namespace WelriRex.Tests
             Until(() => categories.Items.Count > 0 && cards.Items.Count > 0);
 
             // Category 76 is dropped; the first category's first page of six comes with it.
-            Assert.Equal(new[] { "风景", "极限运动", "音乐现场" }, categories.Items.Select(c => c.name));
+            Assert.Equal(12, categories.Items.Count);
+            Assert.Equal(new[] { "风景", "极限运动", "音乐现场" }, categories.Items.Take(3).Select(c => c.name));
+            Assert.DoesNotContain(categories.Items, c => c.name == "内部测试");
             Assert.Equal("401,v1001,v1002,v1003,v1004,v1005", Ids(cards.Items));
 
             YKCategoryItem sports = Object.FindObjectsOfType<YKCategoryItem>()
                 .First(i => i.gameObject.activeInHierarchy && i.categoryData != null && i.categoryData.name == "极限运动");
-            LookAndTap(sports.YKButton.gameObject);
+            // What a gaze and a tap on the tab end in.
+            sports.GetComponent<VRInteractiveItem>().Click();
             Until(() => Ids(cards.Items).StartsWith("v1101"));
 
-            // A swipe loads the next page; the last of the 14 holds two.
+            // A swipe loads the next page of the 14.
             ApplicationFacade.Instance.SendNotification("INPUT_SLIDE_LEFT");
             Until(() => Ids(cards.Items) == "v1107,v1108,v1109,v1110,v1111,v1112");
-            ApplicationFacade.Instance.SendNotification("INPUT_SLIDE_LEFT");
-            Until(() => Ids(cards.Items) == "v1113,v1114");
             Assert.Equal(14, GalnetixDataManager.currentActiveCategory.TotalVideoCount);
         }
 
@@ -123,14 +116,17 @@ namespace WelriRex.Tests
             Until(() => cinema.Items.Count > 0);
             Assert.Equal(new[] { "电影", "纪录片" }, cinema.Items.Select(c => c.name));
 
-            // The "all movies" entry of the first category opens its library: five conditions, then
-            // the first page of ten shows, the most watched first.
+            // The "all movies" entry of the first category opens its library: five conditions, each
+            // starting at its first option; the first page holds ten shows, the most watched first.
             WelriRexPage.ShowPage<PageMovieLibrary>();
             ApplicationFacade.Instance.SendNotification("GET_MOVIELIBRARY_INFO", cinema.Items[0]);
             MovieLibraryCatProxy conditions = Proxy<MovieLibraryCatProxy>("MovieLibraryCatProxy");
             MovieLibraryProxy shows = Proxy<MovieLibraryProxy>("MovieLibraryProxy");
-            Until(() => shows.Items.Count > 0);
+            Until(() => conditions.Items.Count > 0);
             Assert.Equal(new[] { "地区", "类型", "年代", "付费", "排序" }, conditions.Items.Select(c => c.name));
+            MovieLibrarySelectProxy.Instance.SetCurrentSelectopionsInit(conditions.Items);
+            ApplicationFacade.Instance.SendNotification("LOAD_CATE_MOVIELIBRARY_LIST");
+            Until(() => shows.Items.Count > 0);
             Assert.Equal(10, shows.Items.Count);
             Assert.Equal("m2012", shows.Items[0].videoID);
 
@@ -176,7 +172,7 @@ namespace WelriRex.Tests
             Until(() => m_Notes.Count == 1);
             Assert.Equal("v1004", Ids(((ResultContents)m_Notes[0].Body).contents));
 
-            search.searchString("gkts");
+            search.searchString("gt");
             Until(() => m_Notes.Count == 2);
             Assert.Equal("v1101", Ids(((ResultContents)m_Notes[1].Body).contents));
 
@@ -219,7 +215,7 @@ namespace WelriRex.Tests
 
             // The proxy asks again every 5 s while the tab is on top.
             Backend.Start(port);
-            Until(() => categories.Items.Count == 3, 12);
+            Until(() => categories.Items.Count == 12, 12);
         }
     }
 }

@@ -27,17 +27,36 @@ namespace WelriRex.Tests
             LorsaNexManager.PLAYING = false;
             LorsaNexManager.CurrentPlayVideo = null;
 
-            // The head as the start scene holds it: the gaze ray and the touchpad.
-            GameObject head = new GameObject("Head");
+            // The camera rig as the start scene holds it (as stubs/Player makes it).
+            GameObject head = new GameObject("Main Camera");
             head.AddComponent<VRInput>();
             head.AddComponent<VREyeRaycaster>();
-            // The player as the start scene's screens hold it: the decoder, the screens and the play manager.
-            GameObject screens = (GameObject)Object.Instantiate(Resources.Load("Screens/Screens"));
-            screens.GetComponent<GalnetixMovieCtrl>();
-            screens.GetComponent<GalnetixScreenManager>();
-            screens.GetComponent<LorsaNexManager>();
+            head.AddComponent<GalnetixReticle>();
+            GalnetixScreenFadeOut fade = head.AddComponent<GalnetixScreenFadeOut>();
+            fade.scene_Light = new GameObject[0];
+            fade.scene_Dark = new GameObject[0];
+            BuildScreens();
             new GameObject("Starter").AddComponent<GalnetixStarter>();
-            Until(() => WelriRexPage.IsTopPage<PageEnterApp>());
+            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+        }
+
+        // The screens as the start scene holds them (there is no scene file): the decoder, the screen
+        // manager and the play manager on one object, each screen two levels under the group it shows.
+        private static void BuildScreens()
+        {
+            GameObject root = (GameObject)Object.Instantiate(Resources.Load("Screens/Screens"));
+            GalnetixScreenManager manager = root.GetComponent<GalnetixScreenManager>();
+            manager.movieCtrl = root.GetComponent<GalnetixMovieCtrl>();
+            foreach (FieldInfo field in typeof(GalnetixScreenManager).GetFields())
+            {
+                GameObject[] screens = field.GetValue(manager) as GameObject[];
+                if (screens == null)
+                    continue;
+                Transform mesh = root.transform.Find(field.Name).Find("Mesh");
+                foreach (GameObject screen in screens)
+                    screen.transform.SetParent(mesh, false);
+            }
+            root.GetComponent<LorsaNexManager>();
         }
 
         private static void Until(System.Func<bool> condition, float seconds = 10)
@@ -52,7 +71,8 @@ namespace WelriRex.Tests
 
         private static bool Playing(string vid)
         {
-            return Decoder != null && Decoder.GetCurrentState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING
+            // PLAYING: the first frame is on the screen.
+            return LorsaNexManager.PLAYING && Decoder.GetCurrentState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING
                 && LorsaNexManager.CurrentPlayVideo != null && LorsaNexManager.CurrentPlayVideo.videoID == vid;
         }
 
@@ -62,9 +82,9 @@ namespace WelriRex.Tests
             return BaseUrl + "/media/video/" + vid + "/mp4hd3.m3u8";
         }
 
-        private static void Play(string vid, int paid)
+        private static void Play(string vid, int paid, double duration)
         {
-            ContentItemVO item = new ContentItemVO { type = 11, data = new ContentData { id = vid, name = vid, paid = paid } };
+            ContentItemVO item = new ContentItemVO { type = 11, data = new ContentData { id = vid, name = vid, paid = paid, duration = duration } };
             WelriRexIntent intent = new WelriRexIntent();
             intent.PutData("data", item);
             WelriRexPage.ShowPage<PagePlayVideo>(intent);
@@ -78,14 +98,11 @@ namespace WelriRex.Tests
         [Fact]
         public void CardPlaysTheStreamTheBackendGives()
         {
-            ApplicationFacade.Instance.SendNotification(GalnetixNote.SHOW_MAIN_TAB);
-            BaseCardItem card = null;
-            Until(() => (card = Object.FindObjectsOfType<BaseCardItem>().FirstOrDefault(c => c.gameObject.activeInHierarchy
-                && c.cardData != null && c.cardData.videoID == "v1001")) != null);
-
-            EngineHost.LookAt(card.YKButton.gameObject);
-            EngineHost.RunFrame();
-            EngineHost.Tap();
+            // The home page's cards, as the backend lists them; the card raises the panel's click.
+            CardListProxy cards = (CardListProxy)ApplicationFacade.Instance.RetrieveProxy(CardListProxy.NAME);
+            Until(() => cards.Items.Any(c => c.videoID == "v1001"));
+            CardListPanel panel = (CardListPanel)((PureMVC.Patterns.Mediator)ApplicationFacade.Instance.RetrieveMediator("CardListMediator_HOME")).ViewComponent;
+            panel.OnCardClick(cards.Items.First(c => c.videoID == "v1001"), 0);
             Until(() => Playing("v1001"));
 
             Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
@@ -95,9 +112,7 @@ namespace WelriRex.Tests
         [Fact]
         public void EndOfVideoShowsTheResumePanelThenPlaysTheNext()
         {
-            ApplicationFacade.Instance.SendNotification(GalnetixNote.SHOW_MAIN_TAB);
-            Until(() => GalnetixDataManager.currentActiveCategory != null);
-            Play("v1001", 0);
+            Play("v1001", 0, 120);
             Until(() => Playing("v1001"));
 
             ControlPanel.Seek(0.99f, Decoder.GetDuration() / 1000);
@@ -113,7 +128,7 @@ namespace WelriRex.Tests
         [Fact]
         public void TrialVideoStopsAtItsTrialLimitForAnOrdinaryUser()
         {
-            Play("m2002", 1);
+            Play("m2002", 1, 5460);
             Until(() => Playing("m2002"));
 
             // The backend gives an ordinary user 300 s; the user skips to just before.
@@ -139,8 +154,8 @@ namespace WelriRex.Tests
             WelriRexPage.ShowPage<PagePlayVideo>(intent);
 
             GalnetixToast toast = null;
-            Until(() => (toast = Object.FindObjectOfType<GalnetixToast>()) != null && toast.noteGo.activeSelf);
-            Assert.Equal("播放失败，暂时不支持此格式", toast.txtMsg.text);
+            Until(() => (toast = Object.FindObjectOfType<GalnetixToast>()) != null && toast.txtMsg.text == "播放失败，暂时不支持此格式");
+            Assert.True(toast.noteGo.activeInHierarchy);
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using Xunit;
 
 // The engine stand-in, the app's singletons and the settings are process-wide: tests run one at a time.
@@ -10,7 +12,8 @@ namespace WelriRex.Tests
     /// <summary>
     /// The shared test host: a fresh temp folder for the engine's data (UNITY_DATA_ROOT) and its
     /// PlayerPrefs file (UNITY_PLAYERPREFS), the backend replacement started in this process on a
-    /// free 127.0.0.1 port with the app's Constants pointed at it, and the engine reset.
+    /// free 127.0.0.1 port with the app's Constants pointed at it, the engine reset, and the app's
+    /// process-wide state (the facade, the page stack) cleared so each test starts a new app.
     /// Use it as a base class (xunit makes one per test and disposes it) or with `using`.
     /// </summary>
     public class TestHost : IDisposable
@@ -29,6 +32,15 @@ namespace WelriRex.Tests
             BaseUrl = Backend.Start(0);
             Constants.SetBelteTecDomain(BaseUrl);
             UnityEngine.EngineHost.Reset();
+            ResetApp();
+        }
+
+        private static void ResetApp()
+        {
+            const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+            ((IDictionary)typeof(WelriRexPage).GetField("_pages", statics).GetValue(null)).Clear();
+            ((IList)typeof(WelriRexPage).GetField("_stack", statics).GetValue(null)).Clear();
+            typeof(ApplicationFacade).GetField("m_instance", statics).SetValue(null, null);
         }
 
         public virtual void Dispose()

@@ -1,0 +1,65 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace WelriRex.Tests
+{
+    /// <summary>
+    /// The start as the program joins it: GalnetixStarter on the engine loop, the launch intent from
+    /// the Android host, the default tab from the backend with its categories and first card page,
+    /// the back key, and the start with the backend down.
+    /// </summary>
+    public class StartTests : TestHost
+    {
+        private static void Start()
+        {
+            new GameObject("Starter").AddComponent<GalnetixStarter>();
+        }
+
+        private static void Until(System.Func<bool> condition, float seconds = 10)
+        {
+            Assert.True(EngineHost.RunUntil(condition, seconds));
+        }
+
+        // What the user sees: the text of each active Text, by the name of its object.
+        private static bool Shows(string name, string text)
+        {
+            return Object.FindObjectsOfType<Text>().Any(t => t.gameObject.activeInHierarchy && t.name == name && t.text == text);
+        }
+
+        [Fact]
+        public void Start_EnterAppThenDefaultTabWithCategoriesAndFirstCardPage()
+        {
+            Start();
+            Until(() => WelriRexPage.IsTopPage<PageEnterApp>());
+            // A plain launch (no extras) opens the backend's default tab, the 360° tab.
+            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+            Until(() => Shows("YKText", "风景") && Shows("YKText", "汽车"));
+            // The first category's first page of 9 cards at 6 a page.
+            Until(() => Shows("PageNow", "1") && Shows("PageAll", "/ 2"));
+        }
+
+        [Fact]
+        public void Back_OnTabPage_AsksThePlatformToQuit()
+        {
+            Start();
+            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+            EngineHost.Back();
+            Until(() => EngineHost.QuitRequested, 1);
+        }
+
+        [Fact]
+        public void BackendDown_ToastThenRetryLoadsTheCategories()
+        {
+            int port = new System.Uri(BaseUrl).Port;
+            Backend.Stop();
+            Start();
+            // The default tab falls back to 360°, whose category load fails: the toast, then a retry every 5 s.
+            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+            Until(() => Shows("txtMsg", GalnetixToast.TOAST_DATA_FAIL));
+            Backend.Start(port);
+            Until(() => Shows("YKText", "风景"), 6);
+        }
+    }
+}
