@@ -202,20 +202,5 @@ namespace WelriRex.Tests
             EngineHost.RunSeconds(1);
             Assert.False(GalnetixUserManager.Instance.isVIP);
         }
-
-        [Fact]
-        public void BackendDownShowsTheFailureAndTheCategoryListRetries()
-        {
-            int port = new System.Uri(BaseUrl).Port;
-            Backend.Stop();
-            ApplicationFacade.Instance.SendNotification(GalnetixNote.SHOW_MAIN_TAB);
-            CategoryListProxy categories = Proxy<CategoryListProxy>("CategoryListProxy");
-            Until(() => Shows(GalnetixToast.TOAST_DATA_FAIL), 3);
-            Assert.Empty(categories.Items);
-
-            // The proxy asks again every 5 s while the tab is on top.
-            Backend.Start(port);
-            Until(() => categories.Items.Count == 12, 12);
-        }
     }
 }

@@ -8,7 +8,7 @@ namespace WelriRex.Tests
     /// <summary>
     /// The start as the program joins it: GalnetixStarter on the engine loop, the launch intent from
     /// the Android host, the default tab from the backend with its categories and first card page,
-    /// the back key, and the start with the backend down.
+    /// and the start with the backend down (back on a tab page: FrameworkTests).
     /// </summary>
     public class StartTests : TestHost
     {
@@ -38,15 +38,6 @@ namespace WelriRex.Tests
             Until(() => Shows("YKText", "风景") && Shows("YKText", "汽车"));
             // The first category's first page of 9 cards at 6 a page.
             Until(() => Shows("PageNow", "1") && Shows("PageAll", "/ 2"));
-        }
-
-        [Fact]
-        public void Back_OnTabPage_AsksThePlatformToQuit()
-        {
-            Start();
-            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
-            EngineHost.Back();
-            Until(() => EngineHost.QuitRequested, 1);
         }
 
         [Fact]
