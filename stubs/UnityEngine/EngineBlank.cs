@@ -76,9 +76,18 @@ namespace UnityEngine
         {
             GameObject go = component.m_GameObject;
             Type type = field.FieldType;
+            if (HeldByScene(type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : type))
+                return;
             if (IsReference(type))
             {
-                if (!(field.GetValue(component) as Object))
+                if (field.GetValue(component) as Object)
+                    return;
+                Transform parent = go.m_Transform.m_Parent;
+                // Unity: a prefab's "<class name or its end>Parent" field names the object the panel sits under, so hiding it hides the panel.
+                if (parent != null && parent.m_GameObject.m_Blank && field.Name.EndsWith("Parent") && field.Name.Length > 6
+                    && component.GetType().Name.EndsWith(field.Name.Substring(0, field.Name.Length - 6)))
+                    field.SetValue(component, type == typeof(GameObject) ? (Object)parent.m_GameObject : parent.m_GameObject.GetComponent(type));
+                else
                     field.SetValue(component, MakeReference(go, type, field.Name));
             }
             else if (type.IsArray && type.GetArrayRank() == 1 && IsReference(type.GetElementType()))
@@ -104,6 +113,13 @@ namespace UnityEngine
                 for (int i = 0; i < ListSize; i++)
                     list.Add(MakeReference(go, type.GetGenericArguments()[0], field.Name + i));
             }
+        }
+
+        // Unity: a prefab can't reference a scene object, so such a field is null until the code finds the scene's one.
+        private static bool HeldByScene(Type type)
+        {
+            return typeof(Component).IsAssignableFrom(type) && !typeof(Transform).IsAssignableFrom(type)
+                && EngineHost.s_Objects.Exists(go => !go.m_Blank && !go.m_Destroyed && go.GetComponentNoBlank(type) != null);
         }
 
         private static Object MakeReference(GameObject parent, Type type, string name)

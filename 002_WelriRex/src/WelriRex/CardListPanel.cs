@@ -87,6 +87,7 @@ namespace WelriRex
             // only its copies show.
             itemPrefab = transform.Find("YKCardItem").GetComponent<YKCardItem>();
             itemPrefab.gameObject.SetActive(false);
+            GetliveHouesCard().gameObject.SetActive(false); // the venue card starts hidden until a live layout shows it
             LeftImg_CardBoard.GetComponent<VRInteractiveItem>().OnClick += CardPanel_OnPrevious;
             RightImg_CardBoard.GetComponent<VRInteractiveItem>().OnClick += CardPanel_OnNext;
             TotalPage = 0;
