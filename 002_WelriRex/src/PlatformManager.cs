@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the adapter of the platform the app runs on, made on first use: on an Android headset
-/// the adapter of the platform GlobalConfig names (Huawei), on any other player the plain one.
+/// Holds the adapter of the platform the app is built for, made on first use: the adapter of the
+/// headset GlobalConfig names (Huawei), else the plain one.
 /// </summary>
 public static class PlatformManager
 {
@@ -16,7 +16,7 @@ public static class PlatformManager
             if (_instance == null)
             {
                 GameObject go = new GameObject("PlatformManager");
-                if (!Application.isEditor && Application.platform == RuntimePlatform.Android && GlobalConfig.VRPlatform_HUAWEI)
+                if (GlobalConfig.VRPlatform_HUAWEI)
                 {
                     _instance = go.AddComponent<VRHuaweiAdapter>();
                 }

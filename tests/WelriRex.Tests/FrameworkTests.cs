@@ -12,7 +12,7 @@ namespace WelriRex.Tests
     {
         private static void StartApp()
         {
-            new GameObject("Starter").AddComponent<GalnetixStarter>();
+            StartScene.Load();
             Assert.True(EngineHost.RunUntil(() => WelriRexPage.IsTopPage<PageEnterApp>(), 10));
         }
 
@@ -71,8 +71,7 @@ namespace WelriRex.Tests
         {
             PanelResQueMgr queue = SingletonMono<PanelResQueMgr>.Instance;
             queue.used = true;
-            GameObject starter = new GameObject("Starter");
-            starter.AddComponent<GalnetixStarter>();
+            GameObject starter = StartScene.Load();
             EngineHost.RunFrames(3);
             Assert.Null(starter.GetComponent<GalnetixApp>());
 

@@ -22,16 +22,7 @@ namespace WelriRex.Tests
 
         public HttpDataTests()
         {
-            // The page stack, the facade and the signed-in user are process-wide: each test starts a new app.
-            ((IDictionary)typeof(WelriRexPage).GetField("_pages", Statics).GetValue(null)).Clear();
-            ((IList)typeof(WelriRexPage).GetField("_stack", Statics).GetValue(null)).Clear();
-            typeof(ApplicationFacade).GetField("m_instance", Statics).SetValue(null, null);
-            typeof(GalnetixUserManager).GetField("_instance", Statics).SetValue(null, null);
-
-            GameObject head = new GameObject("Head");
-            head.AddComponent<VRInput>();
-            head.AddComponent<VREyeRaycaster>();
-            new GameObject("Starter").AddComponent<GalnetixStarter>();
+            StartScene.Load();
             Until(() => WelriRexPage.IsTopPage<PageEnterApp>());
         }
 

@@ -20,43 +20,8 @@ namespace WelriRex.Tests
 
         public PlaybackTests()
         {
-            // The page stack, the facade and the player's state are process-wide: each test starts a new app.
-            ((IDictionary)typeof(WelriRexPage).GetField("_pages", Statics).GetValue(null)).Clear();
-            ((IList)typeof(WelriRexPage).GetField("_stack", Statics).GetValue(null)).Clear();
-            typeof(ApplicationFacade).GetField("m_instance", Statics).SetValue(null, null);
-            LorsaNexManager.PLAYING = false;
-            LorsaNexManager.CurrentPlayVideo = null;
-
-            // The camera rig as the start scene holds it (as stubs/Player makes it).
-            GameObject head = new GameObject("Main Camera");
-            head.AddComponent<VRInput>();
-            head.AddComponent<VREyeRaycaster>();
-            head.AddComponent<GalnetixReticle>();
-            GalnetixScreenFadeOut fade = head.AddComponent<GalnetixScreenFadeOut>();
-            fade.scene_Light = new GameObject[0];
-            fade.scene_Dark = new GameObject[0];
-            BuildScreens();
-            new GameObject("Starter").AddComponent<GalnetixStarter>();
+            StartScene.Load();
             Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
-        }
-
-        // The screens as the start scene holds them (there is no scene file): the decoder, the screen
-        // manager and the play manager on one object, each screen two levels under the group it shows.
-        private static void BuildScreens()
-        {
-            GameObject root = (GameObject)Object.Instantiate(Resources.Load("Screens/Screens"));
-            GalnetixScreenManager manager = root.GetComponent<GalnetixScreenManager>();
-            manager.movieCtrl = root.GetComponent<GalnetixMovieCtrl>();
-            foreach (FieldInfo field in typeof(GalnetixScreenManager).GetFields())
-            {
-                GameObject[] screens = field.GetValue(manager) as GameObject[];
-                if (screens == null)
-                    continue;
-                Transform mesh = root.transform.Find(field.Name).Find("Mesh");
-                foreach (GameObject screen in screens)
-                    screen.transform.SetParent(mesh, false);
-            }
-            root.GetComponent<LorsaNexManager>();
         }
 
         private static void Until(System.Func<bool> condition, float seconds = 10)
@@ -98,11 +63,12 @@ namespace WelriRex.Tests
         [Fact]
         public void CardPlaysTheStreamTheBackendGives()
         {
-            // The home page's cards, as the backend lists them; the card raises the panel's click.
-            CardListProxy cards = (CardListProxy)ApplicationFacade.Instance.RetrieveProxy(CardListProxy.NAME);
-            Until(() => cards.Items.Any(c => c.videoID == "v1001"));
-            CardListPanel panel = (CardListPanel)((PureMVC.Patterns.Mediator)ApplicationFacade.Instance.RetrieveMediator("CardListMediator_HOME")).ViewComponent;
-            panel.OnCardClick(cards.Items.First(c => c.videoID == "v1001"), 0);
+            // The user looks at the home page's card of v1001 and taps.
+            YKCardItem card = null;
+            Until(() => (card = Object.FindObjectsOfType<YKCardItem>().FirstOrDefault(c => c.gameObject.activeInHierarchy && c.cardData != null && c.cardData.videoID == "v1001")) != null);
+            EngineHost.LookAt(card.gameObject);
+            EngineHost.RunFrame();
+            EngineHost.Tap();
             Until(() => Playing("v1001"));
 
             Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());

@@ -12,11 +12,6 @@ namespace WelriRex.Tests
     /// </summary>
     public class StartTests : TestHost
     {
-        private static void Start()
-        {
-            new GameObject("Starter").AddComponent<GalnetixStarter>();
-        }
-
         private static void Until(System.Func<bool> condition, float seconds = 10)
         {
             Assert.True(EngineHost.RunUntil(condition, seconds));
@@ -31,7 +26,7 @@ namespace WelriRex.Tests
         [Fact]
         public void Start_EnterAppThenDefaultTabWithCategoriesAndFirstCardPage()
         {
-            Start();
+            StartScene.Load();
             Until(() => WelriRexPage.IsTopPage<PageEnterApp>());
             // A plain launch (no extras) opens the backend's default tab, the 360° tab.
             Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
@@ -45,7 +40,7 @@ namespace WelriRex.Tests
         {
             int port = new System.Uri(BaseUrl).Port;
             Backend.Stop();
-            Start();
+            StartScene.Load();
             // The default tab falls back to 360°, whose category load fails: the toast, then a retry every 5 s.
             Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
             Until(() => Shows("txtMsg", GalnetixToast.TOAST_DATA_FAIL));

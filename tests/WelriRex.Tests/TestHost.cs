@@ -41,6 +41,9 @@ namespace WelriRex.Tests
             ((IDictionary)typeof(WelriRexPage).GetField("_pages", statics).GetValue(null)).Clear();
             ((IList)typeof(WelriRexPage).GetField("_stack", statics).GetValue(null)).Clear();
             typeof(ApplicationFacade).GetField("m_instance", statics).SetValue(null, null);
+            typeof(GalnetixUserManager).GetField("_instance", statics).SetValue(null, null);
+            LorsaNex.LorsaNexManager.PLAYING = false;
+            LorsaNex.LorsaNexManager.CurrentPlayVideo = null;
         }
 
         public virtual void Dispose()

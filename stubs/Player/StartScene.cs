@@ -1,0 +1,44 @@
+// Stand-in for the engine's start scene (no scene file is written): what the scene holds and no code of
+// the app makes, which the app finds with FindObjectOfType. The headset's camera rig: a camera tagged
+// MainCamera with the app's VRInput (taps, swipes, the back key from Input), VREyeRaycaster (what
+// Physics.Raycast hits along the gaze), GalnetixReticle and GalnetixScreenFadeOut (the camera's fade,
+// whose end opens the next page; the scene gives it no light/dark scenery to switch, i.e. empty arrays,
+// as a scene serializes them); the screens the video plays on: the decoder (GalnetixMovieCtrl),
+// GalnetixScreenManager and LorsaNexManager on one object, each screen two levels under the group that
+// shows it; and the object with GalnetixStarter, where the program starts. The Player and the tests load it.
+using UnityEngine;
+
+public static class StartScene
+{
+    public static GameObject Load()
+    {
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<VRStandardAssets.Utils.VRInput>();
+        camera.AddComponent<VRStandardAssets.Utils.VREyeRaycaster>();
+        camera.AddComponent<VRStandardAssets.Utils.GalnetixReticle>();
+        GalnetixScreenFadeOut fade = camera.AddComponent<GalnetixScreenFadeOut>();
+        fade.scene_Light = new GameObject[0];
+        fade.scene_Dark = new GameObject[0];
+        LoadScreens();
+        GameObject starter = new GameObject("Starter");
+        starter.AddComponent<GalnetixStarter>();
+        return starter;
+    }
+
+    static void LoadScreens()
+    {
+        GameObject root = (GameObject)Object.Instantiate(Resources.Load("Screens/Screens"));
+        GalnetixScreenManager manager = root.GetComponent<GalnetixScreenManager>();
+        manager.movieCtrl = root.GetComponent<GalnetixMovieCtrl>();
+        foreach (var field in typeof(GalnetixScreenManager).GetFields())
+        {
+            GameObject[] screens = field.GetValue(manager) as GameObject[];
+            if (screens == null) continue;
+            Transform mesh = root.transform.Find(field.Name).Find("Mesh");
+            foreach (GameObject screen in screens) screen.transform.SetParent(mesh, false);
+        }
+        root.GetComponent<LorsaNex.LorsaNexManager>();
+    }
+}
