@@ -216,13 +216,11 @@ public class SearchResultMediator : Mediator
                     searchResultProxy.LoadNextPage(CurrentPageNum , TotalVideoCount , SearchResultStr);
                     break;
                 }
-            // A slide gesture sends the movie library page notifications, not the search result
-            // ones, with a fresh lock id.
             case AppFacade.INPUT_SLIDE_LEFT:
                 {
                     if (View.gameObject.activeInHierarchy)
                     {
-                        SendNotification(AppFacade.LOAD_CARD_MOVIELIBRARY_NEXT_PAGE, LockManager.Instance.GenNextLoadCardListLockId());
+                        SendNotification(AppFacade.LOAD_CARD_SEARCHRESULT_NEXT_PAGE);
                         GalnetixReportManager.ReportBeltetecGazeHome("slideleft");
                     }
                     break;
@@ -231,7 +229,7 @@ public class SearchResultMediator : Mediator
                 {
                     if (View.gameObject.activeInHierarchy)
                     {
-                        SendNotification(AppFacade.LOAD_CARD_MOVIELIBRARY_PREVIOUS_PAGE, LockManager.Instance.GenNextLoadCardListLockId());
+                        SendNotification(AppFacade.LOAD_CARD_SEARCHRESULT_PREVIOUS_PAGE);
                         GalnetixReportManager.ReportBeltetecGazeHome("slideright");
                     }
                     break;

@@ -1,5 +1,6 @@
 // Stand-in for android.content.Intent, the launch intent of the hosting activity: the string extras
-// it carries (none on a plain launch), read with hasExtra/getStringExtra as HandleInitIntentCommand does.
+// it carries (none on a plain launch; a test's own call may put some), read with hasExtra/getStringExtra
+// as HandleInitIntentCommand does.
 using System.Collections.Generic;
 
 namespace Android
@@ -7,6 +8,12 @@ namespace Android
     public class Intent
     {
         private readonly Dictionary<string, string> m_Extras = new Dictionary<string, string>();
+
+        public Intent putExtra(string name, string value)
+        {
+            m_Extras[name] = value;
+            return this;
+        }
 
         public bool hasExtra(string name)
         {

@@ -93,8 +93,9 @@ namespace Backend
                 case "/v1/home/live": return Ok(Page(catalog.Ids("lives"), p));
                 case "/live/stream":
                     JsonObject show = catalog.Item(Get(p, "zid"));
-                    bool onAir = show != null && (int?)show["data"]["liveStatus"] == 1;
-                    return new Reply { Json = new JsonObject { ["code"] = 1, ["data"] = onAir ? new JsonObject { ["stream"] = Url("/media/live/" + Get(p, "zid") + ".m3u8") } : null } };
+                    // A show on air (1) streams live, a finished one (3) its replay.
+                    int? showStatus = show == null ? null : (int?)show["data"]["liveStatus"];
+                    return new Reply { Json = new JsonObject { ["code"] = 1, ["data"] = showStatus == 1 || showStatus == 3 ? new JsonObject { ["stream"] = Url("/media/live/" + Get(p, "zid") + ".m3u8") } : null } };
                 case "/playlog/playLive":
                     JsonObject status = catalog.Item(Get(p, "zid"));
                     return status == null ? Fail(1004, "直播不存在") : Ok(new JsonObject { ["liveStatus"] = (int)status["data"]["liveStatus"] });

@@ -5,7 +5,8 @@
 // whose end opens the next page; the scene gives it no light/dark scenery to switch, i.e. empty arrays,
 // as a scene serializes them); the screens the video plays on: the decoder (GalnetixMovieCtrl),
 // GalnetixScreenManager and LorsaNexManager on one object, each screen two levels under the group that
-// shows it; and the object with GalnetixStarter, where the program starts. The Player and the tests load it.
+// shows it; the live preview's player (GalnetixMovieCtrl and LivePreviewPlayerManager with its screens);
+// and the object with GalnetixStarter, where the program starts. The Player and the tests load it.
 using UnityEngine;
 
 public static class StartScene
@@ -22,6 +23,9 @@ public static class StartScene
         fade.scene_Light = new GameObject[0];
         fade.scene_Dark = new GameObject[0];
         LoadScreens();
+        GameObject preview = (GameObject)Object.Instantiate(Resources.Load("Screens/LivePreviewScreen"));
+        preview.GetComponent<GalnetixMovieCtrl>();
+        preview.GetComponent<LorsaNex.LivePreviewPlayerManager>();
         GameObject starter = new GameObject("Starter");
         starter.AddComponent<GalnetixStarter>();
         return starter;

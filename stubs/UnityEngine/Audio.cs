@@ -19,7 +19,8 @@ namespace UnityEngine
         // As in Unity, a source without a clip doesn't play.
         public bool isPlaying { get { return m_Playing && clip != null; } }
 
-        public void Play() { m_Playing = clip != null; }
+        // As in Unity, a disabled source (or one on an inactive object) can't play.
+        public void Play() { m_Playing = clip != null && isActiveAndEnabled; }
 
         public void Pause() { m_Playing = false; }
     }

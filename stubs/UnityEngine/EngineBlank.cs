@@ -2,10 +2,11 @@
 // object acts as the prefab would for the code that asks: a component asked of it is added, the
 // added component's serialized references (public or [SerializeField], of GameObject or component
 // types, also in base classes) that are null get blank children named after the field (a list or
-// array of them 12 entries, the most any page of the app shows), and Transform.Find gives a blank
-// child of the asked name. Other field values keep what the code initialises. Once a blank prefab
-// is in the scene, GameObject.Find of a name no object has gives a blank object at the top (the
-// app expects it in a prefab or in the scene, neither of which exists here).
+// array of them 12 entries, the most any page of the app shows, or the zero-padded count its name
+// ends in, as tabItemList05), and Transform.Find gives a blank child of the asked name. Other field
+// values keep what the code initialises. Once a blank prefab is in the scene, GameObject.Find of a
+// name no object has gives a blank object at the top (the app expects it in a prefab or in the
+// scene, neither of which exists here).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -95,8 +96,8 @@ namespace UnityEngine
                 Array array = field.GetValue(component) as Array;
                 if (array != null && array.Length > 0)
                     return;
-                array = Array.CreateInstance(type.GetElementType(), ListSize);
-                for (int i = 0; i < ListSize; i++)
+                array = Array.CreateInstance(type.GetElementType(), SizeOf(field));
+                for (int i = 0; i < array.Length; i++)
                     array.SetValue(MakeReference(go, type.GetElementType(), field.Name + i), i);
                 field.SetValue(component, array);
             }
@@ -110,9 +111,17 @@ namespace UnityEngine
                 }
                 if (list.Count > 0)
                     return;
-                for (int i = 0; i < ListSize; i++)
+                for (int i = 0, size = SizeOf(field); i < size; i++)
                     list.Add(MakeReference(go, type.GetGenericArguments()[0], field.Name + i));
             }
+        }
+
+        // Unity: a prefab's list holds what its author put in it; one named with a zero-padded count (tabItemList05) holds that many.
+        private static int SizeOf(FieldInfo field)
+        {
+            string name = field.Name;
+            int size;
+            return name.Length > 2 && name[name.Length - 2] == '0' && int.TryParse(name.Substring(name.Length - 2), out size) && size > 0 ? size : ListSize;
         }
 
         // Unity: a prefab can't reference a scene object, so such a field is null until the code finds the scene's one.

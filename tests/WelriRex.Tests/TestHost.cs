@@ -44,6 +44,8 @@ namespace WelriRex.Tests
             typeof(GalnetixUserManager).GetField("_instance", statics).SetValue(null, null);
             LorsaNex.LorsaNexManager.PLAYING = false;
             LorsaNex.LorsaNexManager.CurrentPlayVideo = null;
+            PagePlayVideo.entryContentItemVO = null;
+            PagePlayVideo.previewContentItemVO = null;
         }
 
         public virtual void Dispose()

@@ -68,6 +68,7 @@ namespace WelriRex
             switch (note.Name)
             {
                 case "ACTIVE_BGMBUTTON":
+                    ShowView();
                     ViewBGMSwitchPanel.ShowSwitch();
                     break;
                 case "HIDE_BGMBUTTON":

@@ -1,0 +1,146 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace WelriRex.Tests
+{
+    /// <summary>
+    /// Browsing as the program joins it, driven by look and tap from the start: the launch intent's
+    /// deep links (J1), the top tabs (J3), an album (J6), the cinema tab (J7) and its movie library (J8).
+    /// </summary>
+    public class BrowseJobTests : TestHost
+    {
+        public override void Dispose()
+        {
+            Android.UnityPlayer.currentActivity.setIntent(new Android.Intent());
+            base.Dispose();
+        }
+
+        private static void Until(System.Func<bool> condition, float seconds = 10)
+        {
+            Assert.True(EngineHost.RunUntil(condition, seconds));
+        }
+
+        private static bool Shows(string name, string text)
+        {
+            return Object.FindObjectsOfType<Text>().Any(t => t.gameObject.activeInHierarchy && t.name == name && t.text == text);
+        }
+
+        private static void TapOn(GameObject target)
+        {
+            // VRInput takes a release within 0.3 s of the last (or of time 0) for the second of a
+            // double tap, and the gaze is off for a while after a page change or a fade (VRBlock).
+            EngineHost.RunSeconds(0.35f);
+            Until(() => Object.FindObjectsOfType<VRStandardAssets.Utils.VREyeRaycaster>().All(r => r.enabled));
+            EngineHost.LookAt(target);
+            EngineHost.RunFrame();
+            EngineHost.Tap();
+            EngineHost.RunFrames(3);
+        }
+
+        private static void TapOn<T>(System.Func<T, bool> which) where T : Component
+        {
+            T found = null;
+            Until(() => (found = Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy && which(c))) != null);
+            TapOn(found.gameObject);
+        }
+
+        private static void TapTab(string title)
+        {
+            YKTabItem tab = null;
+            Until(() => (tab = Object.FindObjectsOfType<YKTabItem>().FirstOrDefault(t => t.gameObject.activeInHierarchy && t.txtTitle.text == title)) != null);
+            TapOn(tab.YKButton.gameObject);
+        }
+
+        private static void Launch(params string[] extras)
+        {
+            Android.Intent intent = new Android.Intent();
+            for (int i = 0; i < extras.Length; i += 2)
+                intent.putExtra(extras[i], extras[i + 1]);
+            Android.UnityPlayer.currentActivity.setIntent(intent);
+            StartScene.Load();
+        }
+
+        private static bool Playing(string vid)
+        {
+            return WelriRexPage.IsTopPage<PagePlayVideo>() && LorsaNex.LorsaNexManager.CurrentPlayVideo != null
+                && LorsaNex.LorsaNexManager.CurrentPlayVideo.videoID == vid;
+        }
+
+        private static void OpenCinemaCategory(string name)
+        {
+            Launch();
+            Until(() => Shows("PageAll", "/ 2"));
+            TapTab("巨幕");
+            TapOn<YKCategoryItem>(c => c.categoryData != null && c.categoryData.name == name);
+        }
+
+        [Fact]
+        public void DeepLinkToAShowPlaysTheAskedEpisode()
+        {
+            Launch("objId", "m2005e2", "objType", "2", "boxId", "m2005", "boxType", "10", "episode", "2");
+            Until(() => Playing("m2005e2"));
+        }
+
+        [Fact]
+        public void DeepLinkToAVideoTheBackendLacksFallsBackToTheHomeTab()
+        {
+            Launch("objId", "v9999", "objType", "1", "boxId", "104", "boxType", "4");
+            Until(() => Shows("txtMsg", GalnetixToast.TOAST_DATA_FAIL));
+            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+        }
+
+        [Fact]
+        public void TopTabsSwitchPages()
+        {
+            Launch();
+            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+            TapTab("直播");
+            Until(() => WelriRexPage.IsTopPage<PageTabLive>());
+            TapTab("360°");
+            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+        }
+
+        [Fact]
+        public void AlbumOpensItsCardListPagesAndGoesBack()
+        {
+            Launch();
+            Until(() => Shows("PageAll", "/ 2"));
+            TapOn<YKCategoryItem>(c => c.categoryData != null && c.categoryData.name == "音乐现场");
+            TapOn<YKCardItem>(c => c.cardData != null && c.cardData.videoID == "301");
+            Until(() => WelriRexPage.IsTopPage<PageSubCardList>() && Shows("txtTitle", "城市夜景合集") && Shows("PageAll", "/ 2"));
+            EngineHost.Swipe("left");
+            Until(() => Shows("PageNow", "2") && Shows("title_right", "城市夜景 7"));
+            EngineHost.Back();
+            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+        }
+
+        [Fact]
+        public void CinemaCategoryPagesItsPostersAndOpensItsMovieLibrary()
+        {
+            OpenCinemaCategory("电影");
+            Until(() => Shows("YKTitleText", "深海探险") && Shows("hoverEndPageText", "2"));
+            EngineHost.Swipe("left");
+            Until(() => Shows("hoverCurrentPageText", "2") && Shows("YKTitleText", "机甲风暴"));
+            TapOn(Object.FindObjectsOfType<GiantScreenPanel>().First(p => p.gameObject.activeInHierarchy).AllMovieBtn.gameObject);
+            // The library: five conditions at their first options and ten shows a page, the most watched first.
+            Until(() => WelriRexPage.IsTopPage<PageMovieLibrary>() && Shows("YKTitleText", "未来边境") && Shows("hoverEndPageText", "2"));
+            Assert.True(Shows("YKText", "最热"));
+        }
+
+        [Fact]
+        public void MovieLibraryFiltersThenPlaysASeriesFirstEpisode()
+        {
+            OpenCinemaCategory("电影");
+            Until(() => Shows("YKTitleText", "深海探险"));
+            TapOn(Object.FindObjectsOfType<GiantScreenPanel>().First(p => p.gameObject.activeInHierarchy).AllMovieBtn.gameObject);
+            Until(() => Shows("YKTitleText", "未来边境"));
+            TapOn<YKMovieLibreryCategoryItem>(c => c.categoryData != null && c.categoryData.name == "类型");
+            TapOn<YKScreenOptionsItem>(o => o.GetComponentsInChildren<Text>().Any(t => t.text == "科幻"));
+            Until(() => Shows("hoverEndPageText", "1") && Shows("YKTitleText", "沙海寻踪") && !Shows("YKTitleText", "未来边境"));
+            TapOn<YKGiantScreenItem>(c => c.cardData != null && c.cardData.videoID == "m2005");
+            Until(() => Playing("m2005e1"));
+        }
+    }
+}

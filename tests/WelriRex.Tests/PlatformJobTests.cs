@@ -1,0 +1,150 @@
+using System.Linq;
+using IVR;
+using LorsaNex;
+using UnityEngine;
+using Xunit;
+
+namespace WelriRex.Tests
+{
+    /// <summary>
+    /// Reports and the platform layers: the play history and analytics a viewing sends (from the
+    /// app's start), and the headset layers that a program calls as a library, each given the
+    /// scene objects such a program would build: the IVR camera rig and input, the MelneRo rig.
+    /// </summary>
+    public class PlatformJobTests : TestHost
+    {
+        private static void Until(System.Func<bool> condition, float seconds = 10)
+        {
+            Assert.True(EngineHost.RunUntil(condition, seconds));
+        }
+
+        private static void TapCard(string vid)
+        {
+            YKCardItem card = null;
+            Until(() => (card = Object.FindObjectsOfType<YKCardItem>().FirstOrDefault(c => c.gameObject.activeInHierarchy && c.cardData != null && c.cardData.videoID == vid)) != null);
+            EngineHost.LookAt(card.gameObject);
+            EngineHost.RunFrame();
+            EngineHost.Tap();
+            Until(() => LorsaNexManager.PLAYING);
+        }
+
+        private static Camera Eye(string name, Transform parent)
+        {
+            GameObject eye = new GameObject(name);
+            eye.transform.SetParent(parent, false);
+            return eye.AddComponent<Camera>();
+        }
+
+        [Fact]
+        public void LeavingAVideoReportsWhereTheUserLeftAndItsCategory()
+        {
+            Umeng.Analytics.Sent.Clear();
+            StartScene.Load();
+            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+            TapCard("v1001");
+            EngineHost.RunSeconds(20);
+            EngineHost.Back();
+            Until(() => !WelriRexPage.IsTopPage<PagePlayVideo>());
+            EngineHost.RunSeconds(3);
+
+            // The next viewing starts where the backend was told the last one ended.
+            TapCard("v1001");
+            Assert.InRange(LorsaNexManager.movieCtrl.GetSeekPosition() / 1000, 20, 21);
+            Assert.Equal(2, Umeng.Analytics.Sent.Count(e => (string)e[0] == "VodVV" && e[1] as string == "风景"));
+        }
+
+        [Fact]
+        public void IvrCameraRigPointsEachEyeAtItsTextureOfTheRing()
+        {
+            IVRStruct.Instance.m_textureConfig = new TexutreConfig { relution = new Vector2(1024, 1024), depth = 24, format = RenderTextureFormat.Default };
+            GameObject root = new GameObject("IVRCamera");
+            new GameObject("Anchor").transform.SetParent(root.transform, false);
+            Camera left = Eye("LeftEye", root.transform);
+            Camera right = Eye("RightEye", root.transform);
+
+            IVRCameraConfig rig = new IVRCameraConfig(root.transform);
+            rig.Start();
+            Assert.Equal(EyeType.RIGHT_EYE, right.GetComponent<IVREye>().m_EyeType);
+            Assert.Same(IVRStruct.Instance.GetTexture(EyeType.LEFT_EYE), left.targetTexture);
+            Assert.Same(IVRStruct.Instance.GetTexture(EyeType.RIGHT_EYE), right.targetTexture);
+            Assert.NotSame(left.targetTexture, right.targetTexture);
+            Assert.Equal(1024, right.targetTexture.width);
+            Assert.True(right.enabled);
+
+            // In one-camera mode the left camera alone renders.
+            IVRStruct.Instance.SetIsOneCamera(true);
+            try
+            {
+                rig.Start();
+                Assert.False(right.enabled);
+            }
+            finally
+            {
+                IVRStruct.Instance.SetIsOneCamera(false);
+            }
+        }
+
+        [Fact]
+        public void IvrInputClicksWithTheTouchpadOrTheMappedControllerButton()
+        {
+            // Off the headset, with no controller, the touchpad's tap is the click.
+            IVRInputHandler.Activate();
+            Assert.False(IVRInput.UseHandler);
+            EngineHost.Tap();
+            Assert.True(EngineHost.RunUntil(() => IVRInput.GetKeyDown(), 1));
+
+            // With the controller: button A clicks; the trigger only once mapped to the click.
+            IVRInput.UseHandler = true;
+            try
+            {
+                IVRInputHandler.idealinputState.bTrigger = 255;
+                Assert.False(IVRInput.GetKeyDown());
+                IVRInputMapping.HandlerTrigger2CommonClick = true;
+                Assert.True(IVRInput.GetKeyDown());
+                IVRInputMapping.HandlerTrigger2CommonClick = false;
+                IVRInputHandler.idealinputState.wButtons = (int)ControllerButton.kNortavio_BtnA;
+                Assert.True(IVRInput.GetKeyDown());
+                Assert.False(IVRInputMapping.IsHomeButtonDown());
+            }
+            finally
+            {
+                IVRInput.UseHandler = false;
+                IVRInputMapping.HandlerTrigger2CommonClick = false;
+                IVRInputHandler.idealinputState.bTrigger = 0;
+                IVRInputHandler.idealinputState.wButtons = 0;
+            }
+        }
+
+        [Fact]
+        public void MelneRoRigPlacesTheEyesAndQuitsToTheLauncher()
+        {
+            GameObject rig = new GameObject("MelneRoCamera");
+            GameObject head = new GameObject("Head");
+            head.transform.SetParent(rig.transform, false);
+            GameObject main = new GameObject("MainCamera");
+            main.transform.SetParent(head.transform, false);
+            Camera left = Eye("Left Eye", main.transform);
+            Camera right = Eye("Right Eye", main.transform);
+            MelneRoManager manager = rig.AddComponent<MelneRoManager>();
+            EngineHost.RunFrames(3);
+
+            // Half the IPD either side of the head, each eye rendering into half the screen.
+            Assert.Equal(-0.032f, left.transform.localPosition.x, 4);
+            Assert.Equal(0.032f, right.transform.localPosition.x, 4);
+            Assert.Equal(960, right.targetTexture.width);
+            Assert.Equal(1080, right.targetTexture.height);
+            Assert.False(EngineHost.QuitRequested);
+
+            try
+            {
+                manager.QuitToLuancher();
+                Assert.True(EngineHost.QuitRequested);
+                Assert.True(MelneRoPluginAndroid.isKeepVrMode);
+            }
+            finally
+            {
+                MelneRoPluginAndroid.isKeepVrMode = false;
+            }
+        }
+    }
+}
