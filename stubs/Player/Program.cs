@@ -1,7 +1,8 @@
 // Stand-in for the engine's player (Unity is the host and isn't rebuilt): it makes the start scene's one
 // object with GalnetixStarter, runs frames on the engine stand-in, and reads the user's actions, one a
 // line, from the file named on its command line or from standard input:
-//   wait <seconds> | look <object path> | tap | swipe left|right|up|down | back | screen | quit
+//   wait <seconds> | look <object path> | tap | swipe left|right|up|down | back | network wifi|cellular|none
+//   | screen | quit
 // The start scene is StartScene.
 using System;
 using System.IO;
@@ -29,6 +30,8 @@ public static class Program
                 case "tap": EngineHost.Tap(); break;
                 case "swipe": EngineHost.Swipe(arg); break;
                 case "back": EngineHost.Back(); break;
+                case "network": EngineHost.InternetReachability = arg == "wifi" ? NetworkReachability.ReachableViaLocalAreaNetwork
+                    : arg == "cellular" ? NetworkReachability.ReachableViaCarrierDataNetwork : NetworkReachability.NotReachable; break;
                 case "screen": PrintScreen(); continue;
                 case "quit": return 0;
                 default: Console.WriteLine("unknown action: " + words[0]); continue;

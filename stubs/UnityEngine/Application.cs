@@ -56,7 +56,7 @@ namespace UnityEngine
 
         public static NetworkReachability internetReachability
         {
-            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
+            get { return EngineHost.InternetReachability; }
         }
 
         public static void Quit()

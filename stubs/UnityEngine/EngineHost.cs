@@ -3,7 +3,7 @@
 // Start to new scripts, FixedUpdate (each fixedDeltaTime step), Update, resumes coroutines, fires Invoke timers, LateUpdate,
 // resumes WaitForEndOfFrame coroutines, then destroys what Destroy queued. Messages are found by
 // name; an exception in one is logged and the frame goes on. The host also says what the headset
-// user does: what they look at, taps, swipes and the back key.
+// user does: what they look at, taps, swipes and the back key, and what network the device has.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,6 +37,9 @@ namespace UnityEngine
 
         /// <summary>Set when the app calls Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
+
+        /// <summary>The device's network, as the host says (Application.internetReachability answers it).</summary>
+        public static NetworkReachability InternetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         /// <summary>Runs one frame of 1/30 s.</summary>
         public static void RunFrame()
@@ -108,6 +111,7 @@ namespace UnityEngine
             s_PendingWww.Clear();
             s_LookTarget = null;
             QuitRequested = false;
+            InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Time.Reset();
             EngineInput.Reset();
             Resources.Reset();

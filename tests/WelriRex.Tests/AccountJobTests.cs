@@ -1,7 +1,5 @@
-using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using YTapping;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -14,32 +12,6 @@ namespace WelriRex.Tests
     /// </summary>
     public class AccountJobTests : TestHost
     {
-        private static void Until(Func<bool> condition, float seconds = 10)
-        {
-            Assert.True(EngineHost.RunUntil(condition, seconds));
-        }
-
-        private static bool Shows(string name, string text)
-        {
-            return Object.FindObjectsOfType<Text>().Any(t => t.gameObject.activeInHierarchy && t.name == name && t.text == text);
-        }
-
-        private static void Click(Component target)
-        {
-            // Two taps within 0.3 s make a double tap.
-            EngineHost.RunSeconds(0.4f);
-            EngineHost.LookAt(target.gameObject);
-            EngineHost.RunFrame();
-            EngineHost.Tap();
-            EngineHost.RunFrames(2);
-        }
-
-        private static void StartApp()
-        {
-            StartScene.Load();
-            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
-        }
-
         private static UserProfilePanel Profile
         {
             get { return Object.FindObjectsOfType<UserProfilePanel>().First(); }
@@ -64,23 +36,23 @@ namespace WelriRex.Tests
         {
             Backend.Users.SetVip("10001", true);
             StartApp();
-            Click(Profile.BtnUser);
+            TapOn(Profile.BtnUser.gameObject);
             Until(() => WelriRexPage.IsTopPage<PageLogin>());
             LoginPanel login = Object.FindObjectsOfType<LoginPanel>().First();
-            Click(login.BtnLogin);
+            TapOn(login.BtnLogin.gameObject);
             Assert.True(Shows("txtMsg", "请输入用户名"));
 
             // Typed on the VR keyboard: the function key moves on to the password.
             foreach (char c in "viewer@example.com") YKeyManager.keyboard.OnKeyTap(c.ToString());
             YKeyManager.keyboard.OnKeyFunction();
             foreach (char c in "viewer-pass") YKeyManager.keyboard.OnKeyTap(c.ToString());
-            Click(login.BtnLogin);
+            TapOn(login.BtnLogin.gameObject);
             Until(() => WelriRexPage.IsTopPage<PageTabPano360>() && Shows("TxtUserName", "观众一号") && Profile.UserVipGrade.gameObject.activeSelf);
             Assert.False(Profile.UserVipDimands.gameObject.activeSelf);
 
-            Click(Profile.BtnUser);
+            TapOn(Profile.BtnUser.gameObject);
             Until(() => WelriRexPage.IsTopPage<PageLogout>());
-            Click(Object.FindObjectsOfType<LogoutPanel>().First().BtnOk);
+            TapOn(Object.FindObjectsOfType<LogoutPanel>().First().BtnOk.gameObject);
             Until(() => WelriRexPage.IsTopPage<PageTabPano360>() && Shows("TxtUserName", "游客"));
             Assert.False(Profile.UserVipGrade.gameObject.activeSelf);
             Assert.False(GalnetixUserManager.Instance.isLogin);
@@ -121,12 +93,12 @@ namespace WelriRex.Tests
             Assert.True(bgm.bgmSwitchOpen.activeInHierarchy);
 
             // Off: the music fades out over 2.5 s, and stays off.
-            Click(bgm.BtnBGMSwitchOpen);
+            TapOn(bgm.BtnBGMSwitchOpen.gameObject);
             Assert.True(bgm.bgmSwitchClose.activeInHierarchy);
             Until(() => !music.isPlaying, 3);
             Assert.Equal(2, PlayerPrefs.GetInt("SwitchState"));
 
-            Click(bgm.BtnBGMSwitchClose);
+            TapOn(bgm.BtnBGMSwitchClose.gameObject);
             Assert.True(music.isPlaying && bgm.bgmSwitchOpen.activeInHierarchy);
             Assert.Equal(1, PlayerPrefs.GetInt("SwitchState"));
         }

@@ -17,40 +17,9 @@ namespace WelriRex.Tests
             base.Dispose();
         }
 
-        private static void Until(System.Func<bool> condition, float seconds = 10)
-        {
-            Assert.True(EngineHost.RunUntil(condition, seconds));
-        }
-
-        private static bool Shows(string name, string text)
-        {
-            return Object.FindObjectsOfType<Text>().Any(t => t.gameObject.activeInHierarchy && t.name == name && t.text == text);
-        }
-
-        private static void TapOn(GameObject target)
-        {
-            // VRInput takes a release within 0.3 s of the last (or of time 0) for the second of a
-            // double tap, and the gaze is off for a while after a page change or a fade (VRBlock).
-            EngineHost.RunSeconds(0.35f);
-            Until(() => Object.FindObjectsOfType<VRStandardAssets.Utils.VREyeRaycaster>().All(r => r.enabled));
-            EngineHost.LookAt(target);
-            EngineHost.RunFrame();
-            EngineHost.Tap();
-            EngineHost.RunFrames(3);
-        }
-
-        private static void TapOn<T>(System.Func<T, bool> which) where T : Component
-        {
-            T found = null;
-            Until(() => (found = Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy && which(c))) != null);
-            TapOn(found.gameObject);
-        }
-
         private static void TapTab(string title)
         {
-            YKTabItem tab = null;
-            Until(() => (tab = Object.FindObjectsOfType<YKTabItem>().FirstOrDefault(t => t.gameObject.activeInHierarchy && t.txtTitle.text == title)) != null);
-            TapOn(tab.YKButton.gameObject);
+            TapOn<YKTabItem>(t => t.txtTitle.text == title, t => t.YKButton.gameObject);
         }
 
         private static void Launch(params string[] extras)
@@ -60,12 +29,6 @@ namespace WelriRex.Tests
                 intent.putExtra(extras[i], extras[i + 1]);
             Android.UnityPlayer.currentActivity.setIntent(intent);
             StartScene.Load();
-        }
-
-        private static bool Playing(string vid)
-        {
-            return WelriRexPage.IsTopPage<PagePlayVideo>() && LorsaNex.LorsaNexManager.CurrentPlayVideo != null
-                && LorsaNex.LorsaNexManager.CurrentPlayVideo.videoID == vid;
         }
 
         private static void OpenCinemaCategory(string name)

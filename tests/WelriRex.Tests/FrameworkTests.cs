@@ -10,27 +10,21 @@ namespace WelriRex.Tests
     /// </summary>
     public class FrameworkTests : TestHost
     {
-        private static void StartApp()
+        private static void EnterApp()
         {
             StartScene.Load();
-            Assert.True(EngineHost.RunUntil(() => WelriRexPage.IsTopPage<PageEnterApp>(), 10));
-        }
-
-        private static void Until(System.Func<bool> condition)
-        {
-            Assert.True(EngineHost.RunUntil(condition, 10));
+            Until(() => WelriRexPage.IsTopPage<PageEnterApp>());
         }
 
         private static bool Shown(string mediatorName)
         {
-            var view = (Component)((PureMVC.Patterns.Mediator)ApplicationFacade.Instance.RetrieveMediator(mediatorName)).ViewComponent;
-            return view.gameObject.activeInHierarchy;
+            return ViewOf<Component>(mediatorName).gameObject.activeInHierarchy;
         }
 
         [Fact]
         public void PageStack_ShowExchangeCloseAndBack()
         {
-            StartApp();
+            EnterApp();
             // The main tab replaces the entry page (exchange), so back on it quits the app.
             ApplicationFacade.Instance.SendNotification(GalnetixNote.SHOW_MAIN_TAB);
             Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
@@ -85,7 +79,7 @@ namespace WelriRex.Tests
         [Fact]
         public void Notifications_ReachTheirMediatorsUnderGalnetixNoteNames()
         {
-            StartApp();
+            EnterApp();
             var confirm = (ConfirmToastMediator)ApplicationFacade.Instance.RetrieveMediator("Mediator");
             Assert.False(confirm.isShown);
             ApplicationFacade.Instance.SendNotification(GalnetixNote.POP_CONFIRM_TOAST, new ConfirmToastMediatorMessageVO(null, null, "?"));

@@ -17,7 +17,6 @@ namespace WelriRex.Tests
     /// </summary>
     public class HttpDataTests : TestHost
     {
-        private const BindingFlags Statics = BindingFlags.NonPublic | BindingFlags.Static;
         private readonly List<INotification> m_Notes = new List<INotification>();
 
         public HttpDataTests()
@@ -51,11 +50,6 @@ namespace WelriRex.Tests
             ApplicationFacade.Instance.RegisterMediator(new Recorder(names, m_Notes));
         }
 
-        private static void Until(System.Func<bool> condition, float seconds = 10)
-        {
-            Assert.True(EngineHost.RunUntil(condition, seconds));
-        }
-
         private static T Proxy<T>(string name)
         {
             return (T)ApplicationFacade.Instance.RetrieveProxy(name);
@@ -64,11 +58,6 @@ namespace WelriRex.Tests
         private static string Ids(IEnumerable<ContentItemVO> items)
         {
             return string.Join(",", items.Select(i => i.videoID));
-        }
-
-        private static bool Shows(string text)
-        {
-            return Object.FindObjectsOfType<UnityEngine.UI.Text>().Any(t => t.gameObject.activeInHierarchy && t.text == text);
         }
 
         [Fact]
@@ -95,60 +84,6 @@ namespace WelriRex.Tests
             ApplicationFacade.Instance.SendNotification("INPUT_SLIDE_LEFT");
             Until(() => Ids(cards.Items) == "v1107,v1108,v1109,v1110,v1111,v1112");
             Assert.Equal(14, GalnetixDataManager.currentActiveCategory.TotalVideoCount);
-        }
-
-        [Fact]
-        public void CinemaListsItsCategoriesAndTheLibraryFiltersItsShows()
-        {
-            ApplicationFacade.Instance.SendNotification(GalnetixNote.SHOW_MAIN_TAB);
-            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
-            WelriRexPage.ExchangePage<PageTabCinema>(null);
-            GiantScreenCatProxy cinema = Proxy<GiantScreenCatProxy>("GiantScreenCatProxy");
-            Until(() => cinema.Items.Count > 0);
-            Assert.Equal(new[] { "电影", "纪录片" }, cinema.Items.Select(c => c.name));
-
-            // The "all movies" entry of the first category opens its library: five conditions, each
-            // starting at its first option; the first page holds ten shows, the most watched first.
-            WelriRexPage.ShowPage<PageMovieLibrary>();
-            ApplicationFacade.Instance.SendNotification("GET_MOVIELIBRARY_INFO", cinema.Items[0]);
-            MovieLibraryCatProxy conditions = Proxy<MovieLibraryCatProxy>("MovieLibraryCatProxy");
-            MovieLibraryProxy shows = Proxy<MovieLibraryProxy>("MovieLibraryProxy");
-            Until(() => conditions.Items.Count > 0);
-            Assert.Equal(new[] { "地区", "类型", "年代", "付费", "排序" }, conditions.Items.Select(c => c.name));
-            MovieLibrarySelectProxy.Instance.SetCurrentSelectopionsInit(conditions.Items);
-            ApplicationFacade.Instance.SendNotification("LOAD_CATE_MOVIELIBRARY_LIST");
-            Until(() => shows.Items.Count > 0);
-            Assert.Equal(10, shows.Items.Count);
-            Assert.Equal("m2012", shows.Items[0].videoID);
-
-            // Choosing an area filters the shows.
-            MovieLibrarySelectProxy.Instance.UpdateCurrentSelectopions(0, conditions.Items[0].options[1][1]);
-            ApplicationFacade.Instance.SendNotification("LOAD_CATE_MOVIELIBRARY_LIST");
-            Until(() => shows.Items.Count == 4);
-            Assert.Equal("m2010,m2007,m2004,m2001", Ids(shows.Items));
-            Assert.Equal(4, MovieLibrarySelectProxy.Instance.TotalVideoCount);
-        }
-
-        [Fact]
-        public void HistoryListsWhatWasWatchedAndClears()
-        {
-            // Episode 2 of a series watched for 30 s (as the player reports it).
-            HistoryUploadVO watched = new HistoryUploadVO { boxId = "401", boxType = 6, seq = 2, objType = 1, objId = "v1202", seconds = 30, percent = 0.05 };
-            bool reported = false;
-            HttpAPIManager.ReportPlayLogPlayVideo(watched, msg => reported = true);
-            Until(() => reported);
-
-            WelriRexPage.ShowPage<PageHistoryVideo>();
-            SubHistoryListProxy history = Proxy<SubHistoryListProxy>("SubHistoryListProxy");
-            Until(() => history.Items.Count == 1);
-            Assert.Equal("401", history.Items[0].videoID);
-            Assert.Equal(2, history.Items[0].history.seq);
-
-            // Clearing empties the backend's list: the reload shows nothing.
-            ApplicationFacade.Instance.SendNotification(GalnetixNote.HIDE_HISTORY_CARD_LIST);
-            EngineHost.RunFrames(2);
-            ((LocalHistoryListMediator)ApplicationFacade.Instance.RetrieveMediator("LocalHistoryListMediator")).RefreshHistory();
-            Until(() => history.Items.Count == 0);
         }
 
         [Fact]
@@ -182,7 +117,7 @@ namespace WelriRex.Tests
 
             panel.OnLoginClick("viewer@example.com", "wrong", null, null);
             Until(() => captchaKey.GetValue(panel) != null);
-            Assert.True(Shows("账号或密码错误"));
+            Assert.True(Shows("txtMsg", "账号或密码错误"));
             Assert.False(GalnetixUserManager.Instance.isLogin);
 
             string key = (string)captchaKey.GetValue(panel);

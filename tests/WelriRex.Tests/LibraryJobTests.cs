@@ -24,52 +24,25 @@ namespace WelriRex.Tests
             Until(() => Shows("PageNow", "1"));
         }
 
-        private static void Until(Func<bool> condition, float seconds = 10)
-        {
-            Assert.True(EngineHost.RunUntil(condition, seconds));
-        }
-
-        private static bool Shows(string name, string text)
-        {
-            return Object.FindObjectsOfType<Text>().Any(t => t.gameObject.activeInHierarchy && t.name == name && t.text == text);
-        }
-
         private static string[] Shown(string name)
         {
             return Object.FindObjectsOfType<Text>().Where(t => t.gameObject.activeInHierarchy && t.name == name && t.text != "").Select(t => t.text).ToArray();
         }
 
-        private static void Click(Component target)
-        {
-            // Two taps within 0.3 s make a double tap.
-            EngineHost.RunSeconds(0.4f);
-            EngineHost.LookAt(target.gameObject);
-            EngineHost.RunFrame();
-            EngineHost.Tap();
-            EngineHost.RunFrames(2);
-        }
-
         private static void OpenFromBar(Func<LocalAndHistoryPanel, VRInteractiveItem> button)
         {
-            Click(button(Object.FindObjectsOfType<LocalAndHistoryPanel>().First(b => b.gameObject.activeInHierarchy)));
+            TapOn(button(Object.FindObjectsOfType<LocalAndHistoryPanel>().First(b => b.gameObject.activeInHierarchy)).gameObject);
         }
 
         private static T Card<T>(Func<ContentItemVO, bool> which) where T : BaseCardItem
         {
-            T card = null;
-            Until(() => (card = Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy && c.cardData != null && which(c.cardData))) != null);
-            return card;
-        }
-
-        private static bool Playing(string vid)
-        {
-            return LorsaNexManager.PLAYING && LorsaNexManager.CurrentPlayVideo != null && LorsaNexManager.CurrentPlayVideo.videoID == vid;
+            return Find<T>(c => c.cardData != null && which(c.cardData));
         }
 
         [Fact]
         public void WatchedVideoIsInTheHistoryAndResumesWhereTheUserLeft()
         {
-            Click(Card<YKCardItem>(c => c.videoID == "v1002"));
+            TapOn(Card<YKCardItem>(c => c.videoID == "v1002").gameObject);
             Until(() => Playing("v1002"));
             EngineHost.RunSeconds(30);
             EngineHost.Back();
@@ -78,7 +51,7 @@ namespace WelriRex.Tests
 
             OpenFromBar(b => b.BtnHistory);
             Until(() => Shows("txtTitle", "历史记录") && Shows("title_right", "海上落日"));
-            Click(Card<SubHistoryItem>(c => c.videoID == "v1002"));
+            TapOn(Card<SubHistoryItem>(c => c.videoID == "v1002").gameObject);
             Until(() => Playing("v1002"));
             Assert.InRange(LorsaNexManager.movieCtrl.GetSeekPosition() / 1000, 28, 31);
         }
@@ -98,11 +71,11 @@ namespace WelriRex.Tests
             // The first watched is the oldest: alone on page 2.
             Until(() => Shown("title_right").SequenceEqual(new[] { "高空跳伞" }));
 
-            Click(Object.FindObjectsOfType<SubLocalHistoryPanel>().First(p => p.gameObject.activeInHierarchy).BtnHistoryClean);
+            TapOn(Object.FindObjectsOfType<SubLocalHistoryPanel>().First(p => p.gameObject.activeInHierarchy).BtnHistoryClean.gameObject);
             TwoConfirmationPanel confirm = null;
             Until(() => (confirm = Object.FindObjectsOfType<TwoConfirmationPanel>().FirstOrDefault(p => p.gameObject.activeInHierarchy)) != null);
             Assert.True(Shows("Text", "是否清空历史记录"));
-            Click(confirm.BtnConfirmDelete);
+            TapOn(confirm.BtnConfirmDelete.gameObject);
             Until(() => Shown("title_right").Length == 0 && EmpityPanel.Instance.isActiveAndEnabled);
 
             // Reopened, the backend's history is empty too.
@@ -132,7 +105,7 @@ namespace WelriRex.Tests
             // The oldest file is alone on page 2.
             EngineHost.Swipe("left");
             Until(() => Shown("title_right").SequenceEqual(new[] { "clip1" }));
-            Click(Card<SubHistoryItem>(c => c.isLocalVideo));
+            TapOn(Card<SubHistoryItem>(c => c.isLocalVideo).gameObject);
             Until(() => LorsaNexManager.PLAYING);
             Assert.Equal("file://" + Path.Combine(folder, "clip1.mp4"), LorsaNexManager.movieCtrl.m_strFileName);
         }
@@ -147,14 +120,14 @@ namespace WelriRex.Tests
             Assert.DoesNotContain("攀岩", Shown("videoTitle"));
 
             // A hot word is searched as text; its results page names it, and it heads the saved terms.
-            Click(Object.FindObjectsOfType<SearchHotItem>().First(h => h.gameObject.activeInHierarchy && h.videoTitle.text == "极光之夜"));
+            TapOn(Object.FindObjectsOfType<SearchHotItem>().First(h => h.gameObject.activeInHierarchy && h.videoTitle.text == "极光之夜").gameObject);
             Until(() => WelriRexPage.IsTopPage<PageSearchResult>() && Shows("SearchResultTitle", "极光之夜") && Shows("YKTitleText", "极光之夜"));
             EngineHost.Back();
             Until(() => WelriRexPage.IsTopPage<PageSearch>());
             Assert.Equal("极光之夜|h|极光", PlayerPrefs.GetString("searchHistory"));
 
             // The clear button empties them.
-            Click(Object.FindObjectsOfType<SearchPanel>().First().BtnClearHis);
+            TapOn(Object.FindObjectsOfType<SearchPanel>().First().BtnClearHis.gameObject);
             Assert.True(Object.FindObjectsOfType<SearchPanel>().First().noHistory.activeInHierarchy);
             Assert.False(PlayerPrefs.HasKey("searchHistory"));
         }
@@ -165,7 +138,7 @@ namespace WelriRex.Tests
             PlayerPrefs.SetString("searchHistory", "h");
             OpenFromBar(b => b.BtnSearch);
             // A saved term in letters is searched by pinyin: 13 titles, 10 a page.
-            Click(Row("h"));
+            TapOn(Row("h").gameObject);
             Until(() => Shows("SearchNoResultText", "为您搜索到以下结果") && Shown("YKTitleText").Length == 10 && Shows("hoverEndPageText", "2"));
 
             EngineHost.Swipe("left");
@@ -173,15 +146,13 @@ namespace WelriRex.Tests
             EngineHost.Swipe("right");
             Until(() => Shows("hoverCurrentPageText", "1") && Shown("YKTitleText").Length == 10);
 
-            Click(Object.FindObjectsOfType<YKSearchResultItem>().First(c => c.gameObject.activeInHierarchy && c.cardData != null && c.cardData.videoID == "v1002"));
+            TapOn(Object.FindObjectsOfType<YKSearchResultItem>().First(c => c.gameObject.activeInHierarchy && c.cardData != null && c.cardData.videoID == "v1002").gameObject);
             Until(() => Playing("v1002"));
         }
 
         private static SearchHistoryItem Row(string term)
         {
-            SearchHistoryItem row = null;
-            Until(() => (row = Object.FindObjectsOfType<SearchHistoryItem>().FirstOrDefault(h => h.gameObject.activeInHierarchy && h.videoTitle.text == term)) != null);
-            return row;
+            return Find<SearchHistoryItem>(h => h.videoTitle.text == term);
         }
     }
 }

@@ -15,41 +15,21 @@ namespace WelriRex.Tests
     /// </summary>
     public class LiveJobTests : TestHost
     {
-        private static void Until(Func<bool> condition, float seconds = 10)
-        {
-            Assert.True(EngineHost.RunUntil(condition, seconds));
-        }
-
-        private static bool Shows(string name, string text)
-        {
-            return UnityEngine.Object.FindObjectsOfType<Text>().Any(t => t.gameObject.activeInHierarchy && t.name == name && t.text == text);
-        }
-
-        private static void LookAndTap(GameObject target)
-        {
-            EngineHost.LookAt(target);
-            EngineHost.RunFrame();
-            EngineHost.Tap();
-        }
-
         private static YKLiveCardItem Card(string name)
         {
-            return UnityEngine.Object.FindObjectsOfType<YKLiveCardItem>().FirstOrDefault(c => c.gameObject.activeInHierarchy && c.cardData != null && c.cardData.name == name);
+            return Find<YKLiveCardItem>(c => c.cardData != null && c.cardData.name == name);
         }
 
-        private static bool Playing(string url)
+        private static bool Streaming(string url)
         {
             return LorsaNexManager.PLAYING && LorsaNexManager.movieCtrl.m_strFileName == url;
         }
 
         private static void OpenLiveTab()
         {
-            StartScene.Load();
-            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
-            // Past the double-click window of the start.
-            EngineHost.RunSeconds(1);
-            LookAndTap(UnityEngine.Object.FindObjectOfType<TabPanel>().itemLive.YKButton.gameObject);
-            Until(() => Card("星空观测") != null);
+            StartApp();
+            TapOn(UnityEngine.Object.FindObjectOfType<TabPanel>().itemLive.YKButton.gameObject);
+            Card("星空观测");
         }
 
         [Fact]
@@ -73,8 +53,7 @@ namespace WelriRex.Tests
         public void PreviewPage_PosterCountDownAndClipsThenAClipPlaysAndItsBackButtonReturns()
         {
             OpenLiveTab();
-            Until(() => Card("星空观测") != null);
-            LookAndTap(Card("星空观测").gameObject);
+            TapOn(Card("星空观测").gameObject);
             Until(() => WelriRexPage.IsTopPage<PageLivePreview>());
             // Begins in 25 h; the clips come from its previewRecommend list (category 102).
             Until(() => Shows("videoTitle", "高空跳伞"));
@@ -82,7 +61,7 @@ namespace WelriRex.Tests
 
             // The card's tap holds input for 3 s.
             EngineHost.RunSeconds(3);
-            LookAndTap(UnityEngine.Object.FindObjectsOfType<LivePreviewWonderfulClipsItem>().First(c => c.gameObject.activeInHierarchy && c.videoTitle.text == "高空跳伞").gameObject);
+            TapOn<LivePreviewWonderfulClipsItem>(c => c.videoTitle.text == "高空跳伞");
             Until(() => LorsaNexManager.PLAYING && LorsaNexManager.CurrentPlayVideo.videoID == "v1101");
             Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
 
@@ -91,27 +70,19 @@ namespace WelriRex.Tests
             EngineHost.Tap();
             Until(() => Shows("previewTitle", "星空观测"));
             WonderfulClipsCountDownPanel countDown = UnityEngine.Object.FindObjectOfType<WonderfulClipsCountDownPanel>();
-            LookAndTap(countDown.BtnPreviewBack.gameObject);
+            TapOn(countDown.BtnPreviewBack.gameObject);
             Until(() => WelriRexPage.IsTopPage<PageLivePreview>());
             Until(() => Shows("titleLabel", "星空观测"));
-        }
-    
-        private static void ShowPage<T>(ContentItemVO show) where T : WelriRexPage, new()
-        {
-            WelriRexIntent intent = new WelriRexIntent();
-            intent.PutData("data", show);
-            WelriRexPage.ShowPage<T>(intent);
         }
 
         [Fact]
         public void PreviewPage_WhenTheCountDownEndsAndTheShowHasBegunPlaysItsStream()
         {
-            StartScene.Load();
-            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+            StartApp();
             // A card loaded just before its show began (the backend has 5001 on air).
             ShowPage<PageLivePreview>(new ContentItemVO { type = 3, data = new ContentData { id = "5001", name = "跨年晚会直播", liveStatus = 0, beginTime = DateTime.Now.AddSeconds(2).ToString("yyyy-MM-dd HH:mm:ss") } });
             Until(() => Shows("titleLabel", "跨年晚会直播"));
-            Until(() => Playing(BaseUrl + "/media/live/5001.m3u8"));
+            Until(() => Streaming(BaseUrl + "/media/live/5001.m3u8"));
             Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
         }
 
@@ -120,10 +91,9 @@ namespace WelriRex.Tests
         {
             OpenLiveTab();
             EngineHost.Swipe("left");
-            Until(() => Card("马拉松") != null);
-            LookAndTap(Card("马拉松").gameObject);
+            TapOn(Card("马拉松").gameObject);
             // The replay's tidbits list (category 105) begins with v1004.
-            Until(() => Playing(BaseUrl + "/media/video/v1004/mp4hd3.m3u8"));
+            Until(() => Streaming(BaseUrl + "/media/video/v1004/mp4hd3.m3u8"));
             Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
 
             // The strip's first showing starts it, and its Start hides it: the next tap shows it.
@@ -138,15 +108,14 @@ namespace WelriRex.Tests
             Assert.Equal(5, strip.Length);
 
             EngineHost.RunSeconds(1);
-            LookAndTap(strip.First(i => i.txtIndex.text == "热带雨林").gameObject);
-            Until(() => Playing(BaseUrl + "/media/video/v1005/mp4hd3.m3u8"));
+            TapOn(strip.First(i => i.txtIndex.text == "热带雨林").gameObject);
+            Until(() => Streaming(BaseUrl + "/media/video/v1005/mp4hd3.m3u8"));
         }
 
         [Fact]
         public void LiveShowThatEndsWhileWatchedSwitchesToItsReplay()
         {
-            StartScene.Load();
-            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+            StartApp();
             // A show on air when its card was loaded, over by now (the backend has 5005 as a replay).
             ContentItemVO show = new ContentItemVO { type = 3, data = new ContentData { id = "5005", name = "马拉松", liveStatus = 1, beginTime = "2020-01-01 20:00:00" } };
             PagePlayVideo.entryContentItemVO = show;
@@ -159,8 +128,7 @@ namespace WelriRex.Tests
         [Fact]
         public void WaitingRoom_ShowsTheArtistAndTheBackendsCountDownThenBackLeaves()
         {
-            StartScene.Load();
-            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+            StartApp();
             // As CardListMediator.EnterLiveHouse does with the live-house card.
             WelriRexPage.ShowPage<PageWaitingRoom>();
             ApplicationFacade.Instance.SendNotification("START_PLAY_LIVEHOUSE", new ContentItemVO { type = 8, data = new ContentData { id = "6001", name = "屋顶音乐会", intro = "乐队现场", countDown = 30 } });

@@ -13,18 +13,9 @@ namespace WelriRex.Tests
     /// </summary>
     public class PlatformJobTests : TestHost
     {
-        private static void Until(System.Func<bool> condition, float seconds = 10)
-        {
-            Assert.True(EngineHost.RunUntil(condition, seconds));
-        }
-
         private static void TapCard(string vid)
         {
-            YKCardItem card = null;
-            Until(() => (card = Object.FindObjectsOfType<YKCardItem>().FirstOrDefault(c => c.gameObject.activeInHierarchy && c.cardData != null && c.cardData.videoID == vid)) != null);
-            EngineHost.LookAt(card.gameObject);
-            EngineHost.RunFrame();
-            EngineHost.Tap();
+            TapOn<YKCardItem>(c => c.cardData != null && c.cardData.videoID == vid);
             Until(() => LorsaNexManager.PLAYING);
         }
 
@@ -39,8 +30,7 @@ namespace WelriRex.Tests
         public void LeavingAVideoReportsWhereTheUserLeftAndItsCategory()
         {
             Umeng.Analytics.Sent.Clear();
-            StartScene.Load();
-            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+            StartApp();
             TapCard("v1001");
             EngineHost.RunSeconds(20);
             EngineHost.Back();

@@ -1,10 +1,6 @@
-using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 using LorsaNex;
 using UnityEngine;
-using VRStandardAssets.Utils;
 using Xunit;
 
 namespace WelriRex.Tests
@@ -16,29 +12,14 @@ namespace WelriRex.Tests
     /// </summary>
     public class PlaybackTests : TestHost
     {
-        private const BindingFlags Statics = BindingFlags.NonPublic | BindingFlags.Static;
-
         public PlaybackTests()
         {
-            StartScene.Load();
-            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
-        }
-
-        private static void Until(System.Func<bool> condition, float seconds = 10)
-        {
-            Assert.True(EngineHost.RunUntil(condition, seconds));
+            StartApp();
         }
 
         private static GalnetixMovieCtrl Decoder
         {
             get { return LorsaNexManager.movieCtrl; }
-        }
-
-        private static bool Playing(string vid)
-        {
-            // PLAYING: the first frame is on the screen.
-            return LorsaNexManager.PLAYING && Decoder.GetCurrentState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING
-                && LorsaNexManager.CurrentPlayVideo != null && LorsaNexManager.CurrentPlayVideo.videoID == vid;
         }
 
         private string StreamOf(string vid)
@@ -49,26 +30,14 @@ namespace WelriRex.Tests
 
         private static void Play(string vid, int paid, double duration)
         {
-            ContentItemVO item = new ContentItemVO { type = 11, data = new ContentData { id = vid, name = vid, paid = paid, duration = duration } };
-            WelriRexIntent intent = new WelriRexIntent();
-            intent.PutData("data", item);
-            WelriRexPage.ShowPage<PagePlayVideo>(intent);
-        }
-
-        private static VideoControlPanelMediator ControlPanel
-        {
-            get { return (VideoControlPanelMediator)ApplicationFacade.Instance.RetrieveMediator("VideoControlPanelMediator"); }
+            ShowPage<PagePlayVideo>(new ContentItemVO { type = 11, data = new ContentData { id = vid, name = vid, paid = paid, duration = duration } });
         }
 
         [Fact]
         public void CardPlaysTheStreamTheBackendGives()
         {
             // The user looks at the home page's card of v1001 and taps.
-            YKCardItem card = null;
-            Until(() => (card = Object.FindObjectsOfType<YKCardItem>().FirstOrDefault(c => c.gameObject.activeInHierarchy && c.cardData != null && c.cardData.videoID == "v1001")) != null);
-            EngineHost.LookAt(card.gameObject);
-            EngineHost.RunFrame();
-            EngineHost.Tap();
+            TapOn<YKCardItem>(c => c.cardData != null && c.cardData.videoID == "v1001");
             Until(() => Playing("v1001"));
 
             Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
@@ -82,7 +51,7 @@ namespace WelriRex.Tests
             Until(() => Playing("v1001"));
 
             ControlPanel.Seek(0.99f, Decoder.GetDuration() / 1000);
-            ResumePlayPanel panel = (ResumePlayPanel)((PureMVC.Patterns.Mediator)ApplicationFacade.Instance.RetrieveMediator("ResumePlayMediator")).ViewComponent;
+            ResumePlayPanel panel = ViewOf<ResumePlayPanel>("ResumePlayMediator");
             Until(() => panel.gameObject.activeInHierarchy);
             Assert.Equal("海上落日", panel.playNextLabel.text);
 
@@ -115,9 +84,7 @@ namespace WelriRex.Tests
             // A live-house show on air whose stream address the decoder can't open.
             ContentItemVO show = new ContentItemVO { type = 8, data = new ContentData { id = "6009", name = "6009", status = 1 } };
             show.data.streams = new List<LiveStream> { new LiveStream { address = "" } };
-            WelriRexIntent intent = new WelriRexIntent();
-            intent.PutData("data", show);
-            WelriRexPage.ShowPage<PagePlayVideo>(intent);
+            ShowPage<PagePlayVideo>(show);
 
             GalnetixToast toast = null;
             Until(() => (toast = Object.FindObjectOfType<GalnetixToast>()) != null && toast.txtMsg.text == "播放失败，暂时不支持此格式");

@@ -1,15 +1,13 @@
 using System.Linq;
 using LorsaNex;
 using UnityEngine;
-using UnityEngine.UI;
 using WelriRex;
 using Xunit;
 
 namespace WelriRex.Tests
 {
     /// <summary>
-    /// The player as the program joins it, driven by look and tap from the start: resume where the
-    /// user left (J12), the controls (J13), the playlist panel (J14), recommendations (J15), the
+    /// The player as the program joins it, driven by look and tap from the start: the controls (J13), the playlist panel (J14), recommendations (J15), the
     /// resume panel's replay and cancel (J17), the trial's VIP login (J18), the view lock (J19) and
     /// a local file's format switch (J20).
     /// </summary>
@@ -17,40 +15,7 @@ namespace WelriRex.Tests
     {
         public PlayerJobTests()
         {
-            StartScene.Load();
-            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
-        }
-
-        private static void Until(System.Func<bool> condition, float seconds = 10)
-        {
-            Assert.True(EngineHost.RunUntil(condition, seconds));
-        }
-
-        private static bool Playing(string vid)
-        {
-            return LorsaNexManager.PLAYING && LorsaNexManager.movieCtrl.GetCurrentState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING
-                && LorsaNexManager.CurrentPlayVideo != null && LorsaNexManager.CurrentPlayVideo.videoID == vid;
-        }
-
-        private static bool Shows(string name, string text)
-        {
-            return Object.FindObjectsOfType<Text>().Any(t => t.gameObject.activeInHierarchy && t.name == name && t.text == text);
-        }
-
-        // A tap counts as a double tap within 0.3 s of the last one, so the gaze rests first.
-        private static void TapOn(GameObject target)
-        {
-            EngineHost.LookAt(target);
-            EngineHost.RunSeconds(0.5f);
-            EngineHost.Tap();
-            EngineHost.RunFrames(3);
-        }
-
-        private static void TapOn<T>(System.Func<T, bool> which, System.Func<T, GameObject> part = null) where T : Component
-        {
-            T found = null;
-            Until(() => (found = Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy && which(c))) != null);
-            TapOn(part == null ? found.gameObject : part(found));
+            StartApp();
         }
 
         // A card click blocks the gaze for 3 s; then the user taps on nothing to bring up the controls.
@@ -67,33 +32,9 @@ namespace WelriRex.Tests
             Assert.True(Controls.gameObject.activeInHierarchy);
         }
 
-        private static T ViewOf<T>(string mediator)
-        {
-            return (T)((PureMVC.Patterns.Mediator)ApplicationFacade.Instance.RetrieveMediator(mediator)).ViewComponent;
-        }
-
         private static VideoControlPlayPanel Controls
         {
             get { return ViewOf<VideoControlPlayPanel>("VideoControlPanelMediator"); }
-        }
-
-        private static VideoControlPanelMediator ControlPanel
-        {
-            get { return (VideoControlPanelMediator)ApplicationFacade.Instance.RetrieveMediator("VideoControlPanelMediator"); }
-        }
-
-        [Fact]
-        public void ReopenedVideoResumesWhereTheUserLeft()
-        {
-            PlayCard("v1002");
-            ControlPanel.Seek(0.5f, 150);
-            ShowControls();
-            TapOn(Controls.btnExit.gameObject);
-            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
-            EngineHost.RunSeconds(3);
-
-            PlayCard("v1002");
-            Assert.InRange(LorsaNexManager.movieCtrl.GetSeekPosition() / 1000, 75, 82);
         }
 
         [Fact]
@@ -211,9 +152,7 @@ namespace WelriRex.Tests
             ContentItemVO file = new ContentItemVO { data = new ContentData { id = "trip", name = "trip.mp4", duration = 90, dimensionType = 1, transcodingType = 3 } };
             file.data.localVideoInfo = new LocalVideoInfo { videoName = "trip.mp4", videoPath = path, videoDuration = 90000 };
             GalnetixDataManager.SetUseLocalCategory();
-            WelriRexIntent intent = new WelriRexIntent();
-            intent.PutData("data", file);
-            WelriRexPage.ShowPage<PagePlayVideo>(intent);
+            ShowPage<PagePlayVideo>(file);
             Until(() => Playing("trip"));
             Assert.Equal("file://" + path, LorsaNexManager.movieCtrl.m_strFileName);
 

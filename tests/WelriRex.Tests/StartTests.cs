@@ -1,6 +1,3 @@
-using System.Linq;
-using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace WelriRex.Tests
@@ -12,17 +9,6 @@ namespace WelriRex.Tests
     /// </summary>
     public class StartTests : TestHost
     {
-        private static void Until(System.Func<bool> condition, float seconds = 10)
-        {
-            Assert.True(EngineHost.RunUntil(condition, seconds));
-        }
-
-        // What the user sees: the text of each active Text, by the name of its object.
-        private static bool Shows(string name, string text)
-        {
-            return Object.FindObjectsOfType<Text>().Any(t => t.gameObject.activeInHierarchy && t.name == name && t.text == text);
-        }
-
         [Fact]
         public void Start_EnterAppThenDefaultTabWithCategoriesAndFirstCardPage()
         {

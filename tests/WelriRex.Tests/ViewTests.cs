@@ -40,14 +40,6 @@ namespace WelriRex.Tests
             return GameObject.Instantiate(Resources.Load("UI/LivePreviewPanel") as GameObject) as GameObject;
         }
 
-        private static void LookAndTap(GameObject target)
-        {
-            EngineHost.LookAt(target);
-            EngineHost.RunFrame();
-            EngineHost.Tap();
-            EngineHost.RunSeconds(0.5f);
-        }
-
         private static ContentItemVO Show(string name, string intro)
         {
             return new ContentItemVO { data = new ContentData { name = name, intro = intro, place = "Hall 1", beginTime = "2030-01-01 20:00:00" } };
@@ -70,7 +62,7 @@ namespace WelriRex.Tests
 
             // On the last page the next arrow is still there, and wraps around.
             Assert.True(panel.nextButton.gameObject.activeInHierarchy);
-            LookAndTap(panel.nextButton.gameObject);
+            TapOn(panel.nextButton.gameObject);
             Assert.Equal(1, proxy.CurrentPage);
             Assert.Equal(new[] { "clip 0", "clip 1" }, new[] { proxy.Items[0].videoTitle, proxy.Items[1].videoTitle });
 
@@ -78,7 +70,7 @@ namespace WelriRex.Tests
             // the panel on the refresh: no live preview page is on top here.)
             panel.ShowView();
             panel.UpdateScrollbarByPageNum(1, proxy.VideoWonderfulClipsPageCount);
-            LookAndTap(panel.previousButton.gameObject);
+            TapOn(panel.previousButton.gameObject);
             Assert.Equal(3, proxy.CurrentPage);
         }
 
