@@ -14,12 +14,10 @@ namespace YKActionType
             LoadingBlue,
         }
 
-        private LoadingType loadingType;
         private VRInteractiveItem item;
 
         public void SetLoadingType(LoadingType type)
         {
-            loadingType = type;
         }
 
         void Awake()

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// The panel queue: when used, it loads the panel prefabs one loader after another and builds

@@ -70,7 +70,7 @@ namespace Backend
                     return Ok(null);
                 case "/v1/pro/his/watch": return Watch(p);
                 case "/playlog/playVideo":
-                    history.Add(UserOf(p), new HistoryStore.Record { ObjId = Get(p, "videoID"), ObjType = 1, Seconds = Int(p, "seconds", 0), Percent = Double(p, "percent") });
+                    history.Add(UserOf(p), new HistoryStore.Record { ObjId = Get(p, "videoID"), Seconds = Int(p, "seconds", 0), Percent = Double(p, "percent") });
                     return Ok(null);
                 case "/playlog/findLastQuit": return Ok(new JsonObject { ["lastQuit"] = history.LastQuit(UserOf(p), Get(p, "videoID")) });
                 case "/playlog/exposedVideo":
@@ -307,7 +307,7 @@ namespace Backend
             }
             history.Add(UserOf(p), new HistoryStore.Record
             {
-                ObjId = obj, ObjType = Int(p, "objType", 1), BoxId = Get(p, "boxId"), BoxType = Int(p, "boxType", 0),
+                ObjId = obj, BoxId = Get(p, "boxId"), BoxType = Int(p, "boxType", 0),
                 Seq = Int(p, "seq", 0), Seconds = Int(p, "seconds", 0), Percent = Double(p, "percent")
             });
             return Ok(null);

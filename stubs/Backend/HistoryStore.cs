@@ -9,7 +9,6 @@ namespace Backend
         public class Record
         {
             public string ObjId;
-            public int ObjType;
             public string BoxId;
             public int BoxType;
             public int Seq;

@@ -6,8 +6,6 @@ public class SteamVR_TrackedObject : MonoBehaviour
 {
     public enum EIndex
     {
-        None = -1,
-        Hmd
     }
 
     public EIndex index;

@@ -15,10 +15,5 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> m_Calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { m_Calls.Add(call); }
-
-        public void Invoke()
-        {
-            foreach (UnityAction call in m_Calls.ToArray()) call();
-        }
     }
 }

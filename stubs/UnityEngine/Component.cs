@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine's UnityEngine.Component: a part of a GameObject; its lookups go to
 // the GameObject it is on.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -16,17 +14,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return m_GameObject != null ? m_GameObject.m_Transform : null; }
-        }
-
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_GameObject.GetComponent(type);
         }
 
         public Component GetComponent(string type)

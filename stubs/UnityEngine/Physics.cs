@@ -13,11 +13,6 @@ namespace UnityEngine
             return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
         }
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
-        }
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = new RaycastHit();
@@ -36,7 +31,7 @@ namespace UnityEngine
             if (collider == null)
                 return false;
             Vector3 point = target.transform.position;
-            hitInfo = new RaycastHit(collider, point, Vector3.Distance(ray.origin, point));
+            hitInfo = new RaycastHit(collider, point);
             return true;
         }
     }

@@ -5,11 +5,10 @@ namespace UnityEngine
     {
         private Collider m_Collider;
 
-        internal RaycastHit(Collider collider, Vector3 point, float distance)
+        internal RaycastHit(Collider collider, Vector3 point)
         {
             m_Collider = collider;
             this.point = point;
-            this.distance = distance;
         }
 
         public Collider collider
@@ -23,8 +22,6 @@ namespace UnityEngine
         }
 
         public Vector3 point { get; set; }
-
-        public float distance { get; set; }
 
         // The middle of the surface the user looks at.
         public Vector2 textureCoord

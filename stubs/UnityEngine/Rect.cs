@@ -3,14 +3,12 @@ namespace UnityEngine
 {
     public struct Rect
     {
-        private float m_XMin;
-        private float m_YMin;
         private float m_Width;
         private float m_Height;
 
         public Rect(float x, float y, float width, float height)
         {
-            m_XMin = x; m_YMin = y; m_Width = width; m_Height = height;
+            m_Width = width; m_Height = height;
         }
 
         public float width { get { return m_Width; } set { m_Width = value; } }

@@ -14,8 +14,7 @@ namespace UnityEngine
 
         public enum Axis
         {
-            Horizontal = 0,
-            Vertical = 1
+            Horizontal = 0
         }
 
         public Vector2 sizeDelta

@@ -4,25 +4,13 @@ namespace UnityEngine
 {
     public enum RenderTextureFormat
     {
-        ARGB32 = 0,
-        Depth = 1,
-        ARGBHalf = 2,
-        Shadowmap = 3,
-        RGB565 = 4,
-        ARGB4444 = 5,
-        ARGB1555 = 6,
         Default = 7,
-        ARGB2101010 = 8,
         DefaultHDR = 9
     }
 
     public class RenderTexture : Texture
     {
         private bool m_Created;
-
-        public RenderTexture() : this(256, 256, 24, RenderTextureFormat.Default)
-        {
-        }
 
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {

@@ -14,11 +14,6 @@ namespace UnityEngine
             m_Bytes = bytes;
         }
 
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
-        }
-
         public string text
         {
             get

@@ -7,10 +7,6 @@ namespace UnityEngine
         private static Texture2D s_Black;
         private Color[] m_Pixels;
 
-        public Texture2D() : this(4, 4)
-        {
-        }
-
         public Texture2D(int width, int height)
         {
             this.width = width;
