@@ -1350,9 +1350,7 @@ namespace LorsaNex
             retry++;
             if (retry < 5)
             {
-                // The retry calls the live status request with the live callbacks, not
-                // GetLiveHouseStatus.
-                HttpAPIManager.GetLiveStatus(m_video.videoID, m_video.liveStatus.ToString(), liveseconds.ToString(), DealLiveStatus, LiveStatusRequestError);
+                HttpAPIManager.GetLiveHouseStatus(m_video.videoID, m_video.liveHouseStatus.ToString(), LiveHouseStatusOk, LiveHouseStatusError);
             }
             else
             {
