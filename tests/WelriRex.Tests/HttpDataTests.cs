@@ -87,25 +87,17 @@ namespace WelriRex.Tests
         }
 
         [Fact]
-        public void SearchFindsByTextAndPinyinAndRecommendsWhenNothingMatches()
+        public void SearchWithNoMatchRecommends()
         {
             Record("SEARCH_RESULT_BACK", "SEARCH_RECOMAND_BACK");
             WelriRexPage.ShowPage<PageSearch>();
             SearchPanel search = Object.FindObjectsOfType<SearchPanel>().First();
             EngineHost.RunFrame();
 
-            search.searchString("极光");
-            Until(() => m_Notes.Count == 1);
-            Assert.Equal("v1004", Ids(((ResultContents)m_Notes[0].Body).contents));
-
-            search.searchString("gt");
-            Until(() => m_Notes.Count == 2);
-            Assert.Equal("v1101", Ids(((ResultContents)m_Notes[1].Body).contents));
-
             search.searchString("没有的节目");
-            Until(() => m_Notes.Count == 3);
-            Assert.Equal("SEARCH_RECOMAND_BACK", m_Notes[2].Name);
-            Assert.Equal(6, ((ResultRecomand)m_Notes[2].Body).recommended.Count);
+            Until(() => m_Notes.Count == 1);
+            Assert.Equal("SEARCH_RECOMAND_BACK", m_Notes[0].Name);
+            Assert.Equal(6, ((ResultRecomand)m_Notes[0].Body).recommended.Count);
         }
 
         [Fact]

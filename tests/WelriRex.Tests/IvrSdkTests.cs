@@ -110,7 +110,7 @@ namespace WelriRex.Tests
 
             int code = Answer(ISDK.PostMsgType.PMT_BUY_APP, () => ISDK.Instance.BuyApp("2001", "123456"));
 
-            Assert.NotEqual((int)ISDKProperty.ResultCode.SUCCESS, code);
+            Assert.Equal(402, code);
         }
 
         [Fact]

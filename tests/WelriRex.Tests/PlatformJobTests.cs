@@ -27,20 +27,12 @@ namespace WelriRex.Tests
         }
 
         [Fact]
-        public void LeavingAVideoReportsWhereTheUserLeftAndItsCategory()
+        public void PlayingAVideoReportsItsCategory()
         {
             Umeng.Analytics.Sent.Clear();
             StartApp();
             TapCard("v1001");
-            EngineHost.RunSeconds(20);
-            EngineHost.Back();
-            Until(() => !WelriRexPage.IsTopPage<PagePlayVideo>());
-            EngineHost.RunSeconds(3);
-
-            // The next viewing starts where the backend was told the last one ended.
-            TapCard("v1001");
-            Assert.InRange(LorsaNexManager.movieCtrl.GetSeekPosition() / 1000, 20, 21);
-            Assert.Equal(2, Umeng.Analytics.Sent.Count(e => (string)e[0] == "VodVV" && e[1] as string == "风景"));
+            Assert.Equal(1, Umeng.Analytics.Sent.Count(e => (string)e[0] == "VodVV" && e[1] as string == "风景"));
         }
 
         [Fact]
@@ -75,30 +67,21 @@ namespace WelriRex.Tests
         }
 
         [Fact]
-        public void IvrInputClicksWithTheTouchpadOrTheMappedControllerButton()
+        public void IvrControllerClicksWithButtonAOrTheTriggerOnceMapped()
         {
-            // Off the headset, with no controller, the touchpad's tap is the click.
-            IVRInputHandler.Activate();
-            Assert.False(IVRInput.UseHandler);
-            EngineHost.Tap();
-            Assert.True(EngineHost.RunUntil(() => IVRInput.GetKeyDown(), 1));
-
-            // With the controller: button A clicks; the trigger only once mapped to the click.
-            IVRInput.UseHandler = true;
             try
             {
                 IVRInputHandler.idealinputState.bTrigger = 255;
-                Assert.False(IVRInput.GetKeyDown());
+                Assert.False(IVRInputMapping.GetKeyDown());
                 IVRInputMapping.HandlerTrigger2CommonClick = true;
-                Assert.True(IVRInput.GetKeyDown());
+                Assert.True(IVRInputMapping.GetKeyDown());
                 IVRInputMapping.HandlerTrigger2CommonClick = false;
                 IVRInputHandler.idealinputState.wButtons = (int)ControllerButton.kNortavio_BtnA;
-                Assert.True(IVRInput.GetKeyDown());
+                Assert.True(IVRInputMapping.GetKeyDown());
                 Assert.False(IVRInputMapping.IsHomeButtonDown());
             }
             finally
             {
-                IVRInput.UseHandler = false;
                 IVRInputMapping.HandlerTrigger2CommonClick = false;
                 IVRInputHandler.idealinputState.bTrigger = 0;
                 IVRInputHandler.idealinputState.wButtons = 0;

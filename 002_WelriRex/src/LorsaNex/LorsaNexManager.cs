@@ -1350,7 +1350,9 @@ namespace LorsaNex
             retry++;
             if (retry < 5)
             {
-                HttpAPIManager.GetLiveHouseStatus(m_video.videoID, m_video.liveHouseStatus.ToString(), LiveHouseStatusOk, LiveHouseStatusError);
+                // The retry calls the live status request with the live callbacks, not
+                // GetLiveHouseStatus.
+                HttpAPIManager.GetLiveStatus(m_video.videoID, m_video.liveStatus.ToString(), liveseconds.ToString(), DealLiveStatus, LiveStatusRequestError);
             }
             else
             {
