@@ -72,7 +72,7 @@ namespace WelriRex.Tests
             Assert.Equal(12, categories.Items.Count);
             Assert.Equal(new[] { "风景", "极限运动", "音乐现场" }, categories.Items.Take(3).Select(c => c.name));
             Assert.DoesNotContain(categories.Items, c => c.name == "内部测试");
-            Assert.Equal("401,v1001,v1002,v1003,v1004,v1005", Ids(cards.Items));
+            Assert.Equal("v1001,v1002,v1003,v1004,v1005,v1006", Ids(cards.Items));
 
             YKCategoryItem sports = Object.FindObjectsOfType<YKCategoryItem>()
                 .First(i => i.gameObject.activeInHierarchy && i.categoryData != null && i.categoryData.name == "极限运动");
