@@ -6,22 +6,8 @@ using UnityEngine;
 /// to the BGM switch panel, which starts it. A failed download, or a build without the BGM panel,
 /// leaves the music off.
 /// </summary>
-public class DownloadFileManager
+public class DownloadFileManager : Singleton<DownloadFileManager>
 {
-    private static DownloadFileManager _instance;
-
-    public static DownloadFileManager Instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new DownloadFileManager();
-            }
-            return _instance;
-        }
-    }
-
     public void Start()
     {
         string url = PlayerPrefs.GetString("BGMURL");

@@ -4,22 +4,8 @@ using UnityEngine;
 /// Takes the decoder errors of on-demand videos, which the player cannot recover from by itself,
 /// and puts them in the log with the video they happened on.
 /// </summary>
-public class GalnetixPlugin
+public class GalnetixPlugin : Singleton<GalnetixPlugin>
 {
-    private static GalnetixPlugin _instance;
-
-    public static GalnetixPlugin Instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new GalnetixPlugin();
-            }
-            return _instance;
-        }
-    }
-
     public void sendErrorMsg(int errorCode, string videoId)
     {
         Debug.LogError("GalnetixPlugin sendErrorMsg errorCode:" + errorCode + " videoId:" + videoId);

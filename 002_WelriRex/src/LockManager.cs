@@ -2,22 +2,9 @@
 /// Numbers the card list loads. Only the result of the latest load is valid, so a reply to an
 /// older request is dropped.
 /// </summary>
-public class LockManager
+public class LockManager : Singleton<LockManager>
 {
-    private static LockManager _instance;
     private int _lastLoadCardListLockId;
-
-    public static LockManager Instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new LockManager();
-            }
-            return _instance;
-        }
-    }
 
     public int GenNextLoadCardListLockId()
     {

@@ -10,23 +10,9 @@ using UnityEngine;
 /// calls done with the reply text (and headers) and error with WWW's error on failure. The
 /// ...ByTimeout ones give up after TIMEOUT_SECONDS of real time and call error with "timeout".
 /// </summary>
-public class WWWHelper
+public class WWWHelper : Singleton<WWWHelper>
 {
     public const float TIMEOUT_SECONDS = 10f;
-
-    private static WWWHelper _instance;
-
-    public static WWWHelper Instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new WWWHelper();
-            }
-            return _instance;
-        }
-    }
 
     /// <summary>
     /// The url with the parameters appended as an escaped query string.
