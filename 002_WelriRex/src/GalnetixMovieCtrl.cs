@@ -1,14 +1,14 @@
 using System;
 
 /// <summary>
-/// The app's video player: the MediaPlayerCtrl decoder with the start position set before a load,
-/// the load that names the stream's audio and stream-switch needs, the render-texture choice and the
-/// buffering callbacks.
+/// The app's video player: the MediaPlayerCtrl decoder with the start position set before a load and
+/// the load that names the stream's audio and stream-switch needs.
 /// </summary>
 public class GalnetixMovieCtrl : MediaPlayerCtrl
 {
     /// <summary>
-    /// Set for local 360 videos, which render through a render texture.
+    /// The player sets these, but MediaPlayerCtrl renders every video to its target materials and
+    /// reports no buffering, so nothing reads them.
     /// </summary>
     public bool useRenderTexture;
 
@@ -36,7 +36,7 @@ public class GalnetixMovieCtrl : MediaPlayerCtrl
     }
 
     /// <summary>
-    /// The stand-in decoder has no audio tracks or alternative streams, so the two flags change
+    /// MediaPlayerCtrl has no audio tracks or alternative streams to choose, so the two flags change
     /// nothing in how it opens the url.
     /// </summary>
     public void Load(string strFileName, bool needSpatialAudio, bool needSwitchStream)

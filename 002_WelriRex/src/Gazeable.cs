@@ -18,6 +18,7 @@ namespace YKActionType
 
         public void SetLoadingType(LoadingType type)
         {
+            // The gaze circle (GazeCirclePanel) looks the same for every item: nothing reads the type.
         }
 
         void Awake()

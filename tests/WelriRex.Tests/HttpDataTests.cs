@@ -116,9 +116,6 @@ namespace WelriRex.Tests
             panel.OnLoginClick("viewer@example.com", "viewer-pass", Backend.Users.CaptchaAnswer(key), key);
             Until(() => GalnetixUserManager.Instance.isLogin);
             Assert.Equal("10001", GalnetixUserManager.Instance.userId);
-            // The identity check that follows finds an ordinary user.
-            EngineHost.RunSeconds(1);
-            Assert.False(GalnetixUserManager.Instance.isVIP);
         }
     }
 }

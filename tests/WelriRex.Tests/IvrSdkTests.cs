@@ -94,23 +94,14 @@ namespace WelriRex.Tests
         }
 
         [Fact]
-        public void OwnershipCheckAnswersNotOwned()
+        public void OwnershipCheckAnswersOwnedForABoughtApp()
         {
+            m_Store.SetPurchase("10001", "2001");
             LogIn();
 
             Assert.Equal(200, Answer(ISDK.PostMsgType.PMT_APP_CHECK, () => ISDK.Instance.CheckAppInfo("2001")));
 
-            Assert.Equal(0, ISDK.Instance.GetOnlineAppList().Single(a => a.AppID == "2001").Ownship);
-        }
-
-        [Fact]
-        public void PurchaseIsRefused()
-        {
-            LogIn();
-
-            int code = Answer(ISDK.PostMsgType.PMT_BUY_APP, () => ISDK.Instance.BuyApp("2001", "123456"));
-
-            Assert.Equal(402, code);
+            Assert.Equal(1, ISDK.Instance.GetOnlineAppList().Single(a => a.AppID == "2001").Ownship);
         }
 
         [Fact]

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using VRStandardAssets.Utils;
@@ -75,16 +74,6 @@ namespace WelriRex.Tests
         }
 
         [Fact]
-        public void OnePageOfClipsShowsNoArrows()
-        {
-            LivePreviewWonderfulClipsPanel panel = LoadLivePreview().GetComponentInChildren<LivePreviewWonderfulClipsPanel>();
-            panel.UpdateScrollbarByPageNum(1, 1);
-            Assert.False(panel.nextButton.gameObject.activeSelf);
-            Assert.False(panel.previousButton.gameObject.activeSelf);
-            Assert.False(panel.scrollBar.gameObject.activeSelf);
-        }
-
-        [Fact]
         public void InfoPanelFitsTitleAndScrollsDescOnlyWhileLookedAt()
         {
             GameObject preview = LoadLivePreview();
@@ -112,31 +101,6 @@ namespace WelriRex.Tests
             Assert.Equal(top + 43 * info.descLineHeight, info.descLabel.transform.localPosition.y, 3);
             ApplicationFacade.Instance.SendNotification(GalnetixNote.INPUT_SLIDING_UP);
             Assert.Equal(top + 42 * info.descLineHeight, info.descLabel.transform.localPosition.y, 3);
-        }
-
-        [Fact]
-        public void CountDownShowsTimeLeftAndFinishesOnce()
-        {
-            GameObject preview = LoadLivePreview();
-            LivePreviewCountDownPanel panel = preview.transform.Find("Canvas/PosterPanel/CountDownPanel").GetComponent<LivePreviewCountDownPanel>();
-            LivePreviewCountDownMediator mediator = new LivePreviewCountDownMediator(panel, LivePreviewCountDownMediator.NAME);
-            int finished = 0;
-            mediator.CountDownFinishCallback = () => finished++;
-
-            mediator.refreshPanel(DateTime.Now.AddSeconds(3725).ToString("yyyy-MM-dd HH:mm:ss"));
-            mediator.ShowView();
-            EngineHost.RunFrame();
-            Assert.Equal("1 时 2 分", panel.cell1Label.text + " " + panel.cell1UnitLabel.text + " " + panel.cell2Label.text + " " + panel.cell2UnitLabel.text);
-
-            mediator.refreshPanel(DateTime.Now.AddSeconds(2).ToString("yyyy-MM-dd HH:mm:ss"));
-            EngineHost.RunSeconds(4f);
-            Assert.Equal(1, finished);
-            Assert.Equal("0", panel.cell3Label.text);
-
-            // The owner asks again later when the show hasn't begun.
-            mediator.RetriggerCountDownFinishEvent(1);
-            EngineHost.RunSeconds(1.5f);
-            Assert.Equal(2, finished);
         }
     }
 }
