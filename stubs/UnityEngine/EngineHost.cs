@@ -3,7 +3,8 @@
 // Start to new scripts, FixedUpdate (each fixedDeltaTime step), Update, resumes coroutines, fires Invoke timers, LateUpdate,
 // resumes WaitForEndOfFrame coroutines, then destroys what Destroy queued. Messages are found by
 // name; an exception in one is logged and the frame goes on. The host also says what the headset
-// user does: what they look at, taps, swipes and the back key, and what network the device has.
+// user does: what they look at, taps, swipes, keys and the back key, what network the device has, and
+// the messages the Android host sends to an object by name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -146,6 +147,31 @@ namespace UnityEngine
         public static void Back()
         {
             EngineInput.Key(KeyCode.Escape);
+        }
+
+        /// <summary>A key: over the next two frames it goes down (GetKeyDown for that frame), then up.</summary>
+        public static void Key(KeyCode key)
+        {
+            EngineInput.Key(key);
+        }
+
+        /// <summary>The host sends a message to the active object of that name, as the Android host's
+        /// UnitySendMessage does: each of its scripts' methods of that name that takes a string is
+        /// called with the value; an exception is logged. Tells whether the object was found.</summary>
+        public static bool SendMessage(string objectName, string methodName, string value)
+        {
+            GameObject target = s_Objects.Find(go => !go.m_Destroyed && go.name == objectName && go.activeInHierarchy);
+            if (target == null)
+                return false;
+            foreach (Component component in target.m_Components.ToArray())
+            {
+                System.Reflection.MethodInfo method = component is MonoBehaviour ? component.GetType().GetMethod(methodName,
+                    System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic,
+                    null, new[] { typeof(string) }, null) : null;
+                if (method != null)
+                    EngineMessages.Call(component, method, value);
+            }
+            return true;
         }
 
         private static void Broadcast(string message)

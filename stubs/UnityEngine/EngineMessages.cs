@@ -41,11 +41,11 @@ namespace UnityEngine
             return method == null ? null : Call(behaviour, method);
         }
 
-        internal static object Call(object target, MethodInfo method)
+        internal static object Call(object target, MethodInfo method, params object[] args)
         {
             try
             {
-                return method.Invoke(target, null);
+                return method.Invoke(target, args.Length == 0 ? null : args);
             }
             catch (TargetInvocationException e)
             {

@@ -1,11 +1,13 @@
 // Stand-in for the Unity engine's UnityEngine.Texture2D: a picture held as its size and, once set,
-// its pixels. LoadImage reads the size from PNG or JPEG data (nothing is decoded beyond that).
+// its pixels. LoadImage reads the size from PNG or JPEG data (nothing is decoded beyond that) and keeps
+// PNG data, which EncodeToPNG gives back (the Player's screen writes it to a file).
 namespace UnityEngine
 {
     public class Texture2D : Texture
     {
         private static Texture2D s_Black;
         private Color[] m_Pixels;
+        private byte[] m_Png;
 
         public Texture2D(int width, int height)
         {
@@ -33,6 +35,7 @@ namespace UnityEngine
         public void SetPixel(int x, int y, Color color)
         {
             if (x < 0 || y < 0 || x >= width || y >= height) return;
+            m_Png = null;
             if (m_Pixels == null || m_Pixels.Length != width * height)
             {
                 m_Pixels = new Color[width * height];
@@ -56,6 +59,7 @@ namespace UnityEngine
         public bool LoadImage(byte[] data)
         {
             int w, h;
+            m_Png = null;
             if (!ReadImageSize(data, out w, out h))
             {
                 width = 8;
@@ -66,7 +70,15 @@ namespace UnityEngine
             width = w;
             height = h;
             m_Pixels = null;
+            if (data[0] == 0x89)
+                m_Png = data;
             return true;
+        }
+
+        // The PNG data the picture was loaded from; null for any other texture (no encoder here).
+        public byte[] EncodeToPNG()
+        {
+            return m_Png;
         }
 
         private static bool ReadImageSize(byte[] d, out int w, out int h)
