@@ -6,7 +6,8 @@
 // as a scene serializes them); the screens the video plays on: the decoder (GalnetixMovieCtrl),
 // GalnetixScreenManager and LorsaNexManager on one object, each screen two levels under the group that
 // shows it; the live preview's player (GalnetixMovieCtrl and LivePreviewPlayerManager with its screens);
-// and the object with GalnetixStarter, where the program starts. The Player and the tests load it.
+// the system's status pieces (LoadStatus); and the object with GalnetixStarter, where the program
+// starts. The Player and the tests load it.
 using UnityEngine;
 
 public static class StartScene
@@ -26,6 +27,7 @@ public static class StartScene
         GameObject preview = (GameObject)Object.Instantiate(Resources.Load("Screens/LivePreviewScreen"));
         preview.GetComponent<GalnetixMovieCtrl>();
         preview.GetComponent<LorsaNex.LivePreviewPlayerManager>();
+        LoadStatus();
         GameObject starter = new GameObject("Starter");
         starter.AddComponent<GalnetixStarter>();
         return starter;
@@ -44,5 +46,24 @@ public static class StartScene
             foreach (GameObject screen in screens) screen.transform.SetParent(mesh, false);
         }
         root.GetComponent<LorsaNex.LorsaNexManager>();
+    }
+
+    // The system's status pieces: ReceiveMessage (the object the Android host sends its system
+    // messages to, by name), the top bar (UITopBarControl), the centre prompts (CenterPrompCtrl) and the
+    // network and clock display (DisplaySysStatus). Their parts are art this stand-in hasn't: each is a
+    // blank object (see EngineBlank), whose script gets the parts its fields and Find name.
+    static void LoadStatus()
+    {
+        new GameObject("ReceiveMessage").AddComponent<ReceiveMessage>();
+        Hold<UITopBarControl>();
+        Hold<CenterPrompCtrl>();
+        Hold<DisplaySysStatus>();
+    }
+
+    static void Hold<T>() where T : MonoBehaviour
+    {
+        GameObject held = (GameObject)Object.Instantiate(Resources.Load(typeof(T).Name));
+        held.name = typeof(T).Name;
+        held.GetComponent<T>();
     }
 }

@@ -9,7 +9,8 @@ namespace WelriRex.Tests
     /// <summary>
     /// The device's network as the program joins it (the host sets EngineHost.InternetReachability):
     /// the carrier-data prompt before a video plays, the toast when the network goes while watching,
-    /// a start without network; and the live tab's hover preview on its own player.
+    /// a start without network, the host's system messages on the top bar; and the live tab's hover
+    /// preview on its own player.
     /// </summary>
     public class NetworkJobTests : TestHost
     {
@@ -44,6 +45,14 @@ namespace WelriRex.Tests
             EngineHost.InternetReachability = NetworkReachability.NotReachable;
             GalnetixToast toast = UnityEngine.Object.FindObjectOfType<GalnetixToast>();
             Until(() => toast.noteGo.activeInHierarchy && toast.txtMsg.text == "当前无网络连接");
+        }
+
+        [Fact]
+        public void BatteryMessageFromTheHostShowsOnTheTopBar()
+        {
+            StartApp();
+            Assert.True(EngineHost.SendMessage("ReceiveMessage", "BatteryChanged", "45|2"));
+            Find<UITopBarControl>(bar => bar._batteryText.text == "45%" && bar._batteryText.gameObject.activeInHierarchy);
         }
 
         [Fact]
