@@ -2,11 +2,14 @@
 # Starts the backend replacement (stubs/Backend on 127.0.0.1:8650, where the app's
 # 002_WelriRex/Resources/BackendSettings.json points), waits until it answers, runs the app in the
 # Player (stubs/Player) on a fresh device (new PlayerPrefs and data folder) with the user's actions
-# from the file given (default: stubs/Player/example.txt), then stops the backend.
+# from the file given (default: stubs/Player/example.txt) and the launch intent's extras given after it
+# as name=value, then stops the backend. The device's data folder (where `screen` writes pictures) is kept.
 set -e
 actions=$(realpath "${1:-$(dirname "$0")/example.txt}")
+[ $# -gt 0 ] && shift
 cd "$(dirname "$0")/../.."
 out=$(mktemp -d)
+device=$(mktemp -d)
 trap 'kill $backend 2>/dev/null; rm -rf "$out"' EXIT
 dotnet build stubs/Backend -o "$out/backend" -nologo -v q >/dev/null
 dotnet build stubs/Player -o "$out/player" -nologo -v q >/dev/null
@@ -16,4 +19,5 @@ until curl -s -o /dev/null http://127.0.0.1:8650/; do
     kill -0 $backend 2>/dev/null || { cat "$out/backend.log"; exit 1; }
     sleep 0.2
 done
-UNITY_DATA_ROOT="$out/device" "$out/player/Player" "$actions"
+echo "the device's data folder: $device"
+UNITY_DATA_ROOT="$device" "$out/player/Player" "$actions" "$@"
