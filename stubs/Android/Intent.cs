@@ -1,6 +1,6 @@
 // Stand-in for android.content.Intent, the launch intent of the hosting activity: the string extras
-// it carries (none on a plain launch; a test's own call may put some), read with hasExtra/getStringExtra
-// as HandleInitIntentCommand does.
+// it carries (none on a plain launch; the Player or a test's own call may put some), read with
+// hasExtra/getStringExtra as HandleInitIntentCommand does.
 using System.Collections.Generic;
 
 namespace Android

@@ -1,6 +1,7 @@
 // Stand-in for the Android activity that hosts the player (UnityPlayer.currentActivity), with the
 // members the app calls on it: the intent it was started with (a plain launch from the home screen:
-// no extras; a test's own call may set another) and the system's audio service.
+// no extras; the Player sets one with the extras on its command line, a test's own call may set another)
+// and the system's audio service.
 namespace Android
 {
     public class UnityPlayerActivity
