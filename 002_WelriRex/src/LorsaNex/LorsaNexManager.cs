@@ -185,9 +185,8 @@ namespace LorsaNex
 			showLoading = m_video == null || !video.videoID.Equals(m_video.videoID) || !reload;
 				
 
-			// The field is assigned directly, so the history-report video kept by the
-			// CurrentPlayVideo setter is not updated on this path.
-			m_video = video;
+			CurrentPlayVideo = video;
+			seg = 0;
             if (video.isMovieOrMovieLibrarySeries || video.isVideo)
             {//回收预告
                 GalnetixPreviewsManager.Instance.InitWithVideoID(video.videoID);
@@ -210,8 +209,6 @@ namespace LorsaNex
 			}
 			else if (video.isLocal) {
 
-				// Only slot 0 is written, but the play below reads segURLs[seg]; if seg is not 0
-				// from an earlier segmented video, a stale entry or an out-of-range index is used.
 				if (segURLs.Count < 1) {
 					segURLs.Add (video.videoID);
 				} else {
@@ -301,12 +298,12 @@ namespace LorsaNex
             // synchronously would see the old count.
             retry = 0;
         }
+        string upsVideoID;
         public void GetInfoAndPlay(ContentItemVO video,string videoID = null)
         {
-            // A trailer code can be passed in place of the video's own ID, but the error retry in
-            // UpsRequestError always re-requests m_video.videoID.
-            videoID = videoID == null ? video.videoID : videoID;
-            UpsManager.Instance.RequestGalnetixUrl(videoID, DealUpsInfoPlay, UpsRequestError);
+            // A trailer code can be passed in place of the video's own ID; UpsRequestError retries it.
+            upsVideoID = videoID == null ? video.videoID : videoID;
+            UpsManager.Instance.RequestGalnetixUrl(upsVideoID, DealUpsInfoPlay, UpsRequestError);
             retry = 0;
         }
 
@@ -367,7 +364,7 @@ namespace LorsaNex
             // every failure, including the last one.
             if (retry < 5)
             {
-                UpsManager.Instance.RequestGalnetixUrl(m_video.videoID, DealUpsInfoPlay, UpsRequestError);
+                UpsManager.Instance.RequestGalnetixUrl(upsVideoID, DealUpsInfoPlay, UpsRequestError);
             }
             else {
                 Debug.LogError("GetUpsAddressAndPlay error dead!"+errorMsg);
@@ -412,15 +409,11 @@ namespace LorsaNex
 		{
 			
 			string infoDecrypt = HttpAPIManager.DesDecryptFromServer (info);
-			// The JSON is parsed outside the try block, so a malformed payload throws out of this
-			// callback and the catch below never sees it.
-			AddressInfo playInfo = LitJson.JsonMapper.ToObject<AddressInfo> (infoDecrypt);
 
             try
             {
-                // playInfo.code is read before the null check on the next if, so a null result
-                // from the parser throws here and is caught below.
-                if (playInfo.code == 1007)
+                AddressInfo playInfo = LitJson.JsonMapper.ToObject<AddressInfo> (infoDecrypt);
+                if (playInfo != null && playInfo.code == 1007)
                 { //阿里播放直接播放母片了
                     // Code 1007 falls back to the UPS path with side-by-side transcoding forced,
                     // the same override PlayVideo applies for isParanoma 2.
@@ -488,12 +481,11 @@ namespace LorsaNex
 		/// <param name="info">Info.</param>
 		private void DealInfoAndPlay (string info)
 		{
-			// On a null parse segURLs keeps its earlier contents, and the entry at index seg is
-			// played anyway.
 			playInfo = LitJson.JsonMapper.ToObject<PlayInfo> (info);
-			if (playInfo != null) {
-				segURLs = GetVideoPath.getUrl (playInfo, "m3u8_hd");
+			if (playInfo == null) {
+				return;
 			}
+			segURLs = GetVideoPath.getUrl (playInfo, "m3u8_hd");
             GoPlay (segURLs [seg]);
 		}
 	
@@ -726,8 +718,7 @@ namespace LorsaNex
 		{
 			Debug.Log ("=================On first frame ready >>>>>    ");
             GalnetixScreenManager.Instance.ShowScreen ();
-			// A new ID is appended to vv_id with +=, not put in place of it.
-			GalnetixUtReportManager.vv_id += CommonUtils.GenerateVV_ID (CurrentPlayVideo.videoID);
+			GalnetixUtReportManager.vv_id = CommonUtils.GenerateVV_ID (CurrentPlayVideo.videoID);
  
 			screenManager.OnVideoStart (); 
 
@@ -1149,9 +1140,7 @@ namespace LorsaNex
             retry++;
             if (retry < 5)
             {
-                // This retry requests a live stream with DealInfoAndPlay and RequestError, not the
-                // detail request made by GetLiveVideoDetail.
-                HttpAPIManager.GetLiveStream(m_video.videoID, DealInfoAndPlay, RequestError);
+                HttpAPIManager.GetLiveVideoDetail(m_video.videoID, DealLiveDetailInfo, LiveDetailRequestError);
             }
             else
             {
@@ -1350,9 +1339,7 @@ namespace LorsaNex
             retry++;
             if (retry < 5)
             {
-                // The retry calls the live status request with the live callbacks, not
-                // GetLiveHouseStatus.
-                HttpAPIManager.GetLiveStatus(m_video.videoID, m_video.liveStatus.ToString(), liveseconds.ToString(), DealLiveStatus, LiveStatusRequestError);
+                HttpAPIManager.GetLiveHouseStatus(m_video.videoID, m_video.liveHouseStatus.ToString(), LiveHouseStatusOk, LiveHouseStatusError);
             }
             else
             {
