@@ -259,6 +259,7 @@ namespace LorsaNex
         void DealInfoAndPlay(string info)
         {
             playInfo = JsonMapper.ToObject<PlayInfo>(info);
+            segURLs.Clear();
             if (playInfo != null)
             {
                 if (playInfo.results.m3u8_flv != null)
@@ -278,9 +279,7 @@ namespace LorsaNex
                     segURLs = GetVideoPath.getUrl(playInfo, "m3u8_hd");
                 }
             }
-            // If no format matched, segURLs keeps its previous list, and an empty list throws on
-            // this index.
-            if (string.IsNullOrEmpty(segURLs[seg]))
+            if (segURLs.Count <= seg || string.IsNullOrEmpty(segURLs[seg]))
             {
                 Debug.LogError("beltetec livePreview url IsNullOrEmpty");
             }
