@@ -22,7 +22,10 @@ namespace WelriRex
 				                                      	msg = HttpAPIManager.DesDecryptFromServer(msg);
 				                                      	var parseData = LitJson.JsonMapper.ToObject<HttpResponseWithResult<ContentItemVO>>(msg);
 				                                      	ContentItemVO boxVO = parseData.result;
-
+				                                      	if(boxVO == null){
+				                                      		EnterAppWithLoadVideoFail();
+				                                      		return;
+				                                      	}
 				                                      	Debug.Log("拉取到的视频vo是："+boxVO);
 
 				                                      	GalnetixDataManager.currentCinemaCategory = new CurrentCategoryInfo(boxVO);
@@ -33,16 +36,15 @@ namespace WelriRex
 
 				                                      		WelriRexIntent intent = new WelriRexIntent();
 
-				                                      		// Reads index 0 with no count check, so an empty
-				                                      		// contents list throws inside the callback.
-				                                      		ContentItemVO vo = detailResult.contents[0];
+				                                      		ContentItemVO vo = detailResult.contents.Count > 0 ? detailResult.contents[0] : null;
 
 				                                      		Debug.Log("即将开始播放，视频vo是："+vo);
 
-				                                      		// The null check only guards the log line; the next
-				                                      		// statement dereferences vo anyway.
 				                                      		if(vo != null){
 				                                      			Debug.Log("即将播放的视频Id是:"+vo.videoID);
+				                                      		}else{
+				                                      			EnterAppWithLoadVideoFail();
+				                                      			return;
 				                                      		}
 
 				                                      		vo.data.isFromNative = true;
@@ -94,7 +96,10 @@ namespace WelriRex
 					msg = HttpAPIManager.DesDecryptFromServer(msg);
 					var parseData = LitJson.JsonMapper.ToObject<HttpResponseWithResult<ContentItemVO>>(msg);
 					ContentItemVO boxVO = parseData.result;
-					
+					if(boxVO == null){
+						EnterAppWithLoadVideoFail();
+						return;
+					}
 					GalnetixDataManager.currentCinemaCategory = new CurrentCategoryInfo(boxVO);
 					GalnetixDataManager.currentAlbum = new CurrentCategoryInfo(boxVO);
 					GalnetixDataManager.SetUseAlbumCategory();
@@ -103,6 +108,10 @@ namespace WelriRex
 						
 						WelriRexIntent intent = new WelriRexIntent();
 						
+						if(detailResult.contents.Count == 0){
+							EnterAppWithLoadVideoFail();
+							return;
+						}
 						ContentItemVO vo = detailResult.contents[0];
 
 
@@ -264,7 +273,7 @@ namespace WelriRex
 				ContentItemVO vo = new ContentItemVO();
 				
 				vo.data = new ContentData();
-				vo.data.id = String.Empty;
+				vo.data.id = CommonUtils.MD5Encrypt(path);
 				vo.data.name = videoName;
 				vo.data.localVideoInfo = new LocalVideoInfo();
 				
@@ -304,7 +313,6 @@ namespace WelriRex
 
 				intent.PutData("data",vo);
 
-				// vo.videoID is never set on this freshly built local item.
 				PagePlayVideo.entryVideoId = vo.videoID;
 				
 				if(WelriRexPage.IsTopPage<PagePlayVideo>()){
@@ -392,10 +400,9 @@ namespace WelriRex
 			string firstCategoryType = i.Call<string>("getStringExtra", "objType");
 			
 			int videoType = 0;
-			if (!String.IsNullOrEmpty (firstCategoryType)) {
-				// int.Parse throws on text that is not a number, which aborts the whole command;
-				// the same goes for boxType and episode below.
-				videoType = int.Parse (firstCategoryType);
+			if (!String.IsNullOrEmpty (firstCategoryType) && !int.TryParse (firstCategoryType, out videoType)) {
+				EnterAppWithLoadVideoFail();
+				return;
 			}
 
 			Debug.Log("从intent传来的videoType是："+videoType);
@@ -408,8 +415,9 @@ namespace WelriRex
             string secondCategoryType = i.Call<string>("getStringExtra", "boxType");
 			
 			int categoryType = 0;
-			if (!String.IsNullOrEmpty (secondCategoryType)) {
-				categoryType = int.Parse (secondCategoryType);
+			if (!String.IsNullOrEmpty (secondCategoryType) && !int.TryParse (secondCategoryType, out categoryType)) {
+				EnterAppWithLoadVideoFail();
+				return;
 			}
 
 			Debug.Log("从intent传来的boxType是："+categoryType);
@@ -420,7 +428,10 @@ namespace WelriRex
 
 			int seq = 1;//默认拉取cms单排序为1的视频
 			if (!String.IsNullOrEmpty (episode)) {
-				seq = int.Parse(episode);
+				if (!int.TryParse(episode, out seq)) {
+					EnterAppWithLoadVideoFail();
+					return;
+				}
 				
 				// Episode numbers below 1 are raised to 1, so "0" or "-3" play the first item.
 				seq = Mathf.Max(seq,1);
