@@ -45,13 +45,13 @@ public class DisplaySysStatus : MonoBehaviour {
     }
 
     /// <summary>
-    /// The icon changes only when reachability differs from the last state. lastState is never
-    /// assigned, though, so the check compares against its default value.
+    /// The icon changes only when reachability differs from the last state.
     /// </summary>
     private void Refresh(){
         NetworkReachability state = Application.internetReachability;
         if(state != lastState)
         {
+            lastState = state;
             if(state == NetworkReachability.ReachableViaCarrierDataNetwork)
             {
                 ShowImage4G();

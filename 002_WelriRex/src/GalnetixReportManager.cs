@@ -164,21 +164,18 @@ public class GalnetixReportManager
             {
                 vo.boxType = consultPgCat.type;
                 vo.boxId = consultPgCat.data.id;
-                // int.Parse throws on a non-numeric seq; only an empty or null seq falls back to
-                // 0.
                 if (string.IsNullOrEmpty(videoVO.data.seq))//第一次播放此视频的时候，data里的seq是空的，需要手动赋值0
                 {
                     vo.seq = 0;
                 }
                 else
                 {
-                    vo.seq = int.Parse(videoVO.data.seq);
+                    int.TryParse(videoVO.data.seq, out vo.seq);
                 }
                 vo.objType = videoVO.type;
                 vo.objId = videoVO.data.id;
                 vo.seconds = SingletonMono<LorsaNexManager>.Instance.GetPlaySeconds();
-                // Unlike the live branch, this has no duration check before dividing.
-                vo.percent = Mathf.Min((float)(vo.seconds / videoVO.duration), 1f);
+                vo.percent = videoVO.duration > 0 ? Mathf.Min((float)(vo.seconds / videoVO.duration), 1f) : 0.0;
             }
         }
         else if (GalnetixDataManager.useLiveCategory) //使用直播历史视频信息上传
@@ -206,16 +203,13 @@ public class GalnetixReportManager
             }
             else //普通视频播放历史上传
             {
-                // Reports the entry item from the play page with zero seconds and zero percent,
-                // not the video passed in.
-                ContentItemVO contentVO = PagePlayVideo.entryContentItemVO;
                 vo.boxId = null;
                 vo.boxType = -1;
                 vo.seq = 0;
-                vo.objType = contentVO.type;
-                vo.objId = contentVO.data.id;
-                vo.seconds = 0;
-                vo.percent = 0.0;
+                vo.objType = videoVO.type;
+                vo.objId = videoVO.data.id;
+                vo.seconds = SingletonMono<LorsaNexManager>.Instance.GetPlaySeconds();
+                vo.percent = videoVO.duration > 0 ? Mathf.Min((float)(vo.seconds / videoVO.duration), 1f) : 0.0;
             }
         }
         else if (GalnetixDataManager.useLocalCategory) //本地视频不上传历史记录

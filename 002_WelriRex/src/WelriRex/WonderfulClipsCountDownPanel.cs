@@ -181,9 +181,6 @@ namespace WelriRex
 			while (this._leftSeconds > 0)
 			{
 
-				// The minute is taken off before the first display, so the first value shown is
-				// already one minute lower than the start.
-				this._leftSeconds = this._leftSeconds - 60;
 				SimpleTimeOV leftTime = convertFromSeconds(this._leftSeconds);
 
 
@@ -191,6 +188,7 @@ namespace WelriRex
                 _cell2Label.text = leftTime.Hour.ToString();
                 _cell3Label.text = leftTime.Minute.ToString();
 
+				this._leftSeconds = this._leftSeconds - 60;
                 yield return new WaitForSeconds(60);
 
 			}
