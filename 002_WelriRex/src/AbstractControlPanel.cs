@@ -147,10 +147,9 @@ public class AbstractControlPanel : MonoBehaviour
         transform.position = pos;    
         transform.localScale = localScale;
         // Rotation is reset first so Rotate applies the angle from zero instead of adding to the
-        // previous orientation. After the reset the z passed to Rotate is 0, so angle.z is never
-        // applied.
+        // previous orientation.
         transform.rotation = Quaternion.identity;
-        transform.Rotate(new Vector3(angle.x, angle.y, transform.rotation.z));
+        transform.Rotate(new Vector3(angle.x, angle.y, angle.z));
     }
 
     public virtual void HideView()

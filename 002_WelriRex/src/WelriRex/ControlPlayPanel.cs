@@ -236,9 +236,7 @@ public class ControlPlayPanel : MonoBehaviour
 		this.transform.position = pos + Vector3.up*0.2f;
 		this.transform.localScale = localScale;
 		this.transform.rotation = Quaternion.identity;
-		// transform.rotation.z is the quaternion's z component after the reset to identity, so it
-		// is 0 here.
-		this.transform.Rotate (new Vector3 (angle.x, angle.y, transform.rotation.z));
+		this.transform.Rotate (new Vector3 (angle.x, angle.y, angle.z));
 	}
 
 	/// <summary>

@@ -152,8 +152,6 @@ namespace WelriRex
         {
             countDownMediator.HideView();
             infoMediator.HideView();
-            // Clearing the item means a poll result arriving after hide will throw on the null
-            // item.
             _currentContentVO = null;
             View.Hide();
         }
@@ -169,7 +167,7 @@ namespace WelriRex
         {
             string stirng = HttpAPIManager.DesDecryptFromServer(info);
             LiveStatusInfo result = JsonMapper.ToObject<LiveStatusInfo>(stirng);
-            if (result != null && result.result != null)
+            if (result != null && result.result != null && _currentContentVO != null)
             {
                 // Once the event has left the not-ready state, the stored status is updated and
                 // this page is replaced with playback.

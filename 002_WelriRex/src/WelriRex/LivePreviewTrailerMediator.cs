@@ -159,8 +159,6 @@ namespace WelriRex
         {
             countDownMediator.HideView();
             infoMediator.HideView();
-            // Clearing the item means a poll result arriving after hide will throw on the null
-            // item.
             _currentVideoVO = null;
             View.Hide();
         }
@@ -172,7 +170,7 @@ namespace WelriRex
         {
             string stirng = HttpAPIManager.DesDecryptFromServer(info);
             LiveStatusInfo result = JsonMapper.ToObject<LiveStatusInfo>(stirng);
-            if (result != null && result.result != null)
+            if (result != null && result.result != null && _currentVideoVO != null)
             {
                 // Any status other than not-ready opens playback, replacing this page rather than
                 // stacking another on it. Not-ready retries after 10 seconds.

@@ -131,14 +131,10 @@ namespace WelriRex
             return _CurrentPageTotalNum;
         }
 
-        /// <summary>
-        /// Clamped to the cached total page count, which is only set by CurrentPageTotalNum; if
-        /// that was never called it is 0 and the page becomes 0.
-        /// </summary>
         public void LoadNextPage()
         {
             CurrentPage++;
-            if (CurrentPage > _CurrentPageTotalNum)
+            if (CurrentPage > CurrentPageTotalNum())
             {
                 CurrentPage = _CurrentPageTotalNum;//已为最后一页
             }

@@ -71,8 +71,6 @@ namespace WelriRex
             }
             else
             {
-                // The loop does not break, so a videoID that appears twice sends one notification
-                // per match.
                 for (int i = 0; i < receiveContents.Count; ++i)
                 {
                     if (currentItem.videoID == receiveContents[i].videoID)
@@ -102,6 +100,7 @@ namespace WelriRex
                                 SendNotification("RELOAD_VIDEO", receiveContents[i + 1]);
                             }
                         }
+                        break;
                     }
                 }
             }
