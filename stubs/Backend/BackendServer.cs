@@ -11,7 +11,8 @@
 //   GET /media/...  the images (PNG), playlists (m3u8) and background music (WAV) the replies name.
 //
 // In tests: `var b = new BackendServer(); string url = b.Start(0);` (0 = a free port), then
-// b.Users.SetVip("10001", true) to make the data file's user a VIP, and b.Stop().
+// b.Users.SetVip("10001", true) to make the data file's user a VIP, b.Fail to fail chosen requests,
+// and b.Stop().
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -30,6 +31,9 @@ namespace Backend
         private Api api;
 
         public UserStore Users { get { return api.Users; } }
+
+        /// <summary>A test's switch: a request it answers true for (path, parameters) gets a 404.</summary>
+        public Func<string, Dictionary<string, string>, bool> Fail;
 
         /// <summary>Starts serving on 127.0.0.1:port (0: a free port) and returns the base URL.</summary>
         public string Start(int port)
@@ -98,7 +102,7 @@ namespace Backend
                         p[key] = ps[key];
                     }
                 }
-                Api.Reply reply = api.Handle(context.Request.Url.AbsolutePath, p);
+                Api.Reply reply = Fail != null && Fail(context.Request.Url.AbsolutePath, p) ? null : api.Handle(context.Request.Url.AbsolutePath, p);
                 byte[] body;
                 if (reply == null)
                 {

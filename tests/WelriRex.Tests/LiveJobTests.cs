@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
+using System.Threading;
 using LorsaNex;
 using UnityEngine;
 using UnityEngine.UI;
@@ -69,6 +71,9 @@ namespace WelriRex.Tests
             EngineHost.RunSeconds(3);
             EngineHost.Tap();
             Until(() => Shows("previewTitle", "星空观测"));
+            // 25 h less the few seconds since the backend started: 1 day, 0 h, 59 min.
+            Until(() => Shows("Cell3Label", "59"));
+            Assert.True(Shows("Cell1Label", "1") && Shows("Cell2Label", "0"));
             WonderfulClipsCountDownPanel countDown = UnityEngine.Object.FindObjectOfType<WonderfulClipsCountDownPanel>();
             TapOn(countDown.BtnPreviewBack.gameObject);
             Until(() => WelriRexPage.IsTopPage<PageLivePreview>());
@@ -84,6 +89,16 @@ namespace WelriRex.Tests
             Until(() => Shows("titleLabel", "跨年晚会直播"));
             Until(() => Streaming(BaseUrl + "/media/live/5001.m3u8"));
             Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
+        }
+
+        [Fact]
+        public void PreviewPage_PlaysTheShowsTrailerEvenWhenItsFirstStreamRequestFails()
+        {
+            int asked = 0;
+            Backend.Fail = (path, p) => path == "/ups/streams" && Interlocked.Increment(ref asked) == 1;
+            StartApp();
+            ShowPage<PageLivePreview>(new ContentItemVO { type = 3, data = new ContentData { id = "5003", name = "新品发布会", liveStatus = 0, trailerCode = "v1001", beginTime = DateTime.Now.AddMinutes(15).ToString("yyyy-MM-dd HH:mm:ss") } });
+            Until(() => LorsaNexManager.movieCtrl.m_strFileName == BaseUrl + "/media/video/v1001/mp4hd3.m3u8");
         }
 
         [Fact]
@@ -119,8 +134,10 @@ namespace WelriRex.Tests
             // A show on air when its card was loaded, over by now (the backend has 5005 as a replay).
             ContentItemVO show = new ContentItemVO { type = 3, data = new ContentData { id = "5005", name = "马拉松", liveStatus = 1, beginTime = "2020-01-01 20:00:00" } };
             PagePlayVideo.entryContentItemVO = show;
+            int asked = 0;
+            Backend.Fail = (path, p) => path == "/live/detail" && Interlocked.Increment(ref asked) == 1;
             ShowPage<PagePlayVideo>(show);
-            // The status poll at once: the replay's details replace the live show.
+            // The status poll at once: the replay's details (asked again after a failure) replace the live show.
             Until(() => LorsaNexManager.CurrentPlayVideo != show && LorsaNexManager.CurrentPlayVideo.liveStatus == ContentItemVO.LIVE_PLAYBACK && LorsaNexManager.PLAYING);
             Assert.Equal(BaseUrl + "/media/live/5005.m3u8", LorsaNexManager.movieCtrl.m_strFileName);
         }
@@ -128,6 +145,8 @@ namespace WelriRex.Tests
         [Fact]
         public void WaitingRoom_ShowsTheArtistAndTheBackendsCountDownThenBackLeaves()
         {
+            ConcurrentQueue<string> asked = new ConcurrentQueue<string>();
+            Backend.Fail = (path, p) => { asked.Enqueue(path); return path == "/livehouse/report" && asked.Count(a => a == path) == 1; };
             StartApp();
             // As CardListMediator.EnterLiveHouse does with the live-house card.
             WelriRexPage.ShowPage<PageWaitingRoom>();
@@ -137,6 +156,9 @@ namespace WelriRex.Tests
             Until(() => Shows("countDownText", "00:00:29"));
             Until(() => UnityEngine.Object.FindObjectsOfType<Text>().Any(t => t.gameObject.activeInHierarchy && t.name == "countDownText" && t.text.StartsWith("00:01:")));
             Assert.False(LorsaNexManager.PLAYING);
+            // The status poll's first request failed: its retry asked for the live-house status again.
+            Until(() => asked.Count(a => a == "/livehouse/report" || a == "/playlog/playLive") > 1);
+            Assert.Equal("/livehouse/report", asked.Where(a => a == "/livehouse/report" || a == "/playlog/playLive").ElementAt(1));
 
             EngineHost.RunSeconds(1);
             EngineHost.Back();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using LorsaNex;
 using UnityEngine;
@@ -50,8 +51,12 @@ namespace WelriRex.Tests
             Until(() => Playing("v1002"));
 
             ShowControls();
+            UtAnalystic.UT.Sent.Clear();
             TapOn(Controls.btnExit.gameObject);
             Until(() => WelriRexPage.IsTopPage<PageTabPano360>() && !LorsaNexManager.PLAYING);
+            // The page view sent on leaving carries the last play's id (one MD5), not both plays'.
+            string vvId = UtAnalystic.UT.Sent.Select(e => e.Length == 2 ? e[1] as Dictionary<string, string> : null).Single(d => d != null && d.ContainsKey("vv_id"))["vv_id"];
+            Assert.Equal(32, vvId.Length);
         }
 
         [Fact]
