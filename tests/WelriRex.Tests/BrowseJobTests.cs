@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using LorsaNex;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -52,6 +54,40 @@ namespace WelriRex.Tests
             Launch("objId", "v9999", "objType", "1", "boxId", "104", "boxType", "4");
             Until(() => Shows("txtMsg", GalnetixToast.TOAST_DATA_FAIL));
             Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+        }
+
+        // Each goes down the data-fail route: a show's episode past its end, a box's item past its end,
+        // a show or a box the backend lacks, an episode that isn't a number.
+        [Theory]
+        [InlineData("m2005", "10", "99")]
+        [InlineData("101", "4", "99")]
+        [InlineData("m9999", "10", "1")]
+        [InlineData("999", "4", "1")]
+        [InlineData("m2005", "10", "two")]
+        public void DeepLinkTheBackendCantAnswerShowsTheDataFailAndTheHomeTab(string box, string boxType, string episode)
+        {
+            Launch("objId", "x", "objType", "2", "boxId", box, "boxType", boxType, "episode", episode);
+            Until(() => Shows("txtMsg", GalnetixToast.TOAST_DATA_FAIL));
+            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+        }
+
+        [Fact]
+        public void DeepLinkToALocalFilePlaysItAndNextGoesToTheFileAfterIt()
+        {
+            string folder = Path.Combine(DataRoot, "DCIM");
+            Directory.CreateDirectory(folder);
+            for (int i = 1; i <= 3; i++)
+            {
+                File.WriteAllBytes(Path.Combine(folder, "clip" + i + ".mp4"), new byte[1]);
+                File.SetLastWriteTimeUtc(Path.Combine(folder, "clip" + i + ".mp4"), new System.DateTime(2020, 1, i));
+            }
+            // The device lists the newest first: clip3, clip2, clip1.
+            Launch("localVideoPath", Path.Combine(folder, "clip2.mp4"), "localVideoName", "clip2");
+            Until(() => LorsaNexManager.PLAYING && LorsaNexManager.movieCtrl.m_strFileName == "file://" + Path.Combine(folder, "clip2.mp4"));
+            EngineHost.RunSeconds(3);
+            TapOn(null);
+            TapOn(ViewOf<VideoControlPlayPanel>("VideoControlPanelMediator").btnNext.gameObject);
+            Until(() => LorsaNexManager.PLAYING && LorsaNexManager.movieCtrl.m_strFileName == "file://" + Path.Combine(folder, "clip1.mp4"));
         }
 
         [Fact]
