@@ -54,6 +54,8 @@ namespace WelriRex.Tests
         [Fact]
         public void PreviewPage_PosterCountDownAndClipsThenAClipPlaysAndItsBackButtonReturns()
         {
+            ConcurrentQueue<string> watched = new ConcurrentQueue<string>();
+            Backend.Fail = (path, p) => { if (path == "/v1/pro/his/watch") watched.Enqueue(p["objId"] + "/" + p["seconds"]); return false; };
             OpenLiveTab();
             TapOn(Card("星空观测").gameObject);
             Until(() => WelriRexPage.IsTopPage<PageLivePreview>());
@@ -78,6 +80,9 @@ namespace WelriRex.Tests
             TapOn(countDown.BtnPreviewBack.gameObject);
             Until(() => WelriRexPage.IsTopPage<PageLivePreview>());
             Until(() => Shows("titleLabel", "星空观测"));
+            // The history report names the clip watched and its seconds, not the show with 0 s.
+            Until(() => watched.Any(w => w.StartsWith("v1101/")));
+            Assert.DoesNotContain("v1101/0", watched);
         }
 
         [Fact]
