@@ -6,11 +6,18 @@
 // ends in, as tabItemList05), and Transform.Find gives a blank child of the asked name. Other field
 // values keep what the code initialises. Once a blank prefab is in the scene, GameObject.Find of a
 // name no object has gives a blank object at the top (the app expects it in a prefab or in the
-// scene, neither of which exists here).
+// scene, neither of which exists here). Where a prefab's path has a description beside it in
+// 002_WelriRex/Resources (<path>.prefab.json), the prefab is built from it: its parts, their start
+// state and components with the values given (a reference by its path in the prefab, "" the top);
+// the rest stays blank as above. A part is {"name", "active", "components": {type: {field: value}},
+// "children": [parts]}; the top takes the prefab's name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -20,13 +27,103 @@ namespace UnityEngine
         // Blank objects this many fills down get no more (stops self-referring types).
         internal const int MaxDepth = 6;
 
-        internal static GameObject MakePrefab(string name)
+        internal static GameObject MakePrefab(string name, string description)
         {
             GameObject prefab = new GameObject(name, true);
             prefab.m_Blank = true;
             // Prefab parts are mostly UI: a RectTransform from the start spares a later swap.
             prefab.MakeRectTransform();
+            if (File.Exists(description))
+            {
+                // Parts first, so that values can refer to any of them.
+                List<KeyValuePair<GameObject, JsonElement>> parts = new List<KeyValuePair<GameObject, JsonElement>>();
+                MakePart(prefab, JsonDocument.Parse(File.ReadAllText(description)).RootElement, parts);
+                foreach (KeyValuePair<GameObject, JsonElement> part in parts)
+                {
+                    JsonElement components;
+                    if (part.Value.TryGetProperty("components", out components))
+                    {
+                        foreach (JsonProperty component in components.EnumerateObject())
+                            Describe(prefab, part.Key, TypeNamed(component.Name), component.Value);
+                    }
+                }
+            }
             return prefab;
+        }
+
+        private static void MakePart(GameObject go, JsonElement part, List<KeyValuePair<GameObject, JsonElement>> parts)
+        {
+            JsonElement value;
+            if (part.TryGetProperty("active", out value))
+                go.m_ActiveSelf = value.GetBoolean();
+            parts.Add(new KeyValuePair<GameObject, JsonElement>(go, part));
+            if (part.TryGetProperty("children", out value))
+            {
+                foreach (JsonElement child in value.EnumerateArray())
+                    MakePart(MakeChild(go, child.GetProperty("name").GetString()), child, parts);
+            }
+        }
+
+        // The component with the given values; its other serialized references are filled blank.
+        private static void Describe(GameObject prefab, GameObject go, Type type, JsonElement values)
+        {
+            go.m_Blank = false;
+            Component component = go.GetComponentNoBlank(type) ?? go.AddComponent(type);
+            go.m_Blank = true;
+            HashSet<string> given = new HashSet<string>();
+            foreach (JsonProperty value in values.EnumerateObject())
+            {
+                FieldInfo field = null;
+                for (Type t = type; field == null && t != null; t = t.BaseType)
+                    field = t.GetField(value.Name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (field == null)
+                    throw new ArgumentException(type.Name + " has no field " + value.Name);
+                field.SetValue(component, ValueOf(prefab, field.FieldType, value.Value));
+                given.Add(value.Name);
+            }
+            Fill(component, given);
+        }
+
+        private static object ValueOf(GameObject prefab, Type type, JsonElement value)
+        {
+            if (value.ValueKind == JsonValueKind.Null)
+                return null;
+            if (IsReference(type))
+            {
+                Transform part = value.GetString() == "" ? prefab.m_Transform : prefab.m_Transform.FindNoBlank(value.GetString());
+                if (part == null)
+                    throw new ArgumentException(prefab.name + " has no part " + value.GetString());
+                return type == typeof(GameObject) ? (object)part.m_GameObject : part.m_GameObject.GetComponent(type);
+            }
+            if (type.IsEnum)
+                return Enum.Parse(type, value.GetString());
+            Type item = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+            if (item == null)
+                return JsonSerializer.Deserialize(value.GetRawText(), type);
+            IList list = type.IsArray ? Array.CreateInstance(item, value.GetArrayLength()) : (IList)Activator.CreateInstance(type);
+            int i = 0;
+            foreach (JsonElement element in value.EnumerateArray())
+            {
+                if (type.IsArray)
+                    list[i++] = ValueOf(prefab, item, element);
+                else
+                    list.Add(ValueOf(prefab, item, element));
+            }
+            return list;
+        }
+
+        private static Type TypeNamed(string name)
+        {
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try { types = assembly.GetTypes(); }
+                catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                Type type = types.FirstOrDefault(t => (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t));
+                if (type != null)
+                    return type;
+            }
+            throw new ArgumentException("no component type " + name);
         }
 
         internal static GameObject MakeRoot(string name)
@@ -58,7 +155,7 @@ namespace UnityEngine
             return type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract);
         }
 
-        internal static void Fill(Component component)
+        internal static void Fill(Component component, ICollection<string> given = null)
         {
             GameObject go = component.m_GameObject;
             if (go.m_BlankDepth >= MaxDepth)
@@ -67,7 +164,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (IsSerialized(field))
+                    if (IsSerialized(field) && (given == null || !given.Contains(field.Name)))
                         FillField(component, field);
                 }
             }

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's UnityEngine.Resources: loads assets by path from
 // 002_WelriRex/Resources: a TextAsset from <path>.json, .txt or .bytes, a texture (or sprite) from
 // <path>.png or .jpg. Other assets (prefabs, most images, clips) don't exist here and load as blank
-// placeholders: a blank GameObject for a prefab or an untyped load (see EngineBlank), a new
+// placeholders: a blank GameObject for a prefab or an untyped load (see EngineBlank; built from
+// its description <path>.prefab.json where there is one), a new
 // instance of the asked type for the rest. The same path gives the same asset.
 using System;
 using System.Collections.Generic;
@@ -77,7 +78,7 @@ namespace UnityEngine
             }
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject prefab = EngineBlank.MakePrefab(name);
+                GameObject prefab = EngineBlank.MakePrefab(name, Path.Combine(RepoRoot, "002_WelriRex", "Resources", path + ".prefab.json"));
                 return type == typeof(Object) || type == typeof(GameObject) ? (Object)prefab : prefab.GetComponent(type);
             }
             if (type.IsAbstract)

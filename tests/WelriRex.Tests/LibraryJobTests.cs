@@ -133,6 +133,17 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void TermTypedOnTheKeyboardsKeysIsSearched()
+        {
+            OpenFromBar(b => b.BtnSearch);
+            Until(() => WelriRexPage.IsTopPage<PageSearch>() && YTapping.YKeyManager.keyboard.gameObject.activeInHierarchy);
+            foreach (char c in "gaokong")
+                TapOn<YTapping.YKey>(k => k.keyWordNormal == c.ToString());
+            TapOn<YTapping.YKey>(k => k.keyType == YTapping.YKey.KeyType.FUNCTION);
+            Until(() => WelriRexPage.IsTopPage<PageSearchResult>() && Shows("SearchResultTitle", "gaokong") && Shows("YKTitleText", "高空跳伞"));
+        }
+
+        [Fact]
         public void SearchResultsPageBySwipeAndOpenTheChosenOne()
         {
             PlayerPrefs.SetString("searchHistory", "h");

@@ -16,7 +16,9 @@ namespace WelriRex.Tests
             Until(() => WelriRexPage.IsTopPage<PageEnterApp>());
             // A plain launch (no extras) opens the backend's default tab, the 360° tab.
             Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
-            Until(() => Shows("YKText", "风景") && Shows("YKText", "汽车"));
+            // The category bar's first page of five.
+            Until(() => Shows("YKText", "风景") && Shows("YKText", "城市"));
+            Assert.False(Shows("YKText", "旅行"));
             // The first category's first page of 9 cards at 6 a page.
             Until(() => Shows("PageNow", "1") && Shows("PageAll", "/ 2"));
         }

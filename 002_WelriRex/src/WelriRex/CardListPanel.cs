@@ -87,8 +87,6 @@ namespace WelriRex
             // only its copies show.
             itemPrefab = transform.Find("YKCardItem").GetComponent<YKCardItem>();
             itemPrefab.gameObject.SetActive(false);
-            // The venue card starts hidden too; a live layout shows it.
-            GetliveHouesCard().gameObject.SetActive(false);
             LeftImg_CardBoard.GetComponent<VRInteractiveItem>().OnClick += CardPanel_OnPrevious;
             RightImg_CardBoard.GetComponent<VRInteractiveItem>().OnClick += CardPanel_OnNext;
             TotalPage = 0;
