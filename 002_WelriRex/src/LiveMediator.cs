@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
@@ -106,6 +107,7 @@ public class LiveMediator : Mediator
                 TencentDataNotes.REFRESH_LIVECARD_LIST,
                 GalnetixNotes.INPUT_SLIDE_LEFT,
                 GalnetixNotes.INPUT_SLIDE_RIGHT,
+                GalnetixNotes.REFRESH_CARD_LIST,
             };
         }
     }
@@ -121,6 +123,20 @@ public class LiveMediator : Mediator
                     // only the current page's items.
                     View.ShowPlayTypePanel(liveProxy.LiveContents.Count);
                     CardListRefresh(liveProxy.Items);
+                    OfferLiveHouse();
+                }
+                break;
+            case GalnetixNotes.REFRESH_CARD_LIST:
+                // Of the card panel's live list, its live-house card alone is shown beside the shows.
+                ContentItemVO liveHouse = ((CardListProxy)Facade.RetrieveProxy(CardListProxy.NAME)).Items.FirstOrDefault(i => i.isLiveHouse);
+                if (View.gameObject.activeInHierarchy && liveHouse != null && liveProxy.CurrentPage == 1)
+                {
+                    LiveHouseCard.ShowCardListPanel();
+                    LiveHouseCard.CardListRefresh(new List<ContentItemVO> { liveHouse });
+                }
+                else if (View.gameObject.activeInHierarchy)
+                {
+                    LiveHouseCard.HideCardListPanel();
                 }
                 break;
             case GalnetixNotes.INPUT_SLIDE_LEFT:
@@ -260,6 +276,24 @@ public class LiveMediator : Mediator
         else
         {
 
+        }
+    }
+
+    private CardListMediator LiveHouseCard
+    {
+        get { return (CardListMediator)Facade.RetrieveMediator(CardListMediator.NAME_LIVE); }
+    }
+
+    /// <summary>
+    /// The first page offers the newest live house: the card panel's first live page asks for it
+    /// (REFRESH_CARD_LIST above shows its card).
+    /// </summary>
+    public void OfferLiveHouse()
+    {
+        LiveHouseCard.HideCardListPanel();
+        if (liveProxy.CurrentPage == 1)
+        {
+            SendNotification(GalnetixNotes.LOAD_CARD_LIST, new CategoryListProxy.CategoryInfo(GalnetixDataManager.currentLiveCategory.data.CategoryId, 1, LockManager.Instance.GenNextLoadCardListLockId()));
         }
     }
 

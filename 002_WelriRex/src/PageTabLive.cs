@@ -20,8 +20,7 @@ public class PageTabLive : WelriRexPage
 
     public override void Init()
     {
-        // cardListPanel is looked up here but never shown or hidden by this page; the live view
-        // goes through liveMediator.
+        // cardListPanel holds the live house that liveMediator offers beside the live view.
         cardListPanel = (CardListMediator)ApplicationFacade.Instance.RetrieveMediator("CardListMediator_LIVE");
         tabListPanel = (TabListMediator)ApplicationFacade.Instance.RetrieveMediator("TabListMediator");
         userProfileMediator = (UserProfileMediator)ApplicationFacade.Instance.RetrieveMediator("UserProfileMediator");
@@ -52,6 +51,7 @@ public class PageTabLive : WelriRexPage
         {
             proxy.LoadCardData();
         }
+        liveMediator.OfferLiveHouse();
         
         base.Active();
     }
@@ -62,6 +62,7 @@ public class PageTabLive : WelriRexPage
         localAndHistoryMediator.HideView();
         tabListPanel.HideView();
         liveMediator.HideView();
+        cardListPanel.HideCardListPanel();
 
         base.Hide();
     }

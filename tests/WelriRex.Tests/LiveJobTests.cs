@@ -126,21 +126,19 @@ namespace WelriRex.Tests
         }
 
         [Fact]
-        public void WaitingRoom_ShowsTheArtistAndTheBackendsCountDownThenBackLeaves()
+        public void WaitingRoom_EnteredFromTheLiveTabsLiveHouseCardShowsTheArtistAndTheCountDownThenBackLeaves()
         {
-            StartApp();
-            // As CardListMediator.EnterLiveHouse does with the live-house card.
-            WelriRexPage.ShowPage<PageWaitingRoom>();
-            ApplicationFacade.Instance.SendNotification("START_PLAY_LIVEHOUSE", new ContentItemVO { type = 8, data = new ContentData { id = "6001", name = "屋顶音乐会", intro = "乐队现场", countDown = 30 } });
-            Until(() => Shows("SingerName", "屋顶音乐会") && Shows("SingerIntroduction", "乐队现场"));
-            // The card's count, then the backend's (its concert begins 120 s after it started).
-            Until(() => Shows("countDownText", "00:00:29"));
+            OpenLiveTab();
+            // The first page offers the backend's newest live house beside the shows.
+            TapOn(Find<YKCardItem>(c => c.cardData != null && c.cardData.isLiveHouse).gameObject);
+            Until(() => WelriRexPage.IsTopPage<PageWaitingRoom>() && Shows("Title", "屋顶音乐会") && Shows("SingerName", "屋顶音乐会") && Shows("SingerIntroduction", "乐队现场"));
+            // The backend's count: its concert begins 120 s after it started.
             Until(() => UnityEngine.Object.FindObjectsOfType<Text>().Any(t => t.gameObject.activeInHierarchy && t.name == "countDownText" && t.text.StartsWith("00:01:")));
             Assert.False(LorsaNexManager.PLAYING);
 
             EngineHost.RunSeconds(1);
             EngineHost.Back();
-            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+            Until(() => WelriRexPage.IsTopPage<PageTabLive>());
         }
     }
 }
