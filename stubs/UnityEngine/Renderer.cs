@@ -27,9 +27,14 @@ namespace UnityEngine
             }
         }
 
+        // A renderer holds a material, as one from a prefab does: a blank one when none is set.
         public Material sharedMaterial
         {
-            get { return m_SharedMaterial; }
+            get
+            {
+                if (m_SharedMaterial == null) m_SharedMaterial = new Material();
+                return m_SharedMaterial;
+            }
             set { m_SharedMaterial = value; }
         }
     }
