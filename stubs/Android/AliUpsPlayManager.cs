@@ -2,7 +2,8 @@
 // that UpsAndroid calls through the Java bridge: requestGalnetixUrl asks the backend replacement
 // (stubs/Backend, path /ups/streams) for a video's streams with the user's session token, and the
 // reply, already in the shape UpsAndroid parses into UVideoInfo (streams, the user's VIP state and
-// the trial terms the backend sets), is what getResult answers once isWaiting turns false. The
+// the trial terms the backend sets; for an ordinary user a paid item's streams are cut to its
+// trial), is what getResult answers once isWaiting turns false. The
 // backend's address is the app's Constants.GetBelteTecDomain(). Only the members the app's calls
 // need are here; the others (utInit, setCcode, setAppVersion, setTokenp) answer nothing, as the
 // bridge does for a member a replacement lacks. Plugged into the Java bridge at load.

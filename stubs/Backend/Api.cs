@@ -95,7 +95,7 @@ namespace Backend
                     JsonObject show = catalog.Item(Get(p, "zid"));
                     // A show on air (1) streams live, a finished one (3) its replay.
                     int? showStatus = show == null ? null : (int?)show["data"]["liveStatus"];
-                    return new Reply { Json = new JsonObject { ["code"] = 1, ["data"] = showStatus == 1 || showStatus == 3 ? new JsonObject { ["stream"] = Url("/media/live/" + Get(p, "zid") + ".m3u8") } : null } };
+                    return new Reply { Json = new JsonObject { ["code"] = 1, ["data"] = showStatus == 1 || showStatus == 3 ? new JsonObject { ["stream"] = StreamUrl("/media/live/" + Get(p, "zid") + ".m3u8", Get(p, "zid"), 0) } : null } };
                 case "/playlog/playLive":
                     JsonObject status = catalog.Item(Get(p, "zid"));
                     return status == null ? Fail(1004, "直播不存在") : Ok(new JsonObject { ["liveStatus"] = (int)status["data"]["liveStatus"] });
@@ -118,7 +118,7 @@ namespace Backend
                 case "/search/byPinyin": return Search(p, true);
                 case "/ups/streams": return Streams(p);
             }
-            return path.StartsWith("/media/", StringComparison.Ordinal) ? Media(path) : null;
+            return path.StartsWith("/media/", StringComparison.Ordinal) ? Media(path, p) : null;
         }
 
         private static string Get(Dictionary<string, string> p, string name)
@@ -147,6 +147,21 @@ namespace Backend
         private string Url(string path)
         {
             return baseUrl + path;
+        }
+
+        /// <summary>The item's length in seconds: its duration, else (a live house) its show's length; 0 if unknown.</summary>
+        private double Duration(string id)
+        {
+            JsonNode d = catalog.Has(id) ? catalog.Field(id, "duration") : null;
+            double lasts;
+            return d != null && (double)d > 0 ? (double)d : catalog.Has(id) && double.TryParse(catalog.Tag(id, "lasts"), out lasts) ? lasts : 0;
+        }
+
+        /// <summary>A stream's address, carrying its length in ms as the decoder reads it: the trial's seconds if given, else the item's.</summary>
+        private string StreamUrl(string path, string id, int trialSeconds)
+        {
+            double seconds = trialSeconds > 0 ? trialSeconds : Duration(id);
+            return Url(path) + (seconds > 0 ? "?duration=" + (long)(seconds * 1000) : string.Empty);
         }
 
         private static JsonObject Code(int code, string msg)
@@ -186,6 +201,10 @@ namespace Backend
             if (data["pics"] != null)
             {
                 data["pics"]["thumb_448_252"] = Url((string)data["pics"]["thumb_448_252"]);
+            }
+            foreach (JsonNode stream in data["streams"] == null ? new JsonArray() : data["streams"].AsArray())
+            {
+                stream["address"] = StreamUrl((string)stream["address"], id, 0);
             }
             return item;
         }
@@ -322,7 +341,7 @@ namespace Backend
             JsonObject result = new JsonObject();
             foreach (string def in new[] { "sd", "hd", "hd2", "hd3" })
             {
-                result[def] = new JsonObject { ["path"] = Url("/media/video/" + vid + "/" + def + ".m3u8") };
+                result[def] = new JsonObject { ["path"] = StreamUrl("/media/video/" + vid + "/" + def + ".m3u8", vid, 0) };
             }
             JsonObject o = Code(1, "ok");
             o["result"] = result;
@@ -336,7 +355,7 @@ namespace Backend
             {
                 return Fail(1004, "视频不存在");
             }
-            double duration = catalog.Field(vid, "duration") == null ? 0 : (double)catalog.Field(vid, "duration");
+            double duration = Duration(vid);
             JsonArray sheets = new JsonArray();
             for (int i = 0; i * 1000 < duration; i++)
             {
@@ -413,22 +432,24 @@ namespace Backend
                 info["error"] = new JsonObject { ["note"] = "视频不存在" };
                 return new Reply { Json = info, Plain = true };
             }
+            // An ordinary user gets a paid item's streams cut to the item's trial.
+            JsonNode payable = catalog.Field(vid, "isPayable");
+            int trial = payable != null && (bool)payable && !vip ? int.Parse(catalog.Tag(vid, "trial")) : 0;
             JsonArray streams = new JsonArray();
             foreach (string format in new[] { "3gphd", "flvhd", "mp4hd", "mp4hd2", "mp4hd3" })
             {
-                streams.Add(new JsonObject { ["stream_type"] = format, ["m3u8_url"] = Url("/media/video/" + vid + "/" + format + ".m3u8") });
+                streams.Add(new JsonObject { ["stream_type"] = format, ["m3u8_url"] = StreamUrl("/media/video/" + vid + "/" + format + ".m3u8", vid, trial) });
             }
             info["stream"] = streams;
-            JsonNode payable = catalog.Field(vid, "isPayable");
-            if (payable != null && (bool)payable && !vip)
+            if (trial > 0)
             {
-                info["trial"] = new JsonObject { ["type"] = "time", ["time"] = "300", ["episodes"] = "0" };
+                info["trial"] = new JsonObject { ["type"] = "time", ["time"] = trial.ToString(), ["episodes"] = "0" };
             }
             return new Reply { Json = info, Plain = true };
         }
 
-        /// <summary>Generated media: PNG images, m3u8 playlists of 10 s segments, a second of silent WAV.</summary>
-        private Reply Media(string path)
+        /// <summary>Generated media: PNG images, m3u8 playlists of 10 s segments (as long as the address says), a second of silent WAV.</summary>
+        private Reply Media(string path, Dictionary<string, string> p)
         {
             if (path.EndsWith(".png", StringComparison.Ordinal))
             {
@@ -437,9 +458,7 @@ namespace Backend
             }
             if (path.EndsWith(".m3u8", StringComparison.Ordinal))
             {
-                string[] parts = path.Split('/');
-                string vid = parts.Length > 3 ? parts[3] : string.Empty;
-                double duration = catalog.Has(vid) && catalog.Field(vid, "duration") != null ? (double)catalog.Field(vid, "duration") : 60;
+                double duration = Double(p, "duration") > 0 ? Double(p, "duration") / 1000 : 60;
                 StringBuilder sb = new StringBuilder("#EXTM3U\n#EXT-X-TARGETDURATION:10\n");
                 for (int i = 0; i * 10 < duration; i++)
                 {

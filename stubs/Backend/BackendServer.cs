@@ -6,9 +6,11 @@
 // Paths beyond the app's own, for the other stand-ins:
 //   GET|POST /ups/streams?vid=<video id>[&stoken=<P_sck token>]  the streams of a video, as plain
 //     (unencrypted) JSON in UVideoInfo's shape: {"stream":[{"stream_type":"mp4hd2","m3u8_url":...},
-//     ...], "user":{"vip":false}, "trial":{"type":"time","time":"300","episodes":"0"} for paid
-//     content and a non-VIP session (else null), "error":{"note":...} for an unknown id (else null)}.
-//   GET /media/...  the images (PNG), playlists (m3u8) and background music (WAV) the replies name.
+//     ...], "user":{"vip":false}, "trial":{"type":"time","time":"<the item's trial seconds>",
+//     "episodes":"0"} for paid content and a non-VIP session, whose streams are then cut to the
+//     trial (else null), "error":{"note":...} for an unknown id (else null)}.
+//   GET /media/...  the images (PNG), playlists (m3u8) and background music (WAV) the replies name;
+//     a stream's address carries its length for the decoder stand-in (?duration=<ms>).
 //
 // In tests: `var b = new BackendServer(); string url = b.Start(0);` (0 = a free port), then
 // b.Users.SetVip("10001", true) to make the data file's user a VIP, and b.Stop().

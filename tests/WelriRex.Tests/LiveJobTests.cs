@@ -82,7 +82,7 @@ namespace WelriRex.Tests
             // A card loaded just before its show began (the backend has 5001 on air).
             ShowPage<PageLivePreview>(new ContentItemVO { type = 3, data = new ContentData { id = "5001", name = "跨年晚会直播", liveStatus = 0, beginTime = DateTime.Now.AddSeconds(2).ToString("yyyy-MM-dd HH:mm:ss") } });
             Until(() => Shows("titleLabel", "跨年晚会直播"));
-            Until(() => Streaming(BaseUrl + "/media/live/5001.m3u8"));
+            Until(() => Streaming(BaseUrl + "/media/live/5001.m3u8?duration=3600000"));
             Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
         }
 
@@ -93,7 +93,7 @@ namespace WelriRex.Tests
             EngineHost.Swipe("left");
             TapOn(Card("马拉松").gameObject);
             // The replay's tidbits list (category 105) begins with v1004.
-            Until(() => Streaming(BaseUrl + "/media/video/v1004/mp4hd3.m3u8"));
+            Until(() => Streaming(BaseUrl + "/media/video/v1004/mp4hd3.m3u8?duration=231000"));
             Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
 
             // The strip's first showing starts it, and its Start hides it: the next tap shows it.
@@ -109,7 +109,7 @@ namespace WelriRex.Tests
 
             EngineHost.RunSeconds(1);
             TapOn(strip.First(i => i.txtIndex.text == "热带雨林").gameObject);
-            Until(() => Streaming(BaseUrl + "/media/video/v1005/mp4hd3.m3u8"));
+            Until(() => Streaming(BaseUrl + "/media/video/v1005/mp4hd3.m3u8?duration=268000"));
         }
 
         [Fact]
@@ -122,7 +122,7 @@ namespace WelriRex.Tests
             ShowPage<PagePlayVideo>(show);
             // The status poll at once: the replay's details replace the live show.
             Until(() => LorsaNexManager.CurrentPlayVideo != show && LorsaNexManager.CurrentPlayVideo.liveStatus == ContentItemVO.LIVE_PLAYBACK && LorsaNexManager.PLAYING);
-            Assert.Equal(BaseUrl + "/media/live/5005.m3u8", LorsaNexManager.movieCtrl.m_strFileName);
+            Assert.Equal(BaseUrl + "/media/live/5005.m3u8?duration=3600000", LorsaNexManager.movieCtrl.m_strFileName);
         }
 
         [Fact]

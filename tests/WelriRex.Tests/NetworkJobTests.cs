@@ -66,7 +66,7 @@ namespace WelriRex.Tests
             LivePreviewPlayerManager preview = LivePreviewPlayerManager.Instance;
             EngineHost.LookAt(card.gameObject);
             Until(() => LivePreviewPlayerManager.PLAYING && preview.movieCtrl.GetCurrentState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING);
-            Assert.Equal(BaseUrl + "/media/video/v1001/3gphd.m3u8", preview.movieCtrl.m_strFileName);
+            Assert.Equal(BaseUrl + "/media/video/v1001/3gphd.m3u8?duration=120000", preview.movieCtrl.m_strFileName);
             Assert.True(preview.ScreenLivePreview[0].activeSelf);
             Assert.False(LorsaNexManager.PLAYING);
 

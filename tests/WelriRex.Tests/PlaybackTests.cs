@@ -22,10 +22,10 @@ namespace WelriRex.Tests
             get { return LorsaNexManager.movieCtrl; }
         }
 
-        private string StreamOf(string vid)
+        private string StreamOf(string vid, int seconds)
         {
-            // The best stream the backend lists for a video.
-            return BaseUrl + "/media/video/" + vid + "/mp4hd3.m3u8";
+            // The best stream the backend lists for a video, carrying its length.
+            return BaseUrl + "/media/video/" + vid + "/mp4hd3.m3u8?duration=" + seconds * 1000;
         }
 
         private static void Play(string vid, int paid, double duration)
@@ -41,7 +41,7 @@ namespace WelriRex.Tests
             Until(() => Playing("v1001"));
 
             Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
-            Assert.Equal(StreamOf("v1001"), Decoder.m_strFileName);
+            Assert.Equal(StreamOf("v1001", 120), Decoder.m_strFileName);
         }
 
         [Fact]
@@ -57,7 +57,7 @@ namespace WelriRex.Tests
 
             // Nobody answers: the next video plays by itself.
             Until(() => Playing("v1002"));
-            Assert.Equal(StreamOf("v1002"), Decoder.m_strFileName);
+            Assert.Equal(StreamOf("v1002", 157), Decoder.m_strFileName);
         }
 
         [Fact]
@@ -66,16 +66,20 @@ namespace WelriRex.Tests
             Play("m2002", 1, 5460);
             Until(() => Playing("m2002"));
 
-            // The backend gives an ordinary user 300 s; the user skips to just before.
-            ControlPanel.Seek(0.49f, 600);
-            var trial = (TrySeeMessToatMediator)ApplicationFacade.Instance.RetrieveMediator("TrySeeMessToatMediator");
-            Until(() => trial.isShown);
-            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED, Decoder.GetCurrentState());
-            Assert.InRange(Decoder.GetSeekPosition() / 1000, 300, 302);
+            // data.json gives m2002 a 240 s trial: an ordinary user's stream ends there, and the
+            // end shows the trial-end message. The user skips to 218 s and watches on.
+            Assert.Equal(240000, Decoder.GetDuration());
+            ControlPanel.Seek(0.04f, 5460);
+            TrySeeMessToatPanel trial = ViewOf<TrySeeMessToatPanel>("TrySeeMessToatMediator");
+            Until(() => trial.TrySeeEndMessageEndNotLogin.activeInHierarchy, 30);
 
-            // Nor does a seek past the limit go through.
-            ControlPanel.Seek(0.9f, 600);
-            Assert.InRange(Decoder.GetSeekPosition() / 1000, 300, 302);
+            // Back closes the message, and back again leaves the player.
+            EngineHost.RunSeconds(1);
+            EngineHost.Back();
+            Until(() => !trial.gameObject.activeInHierarchy);
+            EngineHost.RunSeconds(1);
+            EngineHost.Back();
+            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
         }
 
         [Fact]

@@ -327,9 +327,6 @@ namespace WelriRex
 						if (flowSeconds < 0) {
 								return;
 						}
-						if (checkTryTime (flowSeconds)) {
-								return;
-						}
 						// With no known length, the bar sits at 0 so the code never divides by
 						// zero.
 						if (this.duration > 0.1) {
