@@ -70,7 +70,7 @@ namespace Backend
                     return Ok(null);
                 case "/v1/pro/his/watch": return Watch(p);
                 case "/playlog/playVideo":
-                    history.Add(UserOf(p), new HistoryStore.Record { ObjId = Get(p, "videoID"), Seconds = Int(p, "seconds", 0), Percent = Double(p, "percent") });
+                    history.SetLastQuit(UserOf(p), Get(p, "videoID"), Int(p, "seconds", 0));
                     return Ok(null);
                 case "/playlog/findLastQuit": return Ok(new JsonObject { ["lastQuit"] = history.LastQuit(UserOf(p), Get(p, "videoID")) });
                 case "/playlog/exposedVideo":
@@ -304,13 +304,13 @@ namespace Backend
 
         private JsonObject HistoryPage(Dictionary<string, string> p)
         {
-            List<HistoryStore.Record> records = history.List(UserOf(p)).Where(r => catalog.Has(r.BoxId ?? r.ObjId)).ToList();
+            List<HistoryStore.Record> records = history.List(UserOf(p)).Where(r => catalog.Has(r.CardId)).ToList();
             int pn = Math.Max(Int(p, "pn", 1), 1);
             int pl = Math.Max(Int(p, "pl", 12), 1);
             JsonArray contents = new JsonArray();
             foreach (HistoryStore.Record r in records.Skip((pn - 1) * pl).Take(pl))
             {
-                JsonObject item = Item(r.BoxId ?? r.ObjId);
+                JsonObject item = Item(r.CardId);
                 item["history"] = new JsonObject { ["seq"] = r.Seq, ["boxId"] = r.BoxId, ["boxType"] = r.BoxType, ["percent"] = r.Percent };
                 contents.Add(item);
             }
@@ -324,10 +324,13 @@ namespace Backend
             {
                 return Fail(1004, "内容不存在");
             }
+            // A series or album (a category that is a selection) is one card; a video in a plain category is its own.
+            string box = Get(p, "boxId");
+            bool boxCard = catalog.Has(box) && (catalog.Type(box) == 6 || catalog.Type(box) == 10 || catalog.Field(box, "selectionType") != null);
             history.Add(UserOf(p), new HistoryStore.Record
             {
-                ObjId = obj, BoxId = Get(p, "boxId"), BoxType = Int(p, "boxType", 0),
-                Seq = Int(p, "seq", 0), Seconds = Int(p, "seconds", 0), Percent = Double(p, "percent")
+                CardId = boxCard ? box : obj, BoxId = box, BoxType = Int(p, "boxType", 0),
+                Seq = Int(p, "seq", 0), Percent = Double(p, "percent")
             });
             return Ok(null);
         }

@@ -1,5 +1,6 @@
 // Stand-in for the app's backend: watch history, kept per user (or per device when signed out) while
-// the server runs: one record per box (series/album) or per video, the latest first.
+// the server runs: one record per card (a series or album, or else the video), the latest first;
+// and, apart from it, where the user last left each video.
 using System.Collections.Generic;
 
 namespace Backend
@@ -8,22 +9,22 @@ namespace Backend
     {
         public class Record
         {
-            public string ObjId;
+            public string CardId;
             public string BoxId;
             public int BoxType;
             public int Seq;
-            public int Seconds;
             public double Percent;
         }
 
         private readonly Dictionary<string, List<Record>> byUser = new Dictionary<string, List<Record>>();
+        private readonly Dictionary<string, int> lastQuit = new Dictionary<string, int>();
 
         public void Add(string user, Record r)
         {
             lock (this)
             {
                 List<Record> list = Of(user);
-                list.RemoveAll(x => string.IsNullOrEmpty(r.BoxId) ? x.ObjId == r.ObjId && string.IsNullOrEmpty(x.BoxId) : x.BoxId == r.BoxId);
+                list.RemoveAll(x => x.CardId == r.CardId);
                 list.Insert(0, r);
             }
         }
@@ -44,13 +45,21 @@ namespace Backend
             }
         }
 
+        public void SetLastQuit(string user, string videoId, int seconds)
+        {
+            lock (this)
+            {
+                lastQuit[user + "\n" + videoId] = seconds;
+            }
+        }
+
         /// <summary>Where the user last left the video, in seconds (0 if never watched).</summary>
         public int LastQuit(string user, string videoId)
         {
             lock (this)
             {
-                Record r = Of(user).Find(x => x.ObjId == videoId);
-                return r == null ? 0 : r.Seconds;
+                int seconds;
+                return lastQuit.TryGetValue(user + "\n" + videoId, out seconds) ? seconds : 0;
             }
         }
 

@@ -42,18 +42,27 @@ namespace WelriRex.Tests
         [Fact]
         public void WatchedVideoIsInTheHistoryAndResumesWhereTheUserLeft()
         {
-            TapOn(Card<YKCardItem>(c => c.videoID == "v1002").gameObject);
-            Until(() => Playing("v1002"));
-            EngineHost.RunSeconds(30);
-            EngineHost.Back();
-            Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
-            EngineHost.RunSeconds(4);
+            foreach (string vid in new[] { "v1001", "v1002" })
+            {
+                TapOn(Card<YKCardItem>(c => c.videoID == vid).gameObject);
+                Until(() => Playing(vid));
+                EngineHost.RunSeconds(30);
+                EngineHost.Back();
+                Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
+                EngineHost.RunSeconds(4);
+            }
 
+            // Two watched videos, two cards, the latest first.
             OpenFromBar(b => b.BtnHistory);
-            Until(() => Shows("txtTitle", "历史记录") && Shows("title_right", "海上落日"));
+            Until(() => Shows("txtTitle", "历史记录") && Shown("title_right").SequenceEqual(new[] { "海上落日", "雪山日出" }));
+            Assert.Equal(2, Object.FindObjectsOfType<SubHistoryItem>().Count(c => c.gameObject.activeInHierarchy && c.cardData != null));
             TapOn(Card<SubHistoryItem>(c => c.videoID == "v1002").gameObject);
             Until(() => Playing("v1002"));
             Assert.InRange(LorsaNexManager.movieCtrl.GetSeekPosition() / 1000, 28, 31);
+            // Its controls show its recommendations.
+            EngineHost.RunSeconds(3);
+            TapOn(null);
+            Find<VideoRecommendItem>(i => i.cardData != null);
         }
 
         [Fact]
