@@ -43,7 +43,6 @@ namespace Backend
                 case "/v1/global/defaultTab": return Ok(catalog.Setting("defaultTab").DeepClone());
                 case "/v1/global/bgm": return Ok(Url((string)catalog.Setting("bgm")));
                 case "/v1/global/getBootstrapJsonConfig": return Ok("{}");
-                case "/test/seconds": return new Reply { Json = new JsonObject { ["seconds"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() }, Plain = true };
                 case "/v1/home/vr":
                 case "/discover/getBullets": return Ok(Page(catalog.Ids("homeVr"), p));
                 case "/v1/home/movie": return Ok(Page(catalog.Ids("homeMovie"), p));
@@ -62,9 +61,7 @@ namespace Backend
                 case "/live/detail":
                     JsonObject live = catalog.Item(Get(p, "zid"));
                     return live == null ? Fail(1004, "直播不存在") : new Reply { Json = live };
-                case "/v1/pro/his/getRecords":
-                case "/v1/history/list":
-                case "/playlog/latest": return Ok(HistoryPage(p));
+                case "/v1/pro/his/getRecords": return Ok(HistoryPage(p));
                 case "/v1/pro/his/delAllRecords":
                     history.Clear(UserOf(p));
                     return Ok(null);
@@ -74,16 +71,7 @@ namespace Backend
                     return Ok(null);
                 case "/playlog/findLastQuit": return Ok(new JsonObject { ["lastQuit"] = history.LastQuit(UserOf(p), Get(p, "videoID")) });
                 case "/playlog/exposedVideo":
-                case "/playlog/proPlayLog":
-                case "/subscribe/create":
-                case "/subscribe/destroy": return Ok(null);
-                case "/subscribe/followings":
-                case "/recommand/recommandonly/users": return Ok(new JsonArray());
-                case "/recommand/recommandonly/sortedByVv":
-                case "/recommand/recommandonly/videos4kr":
-                case "/subscribe/allVideos":
-                case "/subscribe/singleChannelVideos":
-                    return Ok(Page(catalog.AllIds().Where(id => catalog.Type(id) == 1).OrderByDescending(Plays).ToList(), p));
+                case "/playlog/proPlayLog": return Ok(null);
                 case "/v1/recommand/playShow": return Ok(Page(Recommend(catalog.List(Get(p, "moduleId")) ?? new List<string>(), null), p));
                 case "/v1/recommand/playVideo": return Ok(Page(Recommend(catalog.List(catalog.ListHolding(Get(p, "videoID"))), Get(p, "videoID")), p));
                 case "/v1/ykmedia/findRecommendShows": return Ok(Page(Recommend(catalog.List(catalog.ListHolding(Get(p, "showId"), "library:")), Get(p, "showId")), p));
