@@ -1,9 +1,10 @@
 // Stand-in for Easy Movie Texture's MediaPlayerCtrl (global), the video decoder and renderer, written from
-// the calls. No video is decoded: a loaded url becomes ready on the next frame (OnReady), and while it
-// plays its position moves on by the engine's frame time; the first playing frame raises
-// OnVideoFirstFrameReady and also puts the video texture on the renderers of m_TargetMaterial, and
-// reaching the duration raises OnEnd. The duration is the url's "duration" query value in milliseconds,
-// else 600000 ms; the picture is 1920x1080. An empty url fails on the next frame with OnVideoError.
+// the calls. No video is decoded: a loaded url becomes ready on the next frame (OnReady) and then
+// plays unless paused or stopped before; while it plays its position moves on by the engine's frame
+// time; the first playing frame raises OnVideoFirstFrameReady and also puts the video texture on the
+// renderers of m_TargetMaterial, and reaching the duration raises OnEnd. The duration is the url's
+// "duration" query value in milliseconds, else 600000 ms; the picture is 1920x1080. An empty url
+// fails on the next frame with OnVideoError.
 // Callbacks come from Update, never from Load, so they may be set after Load.
 using System;
 using UnityEngine;
@@ -67,7 +68,9 @@ public class MediaPlayerCtrl : MonoBehaviour
         m_strFileName = strFileName;
         state = MEDIAPLAYER_STATE.NOT_READY;
         loading = true;
-        playWhenReady = false;
+        // As with Easy Movie Texture's auto-play (on by default), a loaded video plays once ready
+        // unless it is paused or stopped first.
+        playWhenReady = true;
         firstFrameShown = false;
         positionMs = 0f;
         durationMs = 0;
