@@ -43,7 +43,6 @@ namespace Backend
                 case "/v1/global/defaultTab": return Ok(catalog.Setting("defaultTab").DeepClone());
                 case "/v1/global/bgm": return Ok(Url((string)catalog.Setting("bgm")));
                 case "/v1/global/getBootstrapJsonConfig": return Ok("{}");
-                case "/test/seconds": return new Reply { Json = new JsonObject { ["seconds"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() }, Plain = true };
                 case "/v1/home/vr":
                 case "/discover/getBullets": return Ok(Page(catalog.Ids("homeVr"), p));
                 case "/v1/home/movie": return Ok(Page(catalog.Ids("homeMovie"), p));
@@ -62,28 +61,17 @@ namespace Backend
                 case "/live/detail":
                     JsonObject live = catalog.Item(Get(p, "zid"));
                     return live == null ? Fail(1004, "直播不存在") : new Reply { Json = live };
-                case "/v1/pro/his/getRecords":
-                case "/v1/history/list":
-                case "/playlog/latest": return Ok(HistoryPage(p));
+                case "/v1/pro/his/getRecords": return Ok(HistoryPage(p));
                 case "/v1/pro/his/delAllRecords":
                     history.Clear(UserOf(p));
                     return Ok(null);
                 case "/v1/pro/his/watch": return Watch(p);
                 case "/playlog/playVideo":
-                    history.Add(UserOf(p), new HistoryStore.Record { ObjId = Get(p, "videoID"), Seconds = Int(p, "seconds", 0), Percent = Double(p, "percent") });
+                    history.SetLastQuit(UserOf(p), Get(p, "videoID"), Int(p, "seconds", 0));
                     return Ok(null);
                 case "/playlog/findLastQuit": return Ok(new JsonObject { ["lastQuit"] = history.LastQuit(UserOf(p), Get(p, "videoID")) });
                 case "/playlog/exposedVideo":
-                case "/playlog/proPlayLog":
-                case "/subscribe/create":
-                case "/subscribe/destroy": return Ok(null);
-                case "/subscribe/followings":
-                case "/recommand/recommandonly/users": return Ok(new JsonArray());
-                case "/recommand/recommandonly/sortedByVv":
-                case "/recommand/recommandonly/videos4kr":
-                case "/subscribe/allVideos":
-                case "/subscribe/singleChannelVideos":
-                    return Ok(Page(catalog.AllIds().Where(id => catalog.Type(id) == 1).OrderByDescending(Plays).ToList(), p));
+                case "/playlog/proPlayLog": return Ok(null);
                 case "/v1/recommand/playShow": return Ok(Page(Recommend(catalog.List(Get(p, "moduleId")) ?? new List<string>(), null), p));
                 case "/v1/recommand/playVideo": return Ok(Page(Recommend(catalog.List(catalog.ListHolding(Get(p, "videoID"))), Get(p, "videoID")), p));
                 case "/v1/ykmedia/findRecommendShows": return Ok(Page(Recommend(catalog.List(catalog.ListHolding(Get(p, "showId"), "library:")), Get(p, "showId")), p));
@@ -95,7 +83,7 @@ namespace Backend
                     JsonObject show = catalog.Item(Get(p, "zid"));
                     // A show on air (1) streams live, a finished one (3) its replay.
                     int? showStatus = show == null ? null : (int?)show["data"]["liveStatus"];
-                    return new Reply { Json = new JsonObject { ["code"] = 1, ["data"] = showStatus == 1 || showStatus == 3 ? new JsonObject { ["stream"] = Url("/media/live/" + Get(p, "zid") + ".m3u8") } : null } };
+                    return new Reply { Json = new JsonObject { ["code"] = 1, ["data"] = showStatus == 1 || showStatus == 3 ? new JsonObject { ["stream"] = StreamUrl("/media/live/" + Get(p, "zid") + ".m3u8", Get(p, "zid"), 0) } : null } };
                 case "/playlog/playLive":
                     JsonObject status = catalog.Item(Get(p, "zid"));
                     return status == null ? Fail(1004, "直播不存在") : Ok(new JsonObject { ["liveStatus"] = (int)status["data"]["liveStatus"] });
@@ -118,7 +106,7 @@ namespace Backend
                 case "/search/byPinyin": return Search(p, true);
                 case "/ups/streams": return Streams(p);
             }
-            return path.StartsWith("/media/", StringComparison.Ordinal) ? Media(path) : null;
+            return path.StartsWith("/media/", StringComparison.Ordinal) ? Media(path, p) : null;
         }
 
         private static string Get(Dictionary<string, string> p, string name)
@@ -147,6 +135,21 @@ namespace Backend
         private string Url(string path)
         {
             return baseUrl + path;
+        }
+
+        /// <summary>The item's length in seconds: its duration, else (a live house) its show's length; 0 if unknown.</summary>
+        private double Duration(string id)
+        {
+            JsonNode d = catalog.Has(id) ? catalog.Field(id, "duration") : null;
+            double lasts;
+            return d != null && (double)d > 0 ? (double)d : catalog.Has(id) && double.TryParse(catalog.Tag(id, "lasts"), out lasts) ? lasts : 0;
+        }
+
+        /// <summary>A stream's address, carrying its length in ms as the decoder reads it: the trial's seconds if given, else the item's.</summary>
+        private string StreamUrl(string path, string id, int trialSeconds)
+        {
+            double seconds = trialSeconds > 0 ? trialSeconds : Duration(id);
+            return Url(path) + (seconds > 0 ? "?duration=" + (long)(seconds * 1000) : string.Empty);
         }
 
         private static JsonObject Code(int code, string msg)
@@ -186,6 +189,10 @@ namespace Backend
             if (data["pics"] != null)
             {
                 data["pics"]["thumb_448_252"] = Url((string)data["pics"]["thumb_448_252"]);
+            }
+            foreach (JsonNode stream in data["streams"] == null ? new JsonArray() : data["streams"].AsArray())
+            {
+                stream["address"] = StreamUrl((string)stream["address"], id, 0);
             }
             return item;
         }
@@ -285,13 +292,13 @@ namespace Backend
 
         private JsonObject HistoryPage(Dictionary<string, string> p)
         {
-            List<HistoryStore.Record> records = history.List(UserOf(p)).Where(r => catalog.Has(r.BoxId ?? r.ObjId)).ToList();
+            List<HistoryStore.Record> records = history.List(UserOf(p)).Where(r => catalog.Has(r.CardId)).ToList();
             int pn = Math.Max(Int(p, "pn", 1), 1);
             int pl = Math.Max(Int(p, "pl", 12), 1);
             JsonArray contents = new JsonArray();
             foreach (HistoryStore.Record r in records.Skip((pn - 1) * pl).Take(pl))
             {
-                JsonObject item = Item(r.BoxId ?? r.ObjId);
+                JsonObject item = Item(r.CardId);
                 item["history"] = new JsonObject { ["seq"] = r.Seq, ["boxId"] = r.BoxId, ["boxType"] = r.BoxType, ["percent"] = r.Percent };
                 contents.Add(item);
             }
@@ -305,10 +312,13 @@ namespace Backend
             {
                 return Fail(1004, "内容不存在");
             }
+            // A series or album (a category that is a selection) is one card; a video in a plain category is its own.
+            string box = Get(p, "boxId");
+            bool boxCard = catalog.Has(box) && (catalog.Type(box) == 6 || catalog.Type(box) == 10 || catalog.Field(box, "selectionType") != null);
             history.Add(UserOf(p), new HistoryStore.Record
             {
-                ObjId = obj, BoxId = Get(p, "boxId"), BoxType = Int(p, "boxType", 0),
-                Seq = Int(p, "seq", 0), Seconds = Int(p, "seconds", 0), Percent = Double(p, "percent")
+                CardId = boxCard ? box : obj, BoxId = box, BoxType = Int(p, "boxType", 0),
+                Seq = Int(p, "seq", 0), Percent = Double(p, "percent")
             });
             return Ok(null);
         }
@@ -322,7 +332,7 @@ namespace Backend
             JsonObject result = new JsonObject();
             foreach (string def in new[] { "sd", "hd", "hd2", "hd3" })
             {
-                result[def] = new JsonObject { ["path"] = Url("/media/video/" + vid + "/" + def + ".m3u8") };
+                result[def] = new JsonObject { ["path"] = StreamUrl("/media/video/" + vid + "/" + def + ".m3u8", vid, 0) };
             }
             JsonObject o = Code(1, "ok");
             o["result"] = result;
@@ -336,7 +346,7 @@ namespace Backend
             {
                 return Fail(1004, "视频不存在");
             }
-            double duration = catalog.Field(vid, "duration") == null ? 0 : (double)catalog.Field(vid, "duration");
+            double duration = Duration(vid);
             JsonArray sheets = new JsonArray();
             for (int i = 0; i * 1000 < duration; i++)
             {
@@ -413,22 +423,24 @@ namespace Backend
                 info["error"] = new JsonObject { ["note"] = "视频不存在" };
                 return new Reply { Json = info, Plain = true };
             }
+            // An ordinary user gets a paid item's streams cut to the item's trial.
+            JsonNode payable = catalog.Field(vid, "isPayable");
+            int trial = payable != null && (bool)payable && !vip ? int.Parse(catalog.Tag(vid, "trial")) : 0;
             JsonArray streams = new JsonArray();
             foreach (string format in new[] { "3gphd", "flvhd", "mp4hd", "mp4hd2", "mp4hd3" })
             {
-                streams.Add(new JsonObject { ["stream_type"] = format, ["m3u8_url"] = Url("/media/video/" + vid + "/" + format + ".m3u8") });
+                streams.Add(new JsonObject { ["stream_type"] = format, ["m3u8_url"] = StreamUrl("/media/video/" + vid + "/" + format + ".m3u8", vid, trial) });
             }
             info["stream"] = streams;
-            JsonNode payable = catalog.Field(vid, "isPayable");
-            if (payable != null && (bool)payable && !vip)
+            if (trial > 0)
             {
-                info["trial"] = new JsonObject { ["type"] = "time", ["time"] = "300", ["episodes"] = "0" };
+                info["trial"] = new JsonObject { ["type"] = "time", ["time"] = trial.ToString(), ["episodes"] = "0" };
             }
             return new Reply { Json = info, Plain = true };
         }
 
-        /// <summary>Generated media: PNG images, m3u8 playlists of 10 s segments, a second of silent WAV.</summary>
-        private Reply Media(string path)
+        /// <summary>Generated media: PNG images, m3u8 playlists of 10 s segments (as long as the address says), a second of silent WAV.</summary>
+        private Reply Media(string path, Dictionary<string, string> p)
         {
             if (path.EndsWith(".png", StringComparison.Ordinal))
             {
@@ -437,9 +449,7 @@ namespace Backend
             }
             if (path.EndsWith(".m3u8", StringComparison.Ordinal))
             {
-                string[] parts = path.Split('/');
-                string vid = parts.Length > 3 ? parts[3] : string.Empty;
-                double duration = catalog.Has(vid) && catalog.Field(vid, "duration") != null ? (double)catalog.Field(vid, "duration") : 60;
+                double duration = Double(p, "duration") > 0 ? Double(p, "duration") / 1000 : 60;
                 StringBuilder sb = new StringBuilder("#EXTM3U\n#EXT-X-TARGETDURATION:10\n");
                 for (int i = 0; i * 10 < duration; i++)
                 {
