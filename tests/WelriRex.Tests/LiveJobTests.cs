@@ -103,7 +103,7 @@ namespace WelriRex.Tests
             Backend.Fail = (path, p) => path == "/ups/streams" && Interlocked.Increment(ref asked) == 1;
             StartApp();
             ShowPage<PageLivePreview>(new ContentItemVO { type = 3, data = new ContentData { id = "5003", name = "新品发布会", liveStatus = 0, trailerCode = "v1001", beginTime = DateTime.Now.AddMinutes(15).ToString("yyyy-MM-dd HH:mm:ss") } });
-            Until(() => LorsaNexManager.movieCtrl.m_strFileName == BaseUrl + "/media/video/v1001/mp4hd3.m3u8");
+            Until(() => LorsaNexManager.movieCtrl.m_strFileName == BaseUrl + "/media/video/v1001/mp4hd3.m3u8?duration=120000");
         }
 
         [Fact]
