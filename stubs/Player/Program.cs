@@ -3,7 +3,7 @@
 // file ("-" for standard input), e.g. `Player actions.txt objId=v1001 objType=1 boxId=101 boxType=4`,
 // runs frames on the engine stand-in, and reads the user's actions, one a line, from that file or
 // from standard input:
-//   wait <seconds> | look <object path>[#n] (the n-th object with that path, from 1, in hierarchy
+//   wait <seconds> [real] (real: frames at the wall clock's pace) | look <object path>[#n] (the n-th object with that path, from 1, in hierarchy
 //   order) | tap | swipe left|right|up|down | back | key <KeyCode> (down for one frame)
 //   | network wifi|cellular|none (also sends the host's NetworkChanged)
 //   | message <Name> [value] (a system message the host sends to ReceiveMessage, e.g. BatteryChanged 45|0)
@@ -38,7 +38,12 @@ public static class Program
             Console.WriteLine("> " + line.Trim());
             switch (words[0])
             {
-                case "wait": EngineHost.RunSeconds(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); continue;
+                case "wait":
+                    float seconds = float.Parse(arg.Split(' ')[0], System.Globalization.CultureInfo.InvariantCulture);
+                    if (!arg.EndsWith(" real")) { EngineHost.RunSeconds(seconds); continue; }
+                    // Frames at the pace of the wall clock, for what the app or the backend times by it.
+                    for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; System.Threading.Thread.Sleep(33)) EngineHost.RunFrame();
+                    continue;
                 case "look": EngineHost.LookAt(arg == "" ? null : Look(arg)); break;
                 case "tap": EngineHost.Tap(); break;
                 case "swipe": EngineHost.Swipe(arg); break;
