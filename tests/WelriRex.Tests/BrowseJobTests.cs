@@ -93,6 +93,18 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void CinemaTabOpensOnItsFirstCategoryAndTheNextArrowKeepsItsOnlyPage()
+        {
+            Launch();
+            Until(() => Shows("PageAll", "/ 2"));
+            TapTab("巨幕");
+            Until(() => Shows("YKTitleText", "深海探险"));
+            TapOn(ViewOf<CategoryListPanel>("GiantScreenCatMediator").nextBT.gameObject);
+            EngineHost.RunSeconds(1);
+            Assert.True(Shows("YKText", "电影") && Shows("YKText", "纪录片"));
+        }
+
+        [Fact]
         public void MovieLibraryFiltersThenPlaysASeriesFirstEpisode()
         {
             OpenCinemaCategory("电影");

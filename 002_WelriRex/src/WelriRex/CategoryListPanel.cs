@@ -143,11 +143,17 @@ namespace WelriRex
         void RefreshUI(IList<ContentItemVO> datas)
         {
             CategoryCounts = datas.Count;
-            // Binds one data entry per tab slot, so the list must hold at least tabItemList.Length
-            // entries. Calling this again subscribes the click handlers a second time.
+            // Binds one data entry per tab slot and blanks the slots past the last entry, which stay
+            // out of itemList. Calling this again subscribes the click handlers a second time.
             for (int i = 0; i < tabItemList.Length; ++i)
             {
                 var item = CreateItemVersion2(i);
+                if (i >= datas.Count)
+                {
+                    item.YKText.text = string.Empty;
+                    item.EnableCOllider();
+                    continue;
+                }
                 item.UpdateData(datas[i], i);
                 itemList.Add(item);
 
@@ -172,7 +178,7 @@ namespace WelriRex
             {
                 // Integer division gives the last page index. For example, 12 categories across 5
                 // slots give pages 0 to 2, and the next arrow turns off on page 2.
-                if (CategoryCounts / minCount >= CategoryPage + 1)
+                if ((CategoryCounts - 1) / minCount >= CategoryPage + 1)
                 {
                     CategoryPage++;
                     backBT.SetEnable();
