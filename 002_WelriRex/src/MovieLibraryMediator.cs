@@ -203,6 +203,7 @@ public class MovieLibraryMediator : Mediator
         }
         else//电影
         {
+            GalnetixDataManager.currentMovieLibraryCategory = new CurrentCategoryInfo(cardItem);
             intent.PutData("data", cardItem);
 
             GalnetixScreenFadeOut.FadeBlack2Black(() =>

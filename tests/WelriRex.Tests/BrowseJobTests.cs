@@ -93,6 +93,19 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void MovieFromTheMovieLibraryPlaysAndBackReturnsToTheLibrarysCards()
+        {
+            OpenCinemaCategory("电影");
+            Until(() => Shows("YKTitleText", "深海探险"));
+            TapOn(Object.FindObjectsOfType<GiantScreenPanel>().First(p => p.gameObject.activeInHierarchy).AllMovieBtn.gameObject);
+            TapOn<YKGiantScreenItem>(c => c.cardData != null && c.cardData.videoID == "m2012");
+            Until(() => Playing("m2012"));
+            EngineHost.RunSeconds(3);
+            EngineHost.Back();
+            Until(() => WelriRexPage.IsTopPage<PageMovieLibrary>() && Shows("YKTitleText", "未来边境"));
+        }
+
+        [Fact]
         public void CinemaTabOpensOnItsFirstCategoryAndTheNextArrowKeepsItsOnlyPage()
         {
             Launch();
