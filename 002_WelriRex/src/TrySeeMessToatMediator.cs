@@ -83,6 +83,7 @@ public class TrySeeMessToatMediator : Mediator
     void OnClickBtnTrySeeEndNotLoginExit()
     {
         LorsaNexManager.IS_SHOW_PLAYCONTROLLER_PANEL = true;
+        HideView();
         LorsaNexManager.Instance.goBackHome();
     }
 

@@ -126,6 +126,20 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void TrialEndMessageExitLeavesThePlayer()
+        {
+            TapOn<YKTabItem>(t => t.txtTitle.text == "巨幕" && Shows("PageAll", "/ 2"), t => t.YKButton.gameObject);
+            TapOn<YKGiantScreenItem>(c => c.cardData != null && c.cardData.videoID == "m2002");
+            Until(() => Playing("m2002"));
+            EngineHost.RunSeconds(3);
+            ControlPanel.Seek(290f / 5460, 5460);
+            TrySeeMessToatPanel trial = ViewOf<TrySeeMessToatPanel>("TrySeeMessToatMediator");
+            Until(() => trial.TrySeeEndMessageEndNotLogin.activeInHierarchy, 30);
+            TapOn(trial.BtnTrySeeEndNotLoginExit.gameObject);
+            Until(() => WelriRexPage.IsTopPage<PageTabCinema>() && !LorsaNexManager.PLAYING);
+        }
+
+        [Fact]
         public void LockedViewHoldsUntilBack()
         {
             TapOn<YKTabItem>(t => t.txtTitle.text == "巨幕" && Shows("PageAll", "/ 2"), t => t.YKButton.gameObject);
