@@ -57,6 +57,18 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void HistoryAlbumCardShowsItsTitleAndOpensTheAlbum()
+        {
+            bool done = false;
+            HttpAPIManager.ReportPlayLogPlayVideo(new HistoryUploadVO { boxId = "301", boxType = 4, objId = "v1301", objType = 1, seconds = 30, percent = 0.1 }, m => done = true);
+            Until(() => done);
+            OpenFromBar(b => b.BtnHistory);
+            Until(() => Shows("title_right", "城市夜景合集"));
+            TapOn(Card<SubHistoryItem>(c => c.isAlbum).gameObject);
+            Until(() => WelriRexPage.IsTopPage<PageSubCardList>() && Shows("txtTitle", "城市夜景合集") && Shows("title_right", "城市夜景 1"));
+        }
+
+        [Fact]
         public void HistoryPagesTwelveAtATimeAndTheCleanButtonEmptiesItAfterTheUserConfirms()
         {
             for (int i = 1; i <= 13; i++)

@@ -42,13 +42,16 @@ namespace WelriRex
             base.UpdateData(data);
 
             // Checks run in this order, so a live item is shown as live even if other flags are
-            // set. Album items get only the base update.
+            // set.
             if (data.isLive == true)
             {
                 ShowLiveCard(data);
             }
             else if (data.isAlbum == true)
             {
+                title_right.text = TextWidth.StripLengthWithSuffix(data.videoTitle, title_right, 190);
+                title_right.gameObject.SetActive(true);
+                UpdateCardImg(data.videoThumb);
             }
             else if (data.isLocalVideo == true)
             {

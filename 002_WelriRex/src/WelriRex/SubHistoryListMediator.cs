@@ -100,9 +100,7 @@ namespace WelriRex
                             GalnetixScreenFadeOut.FadeBlack2Black(() =>
                             {
                                 ContentItemVO item = detailResult.contents[0];
-                                // This reads his.seq without a null check, although the seq lookup
-                                // above allows history to be null.
-                                item.data.seq = his.seq.ToString();
+                                item.data.seq = seq.ToString();
                                 item.history = his;
                                 intent.PutData("data", item);
                                 PagePlayVideo.entryVideoId = item.videoID; //entry video id
@@ -294,8 +292,7 @@ namespace WelriRex
                 GalnetixDataManager.currentAlbum = new CurrentCategoryInfo(content);
                 GalnetixDataManager.SetUseAlbumCategory();
                 GalnetixReportManager.ReportkoovrAlbumClick(GalnetixDataManager.currentPano360Category.data.name);
-                // The album branch sends no "data" to the sub card list; it relies on currentAlbum
-                // set above.
+                intent.PutData("data", content);
                 WelriRex.WelriRexPage.ShowPage<PageSubCardList>(intent);
             }
             else
