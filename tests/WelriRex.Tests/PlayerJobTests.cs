@@ -126,6 +126,23 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void NextInAMovieLibrarySeriesReachesItsLastEpisode()
+        {
+            TapOn<YKTabItem>(t => t.txtTitle.text == "巨幕" && Shows("PageAll", "/ 2"), t => t.YKButton.gameObject);
+            TapOn(Find<GiantScreenPanel>(p => Shows("YKTitleText", "深海探险")).AllMovieBtn.gameObject);
+            TapOn<YKGiantScreenItem>(c => c.cardData != null && c.cardData.videoID == "m2005");
+            Until(() => Playing("m2005e1"));
+            EngineHost.RunSeconds(3);
+            ShowControls();
+            TapOn(Controls.btnNext.gameObject);
+            Until(() => Playing("m2005e2"));
+            EngineHost.RunSeconds(3);
+            ShowControls();
+            TapOn(Controls.btnNext.gameObject);
+            Until(() => Playing("m2005e3"));
+        }
+
+        [Fact]
         public void TrialEndMessageExitLeavesThePlayer()
         {
             TapOn<YKTabItem>(t => t.txtTitle.text == "巨幕" && Shows("PageAll", "/ 2"), t => t.YKButton.gameObject);

@@ -84,9 +84,7 @@ namespace WelriRex
             ResultContents result = new ResultContents();
 
             result.pn = pn;
-            // Reads Count before the null check below, so a null LocalContents throws here rather
-            // than returning an empty result.
-            result.total = LocalContents.Count;
+            result.total = LocalContents == null ? 0 : LocalContents.Count;
 
             List<ContentItemVO> list = new List<ContentItemVO>();
             // Empty list or page below 1 gives a result with null contents, which UpdateCardData
@@ -218,8 +216,12 @@ namespace WelriRex
                     GalnetixDataManager.currentActiveCategory.data.data.id,
                     delegate (ResultContents result)
                     {
-                        // Assumes the reply holds at least one item with a numeric seq; an empty
-                        // list or a non-numeric seq throws inside the callback.
+                        // An empty reply shows the data-fail toast; the seq is the episode's number.
+                        if (result.contents == null || result.contents.Count == 0)
+                        {
+                            GalnetixToast.ShowDataFail();
+                            return;
+                        }
                         currentPlayNum = int.Parse(result.contents[0].data.seq);
                         intent.PutData("data", result.contents[0]);
                         PagePlayVideo.entryVideoId = result.contents[0].videoID;
@@ -248,9 +250,8 @@ namespace WelriRex
         {
             currentPlayNum++;
 
-            // Wraps to 1 when the count equals the total, so position TotalPlayVideoCount itself
-            // is never requested from here.
-            if (currentPlayNum == MovieLibrarySelectProxy.Instance.TotalPlayVideoCount)
+            // Wraps to 1 past the total, so position TotalPlayVideoCount is the last requested.
+            if (currentPlayNum > MovieLibrarySelectProxy.Instance.TotalPlayVideoCount)
             {
                 currentPlayNum = 1;
             }
@@ -265,6 +266,11 @@ namespace WelriRex
                     GalnetixDataManager.currentActiveCategory.data.data.id,
                     delegate (ResultContents result)
                     {
+                        if (result.contents == null || result.contents.Count == 0)
+                        {
+                            GalnetixToast.ShowDataFail();
+                            return;
+                        }
                         currentPlayNum = int.Parse(result.contents[0].data.seq);
                         intent.PutData("data", result.contents[0]);
                         PagePlayVideo.entryVideoId = result.contents[0].videoID;
