@@ -131,12 +131,11 @@ public class MovieLibraryCatPanel : UnityEngine.MonoBehaviour
 
         OptionsItemPrefabList.Clear();
 
-        // datas is indexed by SelectPosition, a slot on the page rather than a position in the
-        // whole category list. So it always reads from the first page of data.
-        var opionsList = datas;
-        for (int j = 0; j < opionsList[SelectPosition].options.Count; j++)
+        // The selected slot's category in the whole list: its page times the slots, plus the slot.
+        var opionsList = datas[CategoryPage * itemList.Count + SelectPosition].options;
+        for (int j = 0; j < opionsList.Count; j++)
         {
-            CreateItem(j, opionsList[SelectPosition].options);
+            CreateItem(j, opionsList);
         }
     }
 
@@ -145,11 +144,17 @@ public class MovieLibraryCatPanel : UnityEngine.MonoBehaviour
     {
         this.datas = datas;
         CategoryCounts = datas.Count;
-        // One tab for each fixed slot in tabItemList05. This needs the list to hold at least that
-        // many categories, or datas[i] throws.
+        // One tab for each fixed slot in tabItemList05; slots past the last category are blanked
+        // and stay out of itemList.
         for (var i = 0; i < tabItemList05.Length; i++)
         {
             var item = CreateItemVersion2(i);
+            if (i >= datas.Count)
+            {
+                item.YKText.text = string.Empty;
+                item.EnableCOllider();
+                continue;
+            }
             item.UpdateData(datas[i], i);
             itemList.Add(item);
 
@@ -178,9 +183,9 @@ public class MovieLibraryCatPanel : UnityEngine.MonoBehaviour
         int pageNums = itemList.Count;
         if (isNext)
         {
-            // Integer division: with 10 categories and 5 slots, 10 / 5 = 2 still allows moving to
-            // page 2, which is empty. With 12 categories it gives page 2 holding 2 items.
-            if (CategoryCounts / pageNums >= (CategoryPage + 1))
+            // The last page is (count - 1) / slots: 10 categories over 5 slots end on page 1, 12
+            // on page 2 holding 2 items.
+            if ((CategoryCounts - 1) / pageNums >= (CategoryPage + 1))
             {
                 CategoryPage++;
             }
