@@ -69,6 +69,20 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void HistoryVideoWithoutABoxPlaysWithItsRecommendations()
+        {
+            bool done = false;
+            HttpAPIManager.ReportPlayLogPlayVideo(new HistoryUploadVO { boxType = -1, objId = "v1002", objType = 1, seconds = 30, percent = 0.1 }, m => done = true);
+            Until(() => done);
+            OpenFromBar(b => b.BtnHistory);
+            TapOn(Card<SubHistoryItem>(c => c.videoID == "v1002").gameObject);
+            Until(() => Playing("v1002"));
+            EngineHost.RunSeconds(3);
+            TapOn(null);
+            Find<VideoRecommendItem>(i => i.cardData != null);
+        }
+
+        [Fact]
         public void HistoryPagesTwelveAtATimeAndTheCleanButtonEmptiesItAfterTheUserConfirms()
         {
             for (int i = 1; i <= 13; i++)

@@ -93,27 +93,33 @@ namespace WelriRex{
             // first video is fetched, page 1 with size 1, and that is what gets played. The album
             // is then pushed to the selection panel through UPDATE_VIDEO_SELECTION_ALBUM.
             if(content.isSeries){
+                CurrentCategoryInfo lastAlbum = GalnetixDataManager.currentAlbum;
+                GalnetixDataManager.CategoryType lastType = GalnetixDataManager.currentCategoryType;
                 GalnetixDataManager.currentAlbum=new CurrentCategoryInfo(content);
                 // The album must be stored and the active category switched before the load. The
                 // request reads currentActiveCategory, which this call is expected to point at the
                 // album.
                 GalnetixDataManager.SetUseAlbumCategory();
+                // A failed or empty fetch shows a toast and undoes the switch to the album.
+                OnRequestError fail = (string errorMsg) => {
+                GalnetixDataManager.currentAlbum = lastAlbum;
+                GalnetixDataManager.currentCategoryType = lastType;
+                GalnetixToast.ShowDataFail();
+                };
                 SingletonMono<CgiManager>.Instance.LoadVideoDataByCMS(GalnetixDataManager.currentActiveCategory.data.CategoryId,delegate (ResultContents result) { 
-                     // Only the first result is used. An empty contents list throws inside the
-                     // callback and nothing plays.
+                     // Only the first result is used.
+                     if (result.contents == null || result.contents.Count == 0) { fail(null); return; }
                      PagePlayVideo.entryVideoId= result.contents[0].videoID;
                      SendNotification(GalnetixNote.START_PLAY_VIDEO, result.contents[0]);
                      SendNotification(GalnetixNote.UPDATE_VIDEO_SELECTION_ALBUM,content);
-                }, (string errorMsg) => {
-                // A failed fetch only shows a toast. The category switch made above is not undone.
-                GalnetixToast.ShowDataFail();
-                },
+                }, fail,
                         1, 1);
                 
             }else if (content.isMovieLibrarySeries){
                 GalnetixDataManager.currentMovieLibraryCategory=new CurrentCategoryInfo(content);
                 GalnetixDataManager.SetMovieLibraryCategory();
                 SingletonMono<CgiManager>.Instance.LoadVideoDataByMovieLibrary(GalnetixDataManager.currentActiveCategory.data.data.id, delegate(ResultContents result) { 
+                    if (result.contents == null || result.contents.Count == 0) { GalnetixToast.ShowDataFail(); return; }
                     PagePlayVideo.entryVideoId= result.contents[0].videoID;
                     SendNotification(GalnetixNote.START_PLAY_VIDEO, result.contents[0]);
                     SendNotification(GalnetixNote.UPDATE_VIDEO_SELECTION_ALBUM,content);
@@ -229,8 +235,8 @@ namespace WelriRex{
         }
 
         /// <summary>
-        /// In history mode the category id comes from the history item's string id. int.Parse
-        /// throws on a non-numeric id, and that is caught and logged.
+        /// In history mode the category id comes from the history item's string id (0 for a video
+        /// with no box). int.Parse throws on a non-numeric id, and that is caught and logged.
         /// </summary>
         public void UpdateCommonVideoData()
         {
@@ -239,7 +245,7 @@ namespace WelriRex{
                 VideoRecommendProxy recommedProxy = (VideoRecommendProxy)Facade.RetrieveProxy(VideoRecommendProxy.NAME);
                 if(GalnetixDataManager.useHistoryCategory){
                    ContentItemVO vo =  GalnetixDataManager.currentHistoryContentVO;
-                   recommedProxy.LoadRecommendsVideoByPage( int.Parse(vo.data.id),ViewVideoRecommendPanel.CurrentPage,LorsaNex.LorsaNexManager.CurrentPlayVideo.videoID);
+                   recommedProxy.LoadRecommendsVideoByPage( string.IsNullOrEmpty(vo.data.id) ? 0 : int.Parse(vo.data.id),ViewVideoRecommendPanel.CurrentPage,LorsaNex.LorsaNexManager.CurrentPlayVideo.videoID);
                 }else{
                     recommedProxy.LoadRecommendsVideoByPage(GalnetixDataManager.currentActiveCategory.categoryInfo.CategoryId, ViewVideoRecommendPanel.CurrentPage, LorsaNex.LorsaNexManager.CurrentPlayVideo.videoID);
                 }
