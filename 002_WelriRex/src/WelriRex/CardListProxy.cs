@@ -74,14 +74,12 @@ namespace WelriRex
 												// 为了兼容没有entryVideoId的情况
 												SingletonMono<CgiManager>.Instance.LoadVideoDataByCMS(categoryId, result =>
 												{
-													if (result.contents == null)
+													if (result.contents == null || result.contents.Count == 0)
 													{
 														Debug.Log("CardListProxy.PlayNextCard result.contents is null");
 														GalnetixToast.Show("没有更多视频了", 2);
 														return;
 													}
-													// Throws when the contents list is empty, because
-													// only null is checked.
 													if (result.contents[0] != null)
 													{
 														if (isResumePlay)
@@ -180,7 +178,7 @@ namespace WelriRex
 													// 为了兼容没有entryVideoId的情况
 													SingletonMono<CgiManager>.Instance.LoadVideoDataByCMS(categoryId, result =>
 													{
-														if (result.contents == null)
+														if (result.contents == null || result.contents.Count == 0)
 														{
 															Debug.Log("CardListProxy.PlayPreviousCard result.contents is null");
 															GalnetixToast.Show("没有更多视频了", 2);
@@ -555,9 +553,7 @@ namespace WelriRex
 			{
 				if (success)
 				{
-					// This check is on the old list, so the result is stored whenever the old list
-					// is not null.
-					if (LocalContents != null)
+					if (result != null)
 					{
 						LocalContents = result;
 					}
