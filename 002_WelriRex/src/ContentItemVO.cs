@@ -575,9 +575,8 @@ public class ContentItemVO
     public string PlayCountWording()
     {
         string wording = string.Format("{0}", playCount);
-        // Despite the 10000000 threshold, this divides by 100000000, so 20000000 shows "0.2亿";
-        // 15000 shows "1.5万".
-        if (playCount > 10000000)
+        // 200000000 shows "2.0亿"; 15000 shows "1.5万".
+        if (playCount > 100000000)
         {
             // N1 formatting follows the current culture, so the group and decimal separators
             // depend on it.
@@ -593,7 +592,7 @@ public class ContentItemVO
     public string ReplayCountWording()
     {
         string wording = data.replayCount + "人已看";
-        if (data.replayCount > 10000000)
+        if (data.replayCount > 100000000)
         {
             wording = string.Format("{0:N1}亿人已看", data.replayCount / 100000000d);
         }
