@@ -138,9 +138,9 @@ public class LivePanel : MonoBehaviour
         {
             if (OnCardClick != null && !preventDoubleClick)
             {
-                // The page number is used without subtracting 1, and the position is 1-based. For
-                // example, page 2 with PageCount 4 at slot 0 gives 2 * 4 + 0 + 1 = 9.
-                GalnetixUtReportManager.card_position = GalnetixDataManager.currentActiveCategory.CurrentPageNum * this.PageCount + i + 1;
+                // The position is 1-based across pages. For example, page 2 with PageCount 4 at
+                // slot 0 gives 1 * 4 + 0 + 1 = 5.
+                GalnetixUtReportManager.card_position = (GalnetixDataManager.currentActiveCategory.CurrentPageNum - 1) * this.PageCount + i + 1;
                 GalnetixUtReportManager.OnLiveCardButtonClick("Page_Live", "Click_video_card", GalnetixUtReportManager.card_position);
                 OnCardClick(item.cardData);
                 preventDoubleClick = true;

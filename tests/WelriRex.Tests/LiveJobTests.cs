@@ -55,6 +55,8 @@ namespace WelriRex.Tests
             OpenLiveTab();
             TapOn(Card("星空观测").gameObject);
             Until(() => WelriRexPage.IsTopPage<PageLivePreview>());
+            // The click is reported as page 1's fourth card.
+            Assert.Contains(UtAnalystic.UT.Sent, e => e.Length > 3 && e[3] is System.Collections.Generic.Dictionary<string, string> d && d["spm"].EndsWith(".live.hori4"));
             // Begins in 25 h; the clips come from its previewRecommend list (category 102).
             Until(() => Shows("videoTitle", "高空跳伞"));
             Assert.True(Shows("titleLabel", "星空观测") && Shows("cell1Label", "1") && Shows("cell1UnitLabel", "天"));
