@@ -164,11 +164,11 @@ public class SearchResultMediator : Mediator
                         View.SetSearchNoResultText("为您搜索到以下结果");
                         this.resultContents = note.Body as ResultContents;
                         // Page number and total come from the server reply; a null contents list
-                        // leaves the old cards but still updates these counters.
-                        CurrentPageNum = this.resultContents.pn;
-                        TotalVideoCount = this.resultContents.total;
+                        // leaves the old cards and their counters.
                         if (this.resultContents.contents != null)
                         {
+                            CurrentPageNum = this.resultContents.pn;
+                            TotalVideoCount = this.resultContents.total;
                             CardListRefresh(this.resultContents.contents);
                         }
                     }
@@ -266,9 +266,7 @@ public class SearchResultMediator : Mediator
         {
             GalnetixDataManager.currentAlbum = new CurrentCategoryInfo(cardItem);
             GalnetixDataManager.SetUseAlbumCategory();
-            // The album report reads the name from the pano360 category, not from the clicked
-            // card.
-            GalnetixReportManager.ReportkoovrAlbumClick(GalnetixDataManager.currentPano360Category.data.name);
+            GalnetixReportManager.ReportkoovrAlbumClick(cardItem.data.name);
             GalnetixReportManager.ReportBeltetecGazeHome("videocollection");
             intent.PutData("data", cardItem);
             WelriRex.WelriRexPage.ShowPage<PageSubCardList>(intent);
