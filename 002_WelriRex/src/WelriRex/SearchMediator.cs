@@ -95,14 +95,12 @@ namespace WelriRex
             //处理搜索返回的json 消息
             SearchPanel.onHttpBack += (str) =>
 			{			
-				// The result page opens before parsing, so it appears even when the response is an
-				// error.
-				WelriRexPage.ShowPage<PageSearchResult> ();//进入搜索结果页面
-
 				HttpResponseWithResult<ResultContents> data = (HttpResponseWithResult<ResultContents>)JsonMapper.ToObject<HttpResponseWithResult<ResultContents>>(str);
 
 				if(data != null && data.code == 1 && data.result != null)
 				{
+					// The result page opens before the notifications, which it applies only while shown.
+					WelriRexPage.ShowPage<PageSearchResult> ();//进入搜索结果页面
 					// Null contents counts as no match; the same JSON is then parsed again as
 					// recommendations.
 					if(data.result.contents != null){
@@ -117,8 +115,7 @@ namespace WelriRex
 					SendNotification("SEARCH_RESULT_TITLE", SearchPanel.SearchWordStr);
 					
 				}else{
-					// If data is null, reading data.code here throws.
-					UnityEngine.Debug.LogErrorFormat("SuccessGetVideos : response:{0} response.code:{1} response.result:{2}", data, data.code, data.result);
+					UnityEngine.Debug.LogErrorFormat("SuccessGetVideos : response:{0}", str);
 				}
 			};
 
