@@ -35,9 +35,9 @@ namespace WelriRex
 
 			VipTag.SetActive(data.data.paid == 1);
 
-			// Names of 13 or more characters are cut to 13 plus "...", so an exactly 13-character
-			// name still gets the ellipsis. A 20-character name shows as 13 characters and "...".
-			if (data.data.name.Length >= 13)
+			// Names longer than 13 characters are cut to 13 plus "...". A 20-character name shows
+			// as 13 characters and "...".
+			if (data.data.name.Length > 13)
 			{
 				string a = data.data.name.Substring(0, 13) + "...";
 				YKTitleText.text =  a;
