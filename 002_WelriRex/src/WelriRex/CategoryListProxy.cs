@@ -83,8 +83,8 @@ namespace WelriRex
         }
 
         /// <summary>
-        /// An empty or null list counts as a failure and triggers an immediate reload with no
-        /// delay, so an empty backend answer repeats the request at once.
+        /// An empty or null list counts as a failure and takes the failure route: the toast and
+        /// the 5-second delayed reload.
         /// </summary>
         void UpdateCategoryData(IList<ContentItemVO> list)
         {
@@ -114,8 +114,7 @@ namespace WelriRex
             }
             else
             {
-                GalnetixToast.ShowDataFail();
-                LoadCategoryData();
+                LoadCategoryDataFail(null);
             }
         }
 

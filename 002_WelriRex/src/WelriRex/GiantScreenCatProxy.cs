@@ -82,8 +82,8 @@ namespace WelriRex
         }
 
         /// <summary>
-        /// A null or empty list shows the failure toast and reloads at once without the 5-second
-        /// delay.
+        /// A null or empty list takes the failure route: the toast and the 5-second delayed
+        /// reload.
         /// </summary>
         void UpdateCategoryData(IList<ContentItemVO> list)
         {
@@ -114,8 +114,7 @@ namespace WelriRex
             }
             else
             {
-                GalnetixToast.ShowDataFail();
-                LoadCategoryData();
+                LoadCategoryDataFail(null);
             }
         }
 

@@ -35,7 +35,7 @@ namespace WelriRex
 
         public void LoadCategoryData(ContentItemVO vo)
         {
-            // The entry is kept so the delayed and immediate retries request the same library.
+            // The entry is kept so the delayed retry requests the same library.
             ClickPassVO = vo;
             // Loads only while the movie library page is on top; otherwise the break flag marks
             // the skipped load.
@@ -77,7 +77,7 @@ namespace WelriRex
         }
 
 		/// <summary>
-		/// An empty or null list shows the failure toast and reloads at once with no delay.
+		/// An empty or null list takes the failure route: the toast and the 5-second delayed reload.
 		/// </summary>
 		void UpdateCategoryData(List<ResultContentsMovieLibrary> list)
         {
@@ -101,8 +101,7 @@ namespace WelriRex
             }
             else
             {
-                GalnetixToast.ShowDataFail();
-                LoadCategoryData(ClickPassVO);
+                LoadCategoryDataFail(null);
             }
         }
 
