@@ -161,9 +161,7 @@ namespace WelriRex
         }
         private void SetOperationView()
         {
-            // Because of the && this return never fires, and a null list reaches the arrow call
-            // anyway.
-            if (cardList == null && cardList.Count < 0)
+            if (cardList == null || cardList.Count < 0)
                 return;
             ShowGearArrowType(false);
         }

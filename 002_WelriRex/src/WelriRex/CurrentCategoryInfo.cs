@@ -72,10 +72,10 @@ namespace WelriRex
 		{
 			get
 			{
-				// This only logs; the next line still throws when data is null.
 				if (data == null)
 				{
 					Debug.LogError("CardListProxy.CurrentPageNum.data为空");
+					return 1;
 				}
 				var pageNum = PlayerPrefs.GetInt(data.CategoryId.ToString());
 				return pageNum == 0 ? 1 : pageNum;
@@ -85,6 +85,7 @@ namespace WelriRex
 				if (data == null)
 				{
 					Debug.LogError("CardListProxy.CurrentPageNum.data为空");
+					return;
 				}
 				PlayerPrefs.SetInt(data.CategoryId.ToString(), value);
 			}

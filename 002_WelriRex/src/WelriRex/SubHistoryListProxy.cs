@@ -87,8 +87,7 @@ namespace WelriRex
             }
             else if (contentItem.isAlbum || contentItem.isSeries)
             {
-                // An empty show id is sent as 0; PlayPreviousCard has no such fallback and throws
-                // on an empty id.
+                // An empty show id is sent as 0, here and in PlayPreviousCard.
                 int showId = int.Parse(string.IsNullOrEmpty(contentItem.data.id) ? "0" : contentItem.data.id);
                 string entryVid = LorsaNex.LorsaNexManager.CurrentPlayVideo.videoID;
 
@@ -192,7 +191,7 @@ namespace WelriRex
             }
             else if (contentItem.isAlbum || contentItem.isSeries)
             {
-                int showId = int.Parse(contentItem.data.id);
+                int showId = int.Parse(string.IsNullOrEmpty(contentItem.data.id) ? "0" : contentItem.data.id);
                 string entryVid = LorsaNex.LorsaNexManager.CurrentPlayVideo.videoID;
                 HttpAPIManager.GetPreviousVideo(showId, entryVid, entryVid, (msg) =>
                 {
