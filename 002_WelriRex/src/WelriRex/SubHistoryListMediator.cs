@@ -90,9 +90,16 @@ namespace WelriRex
                     seq = content.history.seq;
                 }
                 
+                // A series id that is not a number shows the data-fail toast, as a failed load does.
+                int seriesId;
+                if (!int.TryParse(content.data.id, out seriesId))
+                {
+                    GalnetixToast.ShowDataFail();
+                    return;
+                }
                 // The episode number is passed as the page index with size 1, so the reply holds
-                // just that episode. int.Parse throws if the id is not numeric.
-                SingletonMono<CgiManager>.Instance.LoadVideoDataByCMS(int.Parse(content.data.id),
+                // just that episode.
+                SingletonMono<CgiManager>.Instance.LoadVideoDataByCMS(seriesId,
                     detailResult =>
                     {
                         if (detailResult.contents != null && detailResult.contents.Count > 0)
@@ -112,7 +119,7 @@ namespace WelriRex
                         {
                             // If the saved episode no longer exists, episode 1 is loaded instead,
                             // and only an empty second reply reports that the video is gone.
-                            SingletonMono<CgiManager>.Instance.LoadVideoDataByCMS(int.Parse(content.data.id),
+                            SingletonMono<CgiManager>.Instance.LoadVideoDataByCMS(seriesId,
                                 detailResultOfSeqOne =>
                                 {
                                     if (detailResultOfSeqOne.contents != null && detailResultOfSeqOne.contents.Count > 0)
