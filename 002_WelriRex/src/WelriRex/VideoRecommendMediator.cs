@@ -102,9 +102,9 @@ namespace WelriRex{
                 GalnetixDataManager.SetUseAlbumCategory();
                 // A failed or empty fetch shows a toast and undoes the switch to the album.
                 OnRequestError fail = (string errorMsg) => {
-                GalnetixDataManager.currentAlbum = lastAlbum;
-                GalnetixDataManager.currentCategoryType = lastType;
-                GalnetixToast.ShowDataFail();
+                    GalnetixDataManager.currentAlbum = lastAlbum;
+                    GalnetixDataManager.currentCategoryType = lastType;
+                    GalnetixToast.ShowDataFail();
                 };
                 SingletonMono<CgiManager>.Instance.LoadVideoDataByCMS(GalnetixDataManager.currentActiveCategory.data.CategoryId,delegate (ResultContents result) { 
                      // Only the first result is used.
