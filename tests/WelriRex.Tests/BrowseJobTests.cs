@@ -129,6 +129,31 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void MovieFromTheMovieLibraryPlaysAndBackReturnsToTheLibrarysCards()
+        {
+            OpenCinemaCategory("电影");
+            Until(() => Shows("YKTitleText", "深海探险"));
+            TapOn(Object.FindObjectsOfType<GiantScreenPanel>().First(p => p.gameObject.activeInHierarchy).AllMovieBtn.gameObject);
+            TapOn<YKGiantScreenItem>(c => c.cardData != null && c.cardData.videoID == "m2012");
+            Until(() => Playing("m2012"));
+            EngineHost.RunSeconds(3);
+            EngineHost.Back();
+            Until(() => WelriRexPage.IsTopPage<PageMovieLibrary>() && Shows("YKTitleText", "未来边境"));
+        }
+
+        [Fact]
+        public void CinemaTabOpensOnItsFirstCategoryAndTheNextArrowKeepsItsOnlyPage()
+        {
+            Launch();
+            Until(() => Shows("PageAll", "/ 2"));
+            TapTab("巨幕");
+            Until(() => Shows("YKTitleText", "深海探险"));
+            TapOn(ViewOf<CategoryListPanel>("GiantScreenCatMediator").nextBT.gameObject);
+            EngineHost.RunSeconds(1);
+            Assert.True(Shows("YKText", "电影") && Shows("YKText", "纪录片"));
+        }
+
+        [Fact]
         public void MovieLibraryFiltersThenPlaysASeriesFirstEpisode()
         {
             OpenCinemaCategory("电影");
