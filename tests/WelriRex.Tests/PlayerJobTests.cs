@@ -154,7 +154,7 @@ namespace WelriRex.Tests
             TapOn<YKGiantScreenItem>(c => c.cardData != null && c.cardData.videoID == "m2002");
             Until(() => Playing("m2002"));
             EngineHost.RunSeconds(3);
-            ControlPanel.Seek(290f / 5460, 5460);
+            ControlPanel.Seek(230f / 5460, 5460);
             TrySeeMessToatPanel trial = ViewOf<TrySeeMessToatPanel>("TrySeeMessToatMediator");
             Until(() => trial.TrySeeEndMessageEndNotLogin.activeInHierarchy, 30);
             TapOn(trial.BtnTrySeeEndNotLoginExit.gameObject);
