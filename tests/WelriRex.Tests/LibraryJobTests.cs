@@ -168,6 +168,29 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void WithTheGazeCircleUpRestingTheGazeOnAnArrowPagesTheResults()
+        {
+            PlayerPrefs.SetString("searchHistory", "h");
+            OpenFromBar(b => b.BtnSearch);
+            TapOn(Row("h").gameObject);
+            Until(() => Shows("hoverEndPageText", "2"));
+            SearchResultPanel results = Object.FindObjectsOfType<SearchResultPanel>().First(p => p.gameObject.activeInHierarchy);
+
+            // U shows the gaze circle: a 2.5 s rest on the next arrow clicks it, with no tap.
+            EngineHost.RunSeconds(1);
+            EngineHost.Key(KeyCode.U);
+            EngineHost.RunFrame();
+            EngineHost.LookAt(results.RightImg_CardBoard.gameObject);
+            Until(() => Shows("hoverCurrentPageText", "2"));
+            // J hides it: a rest on the previous arrow does nothing.
+            EngineHost.Key(KeyCode.J);
+            EngineHost.RunFrame();
+            EngineHost.LookAt(results.LeftImg_CardBoard.gameObject);
+            EngineHost.RunSeconds(3);
+            Assert.True(Shows("hoverCurrentPageText", "2"));
+        }
+
+        [Fact]
         public void TermTypedOnTheKeyboardsKeysIsSearched()
         {
             OpenFromBar(b => b.BtnSearch);
