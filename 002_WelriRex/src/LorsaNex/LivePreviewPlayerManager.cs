@@ -191,10 +191,12 @@ namespace LorsaNex
         public static int seg = 0;
         private static List<string> segURLs = new List<string>();
 
+        string upsVideoID;
         public void GetInfoAndPlay(ContentItemVO video, string videoID = null)
         {
             // The retry counter is reset after the request is made, so a callback that fires
             // synchronously still counts from the old value.
+            upsVideoID = videoID;
             UpsManager.Instance.RequestGalnetixUrl(videoID, DealUpsInfoPlay, UpsRequestError);
             retry = 0;
         }
@@ -245,9 +247,7 @@ namespace LorsaNex
             retry++;
             if (retry < 5)
             {
-                // The retry uses the trailer code of the current video, which may be a newer card
-                // than the one that failed.
-                UpsManager.Instance.RequestGalnetixUrl(CurrentPlayVideo.data.trailerCode, DealUpsInfoPlay, UpsRequestError);
+                UpsManager.Instance.RequestGalnetixUrl(upsVideoID, DealUpsInfoPlay, UpsRequestError);
             }
             else
             {
