@@ -3,8 +3,8 @@
 // file ("-" for standard input), e.g. `Player actions.txt objId=v1001 objType=1 boxId=101 boxType=4`,
 // runs frames on the engine stand-in, and reads the user's actions, one a line, from that file or
 // from standard input:
-//   wait <seconds> [real] (real: frames at the wall clock's pace) | look <object path>[#n] (the n-th object with that path, from 1, in hierarchy
-//   order) | tap | swipe left|right|up|down | back | key <KeyCode> (down for one frame)
+//   wait <seconds> [real] (real: frames at the wall clock's pace) | look <object path>[#n] (the n-th
+//   object with that path, from 1, in hierarchy order) | tap | swipe left|right|up|down | back | key <KeyCode> (down for one frame)
 //   | network wifi|cellular|none (also sends the host's NetworkChanged)
 //   | message <Name> [value] (a system message the host sends to ReceiveMessage, e.g. BatteryChanged 45|0)
 //   | screen (the texts shown, and each shown picture made from data, written to a PNG file) | quit
