@@ -1,5 +1,8 @@
 // Stand-in for the engine's start scene (no scene file is written): what the scene holds and no code of
-// the app makes, which the app finds with FindObjectOfType. The headset's camera rig: a camera tagged
+// the app makes, which the app finds with FindObjectOfType. The headset's camera rig, the MelneRo rig
+// that the app's code drives (MelneRoPlugin.Instance is the desktop MelneRoPluginWin, as the code picks
+// by platform): the object with MelneRoManager, its child Head, under it MainCamera with the eye
+// cameras Left Eye and Right Eye under it; MainCamera is the camera tagged
 // MainCamera with the app's VRInput (taps, swipes, the back key from Input), VREyeRaycaster (what
 // Physics.Raycast hits along the gaze), GalnetixReticle and GalnetixScreenFadeOut (the camera's fade,
 // whose end opens the next page; the scene gives it no light/dark scenery to switch, i.e. empty arrays,
@@ -14,9 +17,13 @@ public static class StartScene
 {
     public static GameObject Load()
     {
-        GameObject camera = new GameObject("Main Camera");
+        GameObject rig = new GameObject("MelneRoCamera");
+        GameObject camera = Child("MainCamera", Child("Head", rig));
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
+        Child("Left Eye", camera).AddComponent<Camera>();
+        Child("Right Eye", camera).AddComponent<Camera>();
+        rig.AddComponent<MelneRoManager>();
         camera.AddComponent<VRStandardAssets.Utils.VRInput>();
         camera.AddComponent<VRStandardAssets.Utils.VREyeRaycaster>();
         camera.AddComponent<VRStandardAssets.Utils.GalnetixReticle>();
@@ -31,6 +38,13 @@ public static class StartScene
         GameObject starter = new GameObject("Starter");
         starter.AddComponent<GalnetixStarter>();
         return starter;
+    }
+
+    static GameObject Child(string name, GameObject parent)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return child;
     }
 
     static void LoadScreens()

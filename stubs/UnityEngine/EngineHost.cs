@@ -157,7 +157,8 @@ namespace UnityEngine
 
         /// <summary>The host sends a message to the active object of that name, as the Android host's
         /// UnitySendMessage does: each of its scripts' methods of that name that takes a string is
-        /// called with the value; an exception is logged. Tells whether the object was found.</summary>
+        /// called with the value, or else one that takes no value; an exception is logged. Tells
+        /// whether the object was found.</summary>
         public static bool SendMessage(string objectName, string methodName, string value)
         {
             GameObject target = s_Objects.Find(go => !go.m_Destroyed && go.name == objectName && go.activeInHierarchy);
@@ -170,6 +171,8 @@ namespace UnityEngine
                     null, new[] { typeof(string) }, null) : null;
                 if (method != null)
                     EngineMessages.Call(component, method, value);
+                else if (component is MonoBehaviour && (method = EngineMessages.Find(component.GetType(), methodName)) != null)
+                    EngineMessages.Call(component, method);
             }
             return true;
         }

@@ -8,8 +8,9 @@ namespace WelriRex.Tests
 {
     /// <summary>
     /// Reports and the platform layers: the play history and analytics a viewing sends (from the
-    /// app's start), and the headset layers that a program calls as a library, each given the
-    /// scene objects such a program would build: the IVR camera rig and input, the MelneRo rig.
+    /// app's start), the headset layers that a program calls as a library, each given the scene
+    /// objects such a program would build (the IVR camera rig and input), and the start scene's
+    /// MelneRo rig.
     /// </summary>
     public class PlatformJobTests : TestHost
     {
@@ -91,15 +92,10 @@ namespace WelriRex.Tests
         [Fact]
         public void MelneRoRigPlacesTheEyesAndQuitsToTheLauncher()
         {
-            GameObject rig = new GameObject("MelneRoCamera");
-            GameObject head = new GameObject("Head");
-            head.transform.SetParent(rig.transform, false);
-            GameObject main = new GameObject("MainCamera");
-            main.transform.SetParent(head.transform, false);
-            Camera left = Eye("Left Eye", main.transform);
-            Camera right = Eye("Right Eye", main.transform);
-            MelneRoManager manager = rig.AddComponent<MelneRoManager>();
-            EngineHost.RunFrames(3);
+            StartApp();
+            MelneRoManager manager = Object.FindObjectOfType<MelneRoManager>();
+            Camera left = manager.transform.Find("Head/MainCamera/Left Eye").GetComponent<Camera>();
+            Camera right = manager.transform.Find("Head/MainCamera/Right Eye").GetComponent<Camera>();
 
             // Half the IPD either side of the head, each eye rendering into half the screen.
             Assert.Equal(-0.032f, left.transform.localPosition.x, 4);
