@@ -1,10 +1,13 @@
 // Example (not part of the app): a program that uses the headset SDK's store client (IVR.ISDK) as a
 // store app would: log in, list the apps, check whether one is owned, try to buy it, printing each
-// answer. It starts the store server stand-in where the SDK's setting points (ISDKServerConfig) and
+// answer; then builds the camera rig (IVRCameraConfig) and runs a few frames of it on the headset's
+// native library stand-in (stubs/NortavioNative), printing the eyes' textures and the head's pose.
+// It starts the store server stand-in where the SDK's setting points (ISDKServerConfig) and
 // runs the engine's frames, since ISDK posts from a scene component (ISDKPoster) with coroutines.
 //   dotnet run --project stubs/IvrExample [-- <phone or e-mail> <password>]
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Threading;
 using IVR;
 using UnityEngine;
@@ -40,7 +43,33 @@ public static class IvrExample
         Console.WriteLine("buy " + appID + ": " + Answer(ISDK.PostMsgType.PMT_BUY_APP, () => ISDK.Instance.BuyApp(appID, "123456")));
 
         store.Stop();
+
+        // The camera rig, as a headset program builds it: the root with its anchor and two eye cameras.
+        IVRStruct.Instance.m_textureConfig = new TexutreConfig { relution = new Vector2(1024, 1024), depth = 24, format = RenderTextureFormat.Default };
+        GameObject root = new GameObject("IVRCamera");
+        new GameObject("Anchor").transform.SetParent(root.transform, false);
+        Camera left = Eye("LeftEye", root.transform), right = Eye("RightEye", root.transform);
+        IVRCameraConfig rig = new IVRCameraConfig(root.transform);
+        rig.Start();
+        for (int frame = 0; frame < 3; frame++)
+        {
+            EngineHost.RunFrame();
+            rig.Update();
+        }
+        foreach (Camera eye in new[] { left, right })
+        {
+            Console.WriteLine(eye.name + ": texture " + eye.targetTexture.name + " (" + eye.targetTexture.width + "x" + eye.targetTexture.height
+                              + "), at x " + eye.transform.localPosition.x.ToString("F3", CultureInfo.InvariantCulture));
+        }
+        Console.WriteLine("head rotation " + rig.GetCurrentHeadRotation() + ", reset pose: " + UnityPluginSender.IVR_ResetPose());
         return 0;
+    }
+
+    private static Camera Eye(string name, Transform parent)
+    {
+        GameObject eye = new GameObject(name);
+        eye.transform.SetParent(parent, false);
+        return eye.AddComponent<Camera>();
     }
 
     // Makes the call and runs frames until ISDK calls back for that request type; gives the code.

@@ -52,6 +52,9 @@ namespace WelriRex.Tests
             Assert.NotSame(left.targetTexture, right.targetTexture);
             Assert.Equal(1024, right.targetTexture.width);
             Assert.True(right.enabled);
+            // A frame's pose (from the headset's native library) sets the eyes the IPD apart.
+            rig.Update();
+            Assert.Equal(IVRStruct.Instance.m_EyeInfo.ipd, Vector3.Distance(left.transform.localPosition, right.transform.localPosition), 4);
 
             // In one-camera mode the left camera alone renders.
             IVRStruct.Instance.SetIsOneCamera(true);
