@@ -35,7 +35,7 @@ namespace Backend
             Users = new UserStore(catalog);
         }
 
-        /// <summary>The reply to a path with its query and form parameters; null for an unknown path.</summary>
+        /// <summary>The reply to a path with its query and form parameters; null (a 404) for an unknown path or live show.</summary>
         public Reply Handle(string path, Dictionary<string, string> p)
         {
             switch (path)
@@ -48,7 +48,9 @@ namespace Backend
                 case "/v1/home/movie": return Ok(Page(catalog.Ids("homeMovie"), p));
                 case "/discover/getLockerContents":
                     return Get(p, "lockerID") == HistoryCategory ? Ok(HistoryPage(p)) : ListPage(Get(p, "lockerID"), p);
-                case "/category/getVideosOfCategory": return ListPage(Get(p, "categoryID"), p);
+                case "/category/getVideosOfCategory":
+                    // A show without clips (tidbits or previewRecommend 0) asks for list 0: an empty list.
+                    return Get(p, "categoryID") == "0" ? Ok(Page(new List<string>(), p)) : ListPage(Get(p, "categoryID"), p);
                 case "/category/getCategories": return ListPage("channel:" + Get(p, "channelId"), p);
                 case "/v1/ykmedia/findEpisodes": return ListPage(Get(p, "showId"), p);
                 case "/v1/ykmedia/findQueryConditions":
@@ -60,7 +62,7 @@ namespace Backend
                 case "/video/getVideoByVid": return ItemReply(Get(p, "vid"));
                 case "/live/detail":
                     JsonObject live = catalog.Item(Get(p, "zid"));
-                    return live == null ? Fail(1004, "直播不存在") : new Reply { Json = live };
+                    return live == null ? null : new Reply { Json = live };
                 case "/v1/pro/his/getRecords": return Ok(HistoryPage(p));
                 case "/v1/pro/his/delAllRecords":
                     history.Clear(UserOf(p));

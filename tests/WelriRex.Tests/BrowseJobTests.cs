@@ -56,6 +56,13 @@ namespace WelriRex.Tests
             Until(() => WelriRexPage.IsTopPage<PageTabPano360>());
         }
 
+        [Fact]
+        public void DeepLinkToALiveShowTheBackendLacksShowsTheDataFail()
+        {
+            Launch("objId", "9999", "objType", "3");
+            Until(() => Shows("txtMsg", GalnetixToast.TOAST_DATA_FAIL));
+        }
+
         // Each goes down the data-fail route: a show's episode past its end, a box's item past its end,
         // a show or a box the backend lacks, an episode that isn't a number.
         [Theory]

@@ -135,6 +135,15 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void Replay_WithoutClipsPlaysItself()
+        {
+            OpenLiveTab();
+            EngineHost.Swipe("left");
+            TapOn(Card("动物园").gameObject);
+            Until(() => Streaming(BaseUrl + "/media/live/5006.m3u8?duration=3600000"));
+        }
+
+        [Fact]
         public void LiveShowThatEndsWhileWatchedSwitchesToItsReplay()
         {
             StartApp();
