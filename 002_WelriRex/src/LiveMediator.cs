@@ -127,8 +127,11 @@ public class LiveMediator : Mediator
                 }
                 break;
             case GalnetixNotes.REFRESH_CARD_LIST:
-                // Of the card panel's live list, its live-house card alone is shown beside the shows.
-                ContentItemVO liveHouse = ((CardListProxy)Facade.RetrieveProxy(CardListProxy.NAME)).Items.FirstOrDefault(i => i.isLiveHouse);
+                // Of the card panel's live list, its live-house card alone is shown beside the shows;
+                // while it shows, the panel's own paging (pages without one) keeps that card.
+                CardListPanel cards = (CardListPanel)LiveHouseCard.ViewComponent;
+                ContentItemVO liveHouse = ((CardListProxy)Facade.RetrieveProxy(CardListProxy.NAME)).Items.FirstOrDefault(i => i.isLiveHouse)
+                    ?? (cards.gameObject.activeSelf ? cards.liveHouesCard.cardData : null);
                 if (View.gameObject.activeInHierarchy && liveHouse != null && liveProxy.CurrentPage == 1)
                 {
                     LiveHouseCard.ShowCardListPanel();

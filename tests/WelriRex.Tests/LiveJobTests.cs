@@ -155,8 +155,12 @@ namespace WelriRex.Tests
             ConcurrentQueue<string> asked = new ConcurrentQueue<string>();
             Backend.Fail = (path, p) => { asked.Enqueue(path); return path == "/livehouse/report" && asked.Count(a => a == path) == 1; };
             OpenLiveTab();
-            // The first page offers the backend's newest live house beside the shows.
-            TapOn(Find<YKCardItem>(c => c.cardData != null && c.cardData.isLiveHouse).gameObject);
+            // The first page offers the backend's newest live house beside the shows; its panel's own arrow keeps it.
+            YKCardItem card = Find<YKCardItem>(c => c.cardData != null && c.cardData.isLiveHouse);
+            CardListPanel cards = card.transform.parent.GetComponent<CardListPanel>();
+            TapOn(cards.RightImg_CardBoard.gameObject);
+            Until(() => cards.PageNow.text == "2");
+            TapOn(card.gameObject);
             Until(() => WelriRexPage.IsTopPage<PageWaitingRoom>() && Shows("Title", "屋顶音乐会") && Shows("SingerName", "屋顶音乐会") && Shows("SingerIntroduction", "乐队现场"));
             // The backend's count: its concert begins 120 s after it started.
             Until(() => UnityEngine.Object.FindObjectsOfType<Text>().Any(t => t.gameObject.activeInHierarchy && t.name == "countDownText" && t.text.StartsWith("00:01:")));
