@@ -118,10 +118,8 @@ namespace WelriRex.Tests
             Until(() => Streaming(BaseUrl + "/media/video/v1004/mp4hd3.m3u8?duration=231000"));
             Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
 
-            // The strip's first showing starts it, and its Start hides it: the next tap shows it.
+            // The first tap shows the controls with the strip.
             EngineHost.RunSeconds(3);
-            EngineHost.Tap();
-            EngineHost.RunSeconds(1);
             EngineHost.Tap();
             Until(() => Shows("txtIndex", "热带雨林"));
             Assert.True(Shows("titleLabel", "马拉松"));

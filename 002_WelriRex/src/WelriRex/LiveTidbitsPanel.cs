@@ -62,11 +62,11 @@ namespace WelriRex
             scrollBarButton.OnOut += () => IsHover = false;
             panelButton.OnOver += () => IsHover = true;
             panelButton.OnOut += () => IsHover = false;
+            HideView();
         }
 
         private void Start()
         {
-            HideView();
         }
 
         protected void OnEnable()
