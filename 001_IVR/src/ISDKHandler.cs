@@ -279,11 +279,11 @@ namespace IVR
 		}
 		
 		/// <summary>
-		/// Returns null for a missing key and logs it; a null stored value will throw on ToString.
+		/// Returns null for a missing key and logs it; a null stored value also returns null.
 		/// </summary>
 		protected string GetString(string key){
 			if (m_RespondData.ContainsKey(key)){
-				return m_RespondData[key].ToString();
+				return m_RespondData[key] == null ? null : m_RespondData[key].ToString();
 			}
 			IVRLog.Warning("The respond data do not have key : " + key);
 			return null;
@@ -297,7 +297,7 @@ namespace IVR
 			int result = -1;
 			
 			if (m_RespondData.ContainsKey(key)){
-				if (!int.TryParse(m_RespondData[key].ToString(), out result)){
+				if (m_RespondData[key] != null && !int.TryParse(m_RespondData[key].ToString(), out result)){
 					IVRLog.Warning("Key [" + key + "] is not an Integer! Try long type!");
 					long longResult ;
 					if (long.TryParse(m_RespondData[key].ToString(), out longResult)){
