@@ -78,7 +78,7 @@ public class CenterPrompCtrl : MonoBehaviour
         // A message that was on screen under an earlier instance is shown again on this one.
         if (m_message != null)
         {
-            StartCoroutine(ShowMessage());
+            m_message.corou = StartCoroutine(ShowMessage());
         }
     }
 
