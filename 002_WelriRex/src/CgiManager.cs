@@ -310,6 +310,16 @@ public class CgiManager : SingletonMono<CgiManager>
 
 	        JsonData item = JsonMapper.ToObject(msg);
 
+	        if (item == null || !item.IsObject
+	            || !((System.Collections.IDictionary)item).Contains("code")
+	            || !((System.Collections.IDictionary)item).Contains("result")
+	            || item["code"] == null || item["code"].ToString() != "1"
+	            || item["result"] == null)
+	        {
+	            UnityEngine.Debug.LogErrorFormat ("SuccessGetConfigJson : response:{0}", msg);
+	            return;
+	        }
+
 	        string str = item["result"].ToJson();
 	        str = str.Replace("\\",string.Empty);
 
