@@ -13,19 +13,19 @@ public class FirstMoveByArrow : MonoBehaviour
     {
         if (Input.GetKey(KeyCode.UpArrow))
         {
-            gameObject.transform.Rotate(Vector3.left, Time.fixedDeltaTime * m_speed/2);
+            gameObject.transform.Rotate(Vector3.left, Time.deltaTime * m_speed/2);
         }
         if (Input.GetKey(KeyCode.DownArrow))
         {
-            gameObject.transform.Rotate(Vector3.left, -Time.fixedDeltaTime * m_speed/2);
+            gameObject.transform.Rotate(Vector3.left, -Time.deltaTime * m_speed/2);
         }
         if (Input.GetKey(KeyCode.LeftArrow))
         {
-            gameObject.transform.Rotate(Vector3.up, -Time.fixedDeltaTime * m_speed);
+            gameObject.transform.Rotate(Vector3.up, -Time.deltaTime * m_speed);
         }
         if (Input.GetKey(KeyCode.RightArrow))
         {
-            gameObject.transform.Rotate(Vector3.up, Time.fixedDeltaTime * m_speed);
+            gameObject.transform.Rotate(Vector3.up, Time.deltaTime * m_speed);
         }
     }
 }
