@@ -143,6 +143,7 @@ namespace Galnetix.VRPro.Ups
             else
             {
                 Debug.LogError("Ups RequestGalnetixUrl return false");
+                errorCallback("RequestGalnetixUrl return false");
             }
         }
 
