@@ -22,9 +22,11 @@ public class GalnetixPreviewsManager : SingletonMono<GalnetixPreviewsManager>
         {
             currentVideoID = videoID;
             initialized = false;
+            sectiontime = 0;
 
             HttpAPIManager.GetVideoPreviewsByVideoID(videoID, delegate (string msg)
             {
+                if (videoID != currentVideoID) return;
                 msg = HttpAPIManager.DesDecryptFromServer(msg);
                 HttpResponseWithResult<ResultsVideoPreviews> rspPreviews = JsonMapper.ToObject<HttpResponseWithResult<ResultsVideoPreviews>>(msg);
                 // initialized stays false unless the response has code 1 and a result.
