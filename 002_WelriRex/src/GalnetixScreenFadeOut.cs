@@ -330,8 +330,8 @@ public class GalnetixScreenFadeOut : MonoBehaviour
 
     /// <summary>
     /// Alpha ramps as elapsed/fadeTime, for example 0.25 s into a 1 s fade gives 0.25. With
-    /// fadeTime 0 the loop is skipped, and isFading is cleared at the end, so nothing stays on
-    /// screen.
+    /// fadeTime 0 the loop is skipped and alpha stays 0, so isFading is cleared and nothing stays on
+    /// screen; otherwise the opaque overlay keeps drawing until a later fade clears it.
     /// </summary>
     public IEnumerator FadeOut()
     {
@@ -351,7 +351,7 @@ public class GalnetixScreenFadeOut : MonoBehaviour
             fadeMaterial.color = color;
         }
 
-        isFading = false;
+        isFading = fadeMaterial.color.a > 0f;
     }
 
     /// <summary>
