@@ -233,6 +233,7 @@ public class GalnetixUserManager
             _isVip = false;
             SaveLoginState(false);
             _userId = string.Empty;
+            mCurrentUser = null;
             CommonUtils.DeletePlayerPrefsKey("yk_user_avatart_large");
             CommonUtils.DeletePlayerPrefsKey("yk_user_avatart");
             CommonUtils.DeletePlayerPrefsKey("yk_user_id");
