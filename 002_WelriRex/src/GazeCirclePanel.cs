@@ -27,7 +27,7 @@ public class GazeCirclePanel : MonoBehaviour
     public void LoadGazeCircle()
     {
         showGaze = true;
-        if (circleControl != null && lockGazeRaycast != null)
+        if (circleControl != null && lockGazeRaycast != null && originTrans != null)
         {
             vrEyeRaycaster.m_RayCaster = lockGazeRaycast.transform;
         }
@@ -61,7 +61,7 @@ public class GazeCirclePanel : MonoBehaviour
     public void UnloadGazeCircle()
     {
         showGaze = false;
-        if (vrEyeRaycaster != null)
+        if (vrEyeRaycaster != null && originTrans != null)
         {
             vrEyeRaycaster.m_RayCaster = originTrans;
         }
