@@ -26,7 +26,7 @@ public class PageSearchResult : WelriRexPage
 
     public override void Refresh()
     {
-
+        GalnetixDataManager.SetSearchResultCategory();
     }
 
     public override void Active()
