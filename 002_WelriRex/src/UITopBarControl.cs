@@ -302,7 +302,7 @@ public class UITopBarControl : MonoBehaviour
         // Does nothing when no title Text is assigned.
         if (_title)
         {
-            _secendBg.gameObject.SetActive(true);
+            if (_secendBg) _secendBg.gameObject.SetActive(true);
             _secendBar.gameObject.SetActive(true);
             _title.gameObject.SetActive(true);
             // Titles over 5 characters are cut to their first 5 plus "...", e.g. "Settings"
@@ -330,7 +330,7 @@ public class UITopBarControl : MonoBehaviour
     {
         if (_title)
         {
-            _secendBg.gameObject.SetActive(false);
+            if (_secendBg) _secendBg.gameObject.SetActive(false);
             _secendBar.gameObject.SetActive(false);
             _title.gameObject.SetActive(false);
             _title.text = string.Empty;
