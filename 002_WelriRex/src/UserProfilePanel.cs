@@ -60,6 +60,7 @@ public class UserProfilePanel : MonoBehaviour
 
     public void SetUserLogin(string imageUrl, string userName)
     {
+        SetUserVipIdentity();
         FadeOut();
         // A null or empty name shows the default label.
         userName = string.IsNullOrEmpty(userName) ? "VR用户" : userName;
@@ -77,7 +78,6 @@ public class UserProfilePanel : MonoBehaviour
             ImageUserAvatar.texture = tex;
             FadeIn();
         });
-        SetUserVipIdentity();
     }
 
     public void SetUserLogout()
@@ -116,6 +116,7 @@ public class UserProfilePanel : MonoBehaviour
                     break;
             }
         }
+        FadeIn();
     }
 
     private void hideUserVipIdentity()
