@@ -472,7 +472,7 @@ namespace VRStandardAssets.Utils
       int[] validIndices = controllerHandle.GetValidIndices();
       if (validIndices == null || validIndices.Length <= 0)
         return;
-      this.m_huaweiController = controllerHandle.GetControllerByIndex(validIndices[1]);
+      this.m_huaweiController = controllerHandle.GetControllerByIndex(validIndices[Math.Min(1, validIndices.Length - 1)]);
     }
 
     private void CheckInputHuawei()
