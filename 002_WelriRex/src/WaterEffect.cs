@@ -159,6 +159,7 @@ public class WaterEffect : MonoBehaviour {
     {
         this.gameObject.transform.localPosition = obj.transform.localPosition;
         this.gameObject.transform.DOScale(scale, 0.5f);
+        CancelInvoke("HideWater");
         ShowWater();
         StartTimer();
     }
