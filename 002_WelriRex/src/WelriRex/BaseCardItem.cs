@@ -129,6 +129,7 @@ namespace WelriRex
             // This assumes any earlier FadeOut left the texture in place.
             if (!string.IsNullOrEmpty(this._currentImgURL) && this._currentImgURL.CompareTo(url) == 0)
             {
+                GenNextLoadImageRequestId();
                 FadeIn();
                 return;
             }
