@@ -199,7 +199,14 @@ namespace WelriRex
         {
             foreach (var item in itemList)
             {
-                Destroy(item.gameObject);
+                if (item.gameObject.name != "liveHouesCard")
+                {
+                    Destroy(item.gameObject);
+                }
+                else
+                {
+                    item.gameObject.SetActive(false);
+                }
             }
 
             itemList.Clear();
@@ -386,7 +393,8 @@ namespace WelriRex
                 }
                 else
                 {
-                    for (int i = 0; i < normalLiveCard.Count; ++i)
+                    int normalCount = normalLiveCard.Count > 0 ? normalLiveCard.Count : Math.Min(cardCounnts, 6);
+                    for (int i = 0; i < normalCount; ++i)
                     {
                         var item = CreateItem(i + 1);
                         item.name = "liveCard";
