@@ -437,7 +437,7 @@ namespace WelriRex
 		{
 			int total = GalnetixDataManager.currentActiveCategory.TotalVideoCount;
 			int pagenum = GalnetixDataManager.currentActiveCategory.CurrentPageNum;
-			if (GalnetixDataManager.currentActiveCategory.CurrentPageNum * ITEM_COUNT_PER_PAGE >= total)
+			if (GalnetixDataManager.currentActiveCategory.CurrentPageNum * (GalnetixDataManager.useHistoryCategory ? HISTORY_OR_LOCAL_COUNT_PER_PAGE : ITEM_COUNT_PER_PAGE) >= total)
 			{
 				return;
 			}
@@ -521,6 +521,10 @@ namespace WelriRex
 			SingletonMono<CgiManager>.Instance.LoadLiveDataForHomeByPage(resultOther =>
 			{
 				// The live card is added after the fetched items, so it ends up last.
+				if (resultOther.contents == null)
+				{
+					resultOther.contents = new List<ContentItemVO>();
+				}
 				resultOther.contents.Add(item);
 				resultOther.pn = 1;
 				// pl is reported as five, one less than a full page.
