@@ -61,7 +61,7 @@ namespace WelriRex
 
         /// <summary>
         /// Live pages at 3 per page, rounded up. Example: 11 live gives 11 / 3 = 3, remainder 2, so
-        /// 4 pages. With no live videos the earlier cached value is returned unchanged.
+        /// 4 pages. With no live videos it is 0.
         /// </summary>
         public int CurrentLivePageNum() //计算当前数据总直播页数（11/3=3 !=0 +1 = 4）
         {
@@ -82,6 +82,10 @@ namespace WelriRex
                 {
                     _CurrentLivePageNum = 1;
                 }
+            }
+            else
+            {
+                _CurrentLivePageNum = 0;
             }
             return _CurrentLivePageNum;
         }
