@@ -168,9 +168,9 @@ namespace WelriRex
             CurrentPage = pageNum;
             if (tidbits.data.videoTotal > 0)
             {
-                // This uses integer division, so 12 videos give (12 - 1) / 5 = 2. Totals from 1 to
-                // 5 give 0.
-                TotalPage = (tidbits.data.videoTotal - 1) / 5;
+                // This uses integer division, so 12 videos give (12 - 1) / 5 + 1 = 3. Totals from 1 to
+                // 5 give 1.
+                TotalPage = (tidbits.data.videoTotal - 1) / 5 + 1;
             }
             else
             {
