@@ -830,7 +830,7 @@ namespace WelriRex
 				/// </summary>
 				public void ShowPanelLiveCountDown ()
 				{
-						panelLiveCountDown.SetActive (false);
+						panelLiveCountDown.SetActive (true);
 				}
 
 				public void HidePanelLiveCountDown ()
