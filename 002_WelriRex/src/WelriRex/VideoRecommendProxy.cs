@@ -40,6 +40,9 @@ namespace WelriRex
 
             OnRequestError error = (string errorMsg) =>
             {
+                receiveContents.Clear();
+                Items.Clear();
+                SendNotification("REFRESH_RECOMMEND_LIST");
             };
 
             SingletonMono<CgiManager>.Instance.LoadRecommendSeriesByPage(channelId, moduleId, callback, error, pageNum, RECOMMEND_ITEM_COUNT_PER_PAGE);
@@ -56,6 +59,9 @@ namespace WelriRex
 
             OnRequestError error = (string errorMsg) =>
             {
+                receiveContents.Clear();
+                Items.Clear();
+                SendNotification("REFRESH_RECOMMEND_LIST");
             };
 
 
@@ -69,6 +75,9 @@ namespace WelriRex
             };
 
             OnRequestError error = (string errorMsg) =>{
+                receiveContents.Clear();
+                Items.Clear();
+                SendNotification("REFRESH_RECOMMEND_LIST");
             };
 
             SingletonMono<CgiManager>.Instance.LoadRecommendLibraryByPage(CategoryId, showId, callback, error, pageNum, RECOMMEND_ITEM_COUNT_PER_PAGE);
