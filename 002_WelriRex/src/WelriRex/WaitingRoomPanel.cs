@@ -329,6 +329,7 @@ public class WaitingRoomPanel : YKUIParent
 
 				MiddleInfo.SetActive (true);
 				IntrodutionMask.SetActive (false);
+				CaptionSmallText.gameObject.SetActive (false);
 				CountDown.SetActive (true);
 				btnPause.gameObject.SetActive (false);
 				play_glow.gameObject.SetActive (false);
@@ -347,9 +348,11 @@ public class WaitingRoomPanel : YKUIParent
 				// Captions of up to 8 lines fit in the small text. Longer ones scroll in the
 				// masked text.
 				if (captions.Split ('\n').Count () <= 8) {
+					IntrodutionMask.SetActive (false);
 					CaptionSmallText.gameObject.SetActive (true);
 					CaptionSmallText.text = captions;
 				} else {
+					CaptionSmallText.gameObject.SetActive (false);
 					IntrodutionMask.SetActive (true);
 					CaptionText.text = captions;
 					startCaption (captions.Split ('\n').Count ());
