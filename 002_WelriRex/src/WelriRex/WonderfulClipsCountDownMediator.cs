@@ -84,7 +84,7 @@ namespace WelriRex
 				if (NeedWonderfulClipsCountDownForCurrentLiveCategory()) {
 					ShowCountDown();
 					ViewCountDownPanel.updateCountDown(liveBeginTimeStr);
-				} else {
+				} else if (!ViewCountDownPanel.isToast) {
 					HideCountDown();
 				}
 				break;
