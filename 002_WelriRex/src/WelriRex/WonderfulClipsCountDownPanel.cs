@@ -149,6 +149,8 @@ namespace WelriRex
 			// + 4 = 93784. A start time already in the past gives zero or less, so neither
 			// coroutine runs its loop.
 			this._leftSeconds = ts.Days*24*3600+ts.Hours*3600+ts.Minutes*60+ts.Seconds;
+			StopCoroutine ("refreshCountDownByMinute");
+			StopCoroutine ("refreshCountDownBySecond");
 			
 			// With at least a day left, the cells show day, hour and minute and refresh once a
 			// minute; otherwise they show hour, minute and second and refresh every second.
