@@ -102,6 +102,8 @@ namespace WelriRex
 			string intro = string.Empty;
 			if (!string.IsNullOrEmpty (data.data.intro)) {
 				intro = TextWidth.StripLengthWithSuffix(data.data.intro, subtitle_left, 260);
+				subtitle_left.text = intro;
+				subtitle_left.gameObject.SetActive(true);
 				
 			}
 
