@@ -144,7 +144,7 @@ namespace WelriRex
             if (cardData.data.liveStatus == 0 && PlatformManager.instance.Config().NeedFeatureCardHoverVideoPlay())
             {
                 //直播预告有直播才显示
-                SingletonMono<LivePreviewPlayerManager>.Instance.resetScreenPositionAndPlayVideo(this.transform.TransformPoint(YKImage.transform.position), YKImage.gameObject.transform.rotation, YKImage.gameObject, cardData);
+                SingletonMono<LivePreviewPlayerManager>.Instance.resetScreenPositionAndPlayVideo(YKImage.transform.position, YKImage.gameObject.transform.rotation, YKImage.gameObject, cardData);
             }
         }
 
@@ -166,6 +166,8 @@ namespace WelriRex
                  * 直播中
                  * */
 
+                BackSeeIconObj.SetActive(false);
+                TrailerIconObj.SetActive(false);
                 NormalWatchPeopleNumText.gameObject.SetActive(true);
                 NormalWatchPeopleNumText.text = data.OnlineCountWording();
                 NormalTimeText.text = updateCountDown(data.beginTime);
