@@ -427,7 +427,7 @@ public class YKVRButton : MonoBehaviour
             DisableCollider();
             return;
         }
-        if (LerpPosition)
+        if (LerpPosition && isInit)
         {
             DoLerpPosition(normalPosition, 0.2f);
         }
@@ -563,6 +563,8 @@ public class YKVRButton : MonoBehaviour
             // The click is routed through the interactive item, so OnClick and any other listeners
             // run as for a real click.
             interactiveItem.Click();
+            if (!isLoop)
+                CancelInvoke("HandleClickEvent");
         }
     }
 }
