@@ -160,6 +160,41 @@ namespace WelriRex.Tests
             }
         }
 
+        [Fact]
+        public void LoginReplyWithUnsetFieldsStillSignsTheUserIn()
+        {
+            // A store that answers the login with the user's e-mail and photos left null.
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener store = new HttpListener();
+            store.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            store.Start();
+            store.BeginGetContext(AnswerWithUnsetFields, store);
+            ISDKServerConfig.ServerAddress = "http://127.0.0.1:" + port;
+            try
+            {
+                LogIn();
+
+                Assert.Equal("Demo User", ISDK.Instance.GetAccountInfo().Name);
+            }
+            finally
+            {
+                store.Close();
+            }
+        }
+
+        private static void AnswerWithUnsetFields(IAsyncResult pending)
+        {
+            HttpListenerContext context = ((HttpListener)pending.AsyncState).EndGetContext(pending);
+            byte[] body = Encoding.UTF8.GetBytes("{\"code\":200,\"msg\":\"ok\",\"user_id\":\"10001\",\"mobile\":\"10000000001\",\"email\":null,"
+                + "\"name\":\"Demo User\",\"photo\":null,\"photo_big\":null,\"user_addr\":[]}");
+            context.Response.ContentType = "application/json";
+            context.Response.OutputStream.Write(body, 0, body.Length);
+            context.Response.Close();
+        }
+
         private static void AnswerWithPage(IAsyncResult pending)
         {
             HttpListenerContext context = ((HttpListener)pending.AsyncState).EndGetContext(pending);
