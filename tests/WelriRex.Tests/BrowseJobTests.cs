@@ -123,6 +123,23 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void WithTheGazeCircleUpALongRestOnTheNextArrowPagesOnce()
+        {
+            Launch();
+            Until(() => Shows("PageAll", "/ 2"));
+            TapOn<YKCategoryItem>(c => c.categoryData != null && c.categoryData.name == "极限运动");
+            Until(() => Shows("PageAll", "/ 3"));
+            CardListPanel cards = Find<CardListPanel>(p => p.PageAll.text == "/ 3");
+            EngineHost.RunSeconds(1);
+            EngineHost.Key(KeyCode.U);
+            EngineHost.RunFrame();
+            EngineHost.LookAt(cards.RightImg_CardBoard.gameObject);
+            Until(() => cards.PageNow.text == "2");
+            EngineHost.RunSeconds(4);
+            Assert.Equal("2", cards.PageNow.text);
+        }
+
+        [Fact]
         public void CinemaCategoryPagesItsPostersAndOpensItsMovieLibrary()
         {
             OpenCinemaCategory("电影");
