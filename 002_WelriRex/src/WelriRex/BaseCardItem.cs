@@ -167,6 +167,7 @@ namespace WelriRex
             // Unlike the cover, an unchanged icon URL returns without any fade.
             if (!string.IsNullOrEmpty(this._currentIconImgURL) && this._currentIconImgURL.CompareTo(url) == 0)
             {
+                GenNextLoadHeadImageRequestId();
                 return;
             }
             
