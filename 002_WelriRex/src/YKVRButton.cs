@@ -303,7 +303,7 @@ public class YKVRButton : MonoBehaviour
             DisableCollider();
             return;
         }
-        if (LerpPosition)
+        if (LerpPosition && isInit)
         {
             DoLerpPosition(clickPosition, 0.2f, true);
         }
