@@ -92,6 +92,22 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void RecommendationsThatFailToLoadLeaveNoneOfTheLastVideos()
+        {
+            PlayCard("v1001");
+            ShowControls();
+            VideoRecommendPanel panel = ViewOf<VideoRecommendPanel>("VideoRecommendMediator");
+            Assert.True(panel.gameObject.activeInHierarchy);
+            Backend.Fail = (path, p) => path == "/v1/recommand/playVideo";
+            TapOn(Controls.btnNext.gameObject);
+            Until(() => Playing("v1002"));
+            EngineHost.RunSeconds(3);
+            ShowControls();
+            // The next video's list failed to load: the panel hides instead of offering the last video's list.
+            Assert.False(panel.gameObject.activeInHierarchy);
+        }
+
+        [Fact]
         public void ResumePanelReplaysThenCancelGoesHome()
         {
             PlayCard("v1001");
