@@ -88,6 +88,29 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void PreviewClip_CountDownKeepsTimeOverTapsAndATapDuringTheEndToastStillReturnsToThePreview()
+        {
+            OpenLiveTab();
+            TapOn(Card("星空观测").gameObject);
+            Until(() => Shows("videoTitle", "高空跳伞"));
+            EngineHost.RunSeconds(3);
+            TapOn<LivePreviewWonderfulClipsItem>(c => c.videoTitle.text == "高空跳伞");
+            Until(() => LorsaNexManager.PLAYING && LorsaNexManager.CurrentPlayVideo.videoID == "v1101");
+            EngineHost.RunSeconds(3);
+            EngineHost.Tap();
+            Until(() => Shows("Cell3Label", "59"));
+            // A minute later one minute is gone, not two.
+            EngineHost.RunSeconds(61);
+            Assert.True(Shows("Cell3Label", "58"));
+
+            // The 90 s clip ends: the toast, then back to the preview, though a tap comes meanwhile.
+            WonderfulClipsCountDownPanel countDown = UnityEngine.Object.FindObjectOfType<WonderfulClipsCountDownPanel>();
+            Until(() => countDown.isToast, 40);
+            EngineHost.Tap();
+            Until(() => WelriRexPage.IsTopPage<PageLivePreview>());
+        }
+
+        [Fact]
         public void PreviewPage_WhenTheCountDownEndsAndTheShowHasBegunPlaysItsStream()
         {
             StartApp();
