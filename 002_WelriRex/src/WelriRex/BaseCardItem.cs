@@ -129,6 +129,7 @@ namespace WelriRex
             // This assumes any earlier FadeOut left the texture in place.
             if (!string.IsNullOrEmpty(this._currentImgURL) && this._currentImgURL.CompareTo(url) == 0)
             {
+                GenNextLoadImageRequestId();
                 FadeIn();
                 return;
             }
@@ -166,6 +167,7 @@ namespace WelriRex
             // Unlike the cover, an unchanged icon URL returns without any fade.
             if (!string.IsNullOrEmpty(this._currentIconImgURL) && this._currentIconImgURL.CompareTo(url) == 0)
             {
+                GenNextLoadHeadImageRequestId();
                 return;
             }
             
