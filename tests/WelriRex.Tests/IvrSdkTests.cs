@@ -138,16 +138,8 @@ namespace WelriRex.Tests
         [Fact]
         public void ReplyThatIsNotJsonTakesTheErrorPath()
         {
-            // A server that answers every request with a web page instead of JSON.
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            HttpListener page = new HttpListener();
-            page.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            page.Start();
-            page.BeginGetContext(AnswerWithPage, page);
-            ISDKServerConfig.ServerAddress = "http://127.0.0.1:" + port;
+            // A server that answers with a web page instead of JSON.
+            HttpListener page = AnswerOnceWith("text/html", "<html><body>Please sign in to the network</body></html>");
             try
             {
                 int code = Answer(ISDK.PostMsgType.PMT_REFRESH_APP_LIST, () => ISDK.Instance.RefreshAppList());
@@ -164,15 +156,8 @@ namespace WelriRex.Tests
         public void LoginReplyWithUnsetFieldsStillSignsTheUserIn()
         {
             // A store that answers the login with the user's e-mail and photos left null.
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            HttpListener store = new HttpListener();
-            store.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            store.Start();
-            store.BeginGetContext(AnswerWithUnsetFields, store);
-            ISDKServerConfig.ServerAddress = "http://127.0.0.1:" + port;
+            HttpListener store = AnswerOnceWith("application/json", "{\"code\":200,\"msg\":\"ok\",\"user_id\":\"10001\",\"mobile\":\"10000000001\","
+                + "\"email\":null,\"name\":\"Demo User\",\"photo\":null,\"photo_big\":null,\"user_addr\":[]}");
             try
             {
                 LogIn();
@@ -185,23 +170,26 @@ namespace WelriRex.Tests
             }
         }
 
-        private static void AnswerWithUnsetFields(IAsyncResult pending)
+        // A server on a free port, which the store address points at, answering one request with the body.
+        private static HttpListener AnswerOnceWith(string contentType, string body)
         {
-            HttpListenerContext context = ((HttpListener)pending.AsyncState).EndGetContext(pending);
-            byte[] body = Encoding.UTF8.GetBytes("{\"code\":200,\"msg\":\"ok\",\"user_id\":\"10001\",\"mobile\":\"10000000001\",\"email\":null,"
-                + "\"name\":\"Demo User\",\"photo\":null,\"photo_big\":null,\"user_addr\":[]}");
-            context.Response.ContentType = "application/json";
-            context.Response.OutputStream.Write(body, 0, body.Length);
-            context.Response.Close();
-        }
-
-        private static void AnswerWithPage(IAsyncResult pending)
-        {
-            HttpListenerContext context = ((HttpListener)pending.AsyncState).EndGetContext(pending);
-            byte[] body = Encoding.UTF8.GetBytes("<html><body>Please sign in to the network</body></html>");
-            context.Response.ContentType = "text/html";
-            context.Response.OutputStream.Write(body, 0, body.Length);
-            context.Response.Close();
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener server = new HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            server.BeginGetContext(pending =>
+            {
+                HttpListenerContext context = server.EndGetContext(pending);
+                byte[] bytes = Encoding.UTF8.GetBytes(body);
+                context.Response.ContentType = contentType;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }, null);
+            ISDKServerConfig.ServerAddress = "http://127.0.0.1:" + port;
+            return server;
         }
     }
 }
