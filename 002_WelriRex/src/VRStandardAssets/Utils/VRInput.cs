@@ -91,7 +91,7 @@ namespace VRStandardAssets.Utils
 
     private void CheckInput()
     {
-      VRInput.SwipeDirection direction1 = VRInput.SwipeDirection.NONE;
+      VRInput.SwipeDirection direction = VRInput.SwipeDirection.NONE;
       // Runs before the press and release handling below. On the press frame m_MouseIsPress is
       // still false, and on the release frame it is still true.
       if (this.m_MouseIsPress)
@@ -104,9 +104,9 @@ namespace VRStandardAssets.Utils
       {
         // Frame-to-frame movement. No movement normalizes to a zero vector, which JudgeDirection
         // maps to NONE.
-        VRInput.SwipeDirection direction2 = this.DetectSwiping(new Vector2(Input.mousePosition.x, Input.mousePosition.y), this.m_MouseLastPosition);
-        if (direction2 != VRInput.SwipeDirection.NONE && this.OnSwiping != null)
-          this.OnSwiping(direction2);
+        VRInput.SwipeDirection swipingDirection = this.DetectSwiping(new Vector2(Input.mousePosition.x, Input.mousePosition.y), this.m_MouseLastPosition);
+        if (swipingDirection != VRInput.SwipeDirection.NONE && this.OnSwiping != null)
+          this.OnSwiping(swipingDirection);
         this.m_MouseLastPosition = (Vector2) Input.mousePosition;
       }
       if (Input.GetButtonDown("Fire1"))
@@ -138,15 +138,15 @@ namespace VRStandardAssets.Utils
         else
         {
           this.m_MouseUpPosition = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-          direction1 = this.DetectSwipe();
+          direction = this.DetectSwipe();
           // Timed from the previous release, not the press. Within 0.3 s this raises OnDoubleClick
           // instead of OnClick, never both.
           if ((double) Time.time - (double) this.m_LastMouseUpTime < (double) this.m_DoubleClickTime)
           {
-            if (this.OnDoubleClick != null && direction1 == VRInput.SwipeDirection.NONE)
+            if (this.OnDoubleClick != null && direction == VRInput.SwipeDirection.NONE)
               this.OnDoubleClick();
           }
-          else if (this.OnClick != null && direction1 == VRInput.SwipeDirection.NONE)
+          else if (this.OnClick != null && direction == VRInput.SwipeDirection.NONE)
             this.OnClick();
         }
         this.m_LastMouseUpTime = Time.time;
@@ -155,11 +155,11 @@ namespace VRStandardAssets.Utils
         this.LongSlidAction = VRInput.LongSwipeAction.NO_SWIPE;
       }
       // Keyboard axes can supply a direction only when the pointer produced none.
-      if (direction1 == VRInput.SwipeDirection.NONE)
-        direction1 = this.DetectKeyboardEmulatedSwipe();
+      if (direction == VRInput.SwipeDirection.NONE)
+        direction = this.DetectKeyboardEmulatedSwipe();
       // Raised every frame, usually with NONE, so subscribers must ignore NONE.
       if (this.OnSwipe != null)
-        this.OnSwipe(direction1);
+        this.OnSwipe(direction);
       if (Input.GetButtonUp("Fire1") && this.OnUp != null)
         this.OnUp();
       if (!Input.GetButtonDown("Cancel") || this.OnCancel == null)
@@ -187,15 +187,15 @@ namespace VRStandardAssets.Utils
     /// </summary>
     private VRInput.SwipeDirection JudgeDirection(Vector2 swipeData)
     {
-      bool flag1 = (double) Mathf.Abs(swipeData.x) < (double) this.m_SwipeWidth;
-      bool flag2 = (double) Mathf.Abs(swipeData.y) < (double) this.m_SwipeWidth;
-      if ((double) swipeData.y > 0.0 && flag1)
+      bool nearlyVertical = (double) Mathf.Abs(swipeData.x) < (double) this.m_SwipeWidth;
+      bool nearlyHorizontal = (double) Mathf.Abs(swipeData.y) < (double) this.m_SwipeWidth;
+      if ((double) swipeData.y > 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.UP;
-      if ((double) swipeData.y < 0.0 && flag1)
+      if ((double) swipeData.y < 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.DOWN;
-      if ((double) swipeData.x > 0.0 && flag2)
+      if ((double) swipeData.x > 0.0 && nearlyHorizontal)
         return VRInput.SwipeDirection.RIGHT;
-      return (double) swipeData.x < 0.0 && flag2 ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
+      return (double) swipeData.x < 0.0 && nearlyHorizontal ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
     }
 
     /// <summary>
@@ -204,15 +204,15 @@ namespace VRStandardAssets.Utils
     /// </summary>
     private VRInput.SwipeDirection JudgeDirectionCoocaa(Vector2 swipeData)
     {
-      bool flag1 = (double) Mathf.Abs(swipeData.x) < (double) this.m_SwipeWidth;
-      bool flag2 = (double) Mathf.Abs(swipeData.y) < (double) this.m_SwipeWidth;
-      if ((double) swipeData.y > 0.0 && flag1)
+      bool nearlyVertical = (double) Mathf.Abs(swipeData.x) < (double) this.m_SwipeWidth;
+      bool nearlyHorizontal = (double) Mathf.Abs(swipeData.y) < (double) this.m_SwipeWidth;
+      if ((double) swipeData.y > 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.LEFT;
-      if ((double) swipeData.y < 0.0 && flag1)
+      if ((double) swipeData.y < 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.RIGHT;
-      if ((double) swipeData.x > 0.0 && flag2)
+      if ((double) swipeData.x > 0.0 && nearlyHorizontal)
         return VRInput.SwipeDirection.DOWN;
-      return (double) swipeData.x < 0.0 && flag2 ? VRInput.SwipeDirection.UP : VRInput.SwipeDirection.NONE;
+      return (double) swipeData.x < 0.0 && nearlyHorizontal ? VRInput.SwipeDirection.UP : VRInput.SwipeDirection.NONE;
     }
 
     /// <summary>
@@ -221,19 +221,19 @@ namespace VRStandardAssets.Utils
     /// </summary>
     private VRInput.SwipeDirection DetectKeyboardEmulatedSwipe()
     {
-      float axis1 = Input.GetAxis("Horizontal");
-      float axis2 = Input.GetAxis("Vertical");
-      bool flag1 = Mathf.Abs(this.m_LastHorizontalValue) < Single.Epsilon;
-      bool flag2 = Mathf.Abs(this.m_LastVerticalValue) < Single.Epsilon;
-      this.m_LastHorizontalValue = axis1;
-      this.m_LastVerticalValue = axis2;
-      if ((double) axis2 > 0.0 && flag2)
+      float horizontal = Input.GetAxis("Horizontal");
+      float vertical = Input.GetAxis("Vertical");
+      bool horizontalWasZero = Mathf.Abs(this.m_LastHorizontalValue) < Single.Epsilon;
+      bool verticalWasZero = Mathf.Abs(this.m_LastVerticalValue) < Single.Epsilon;
+      this.m_LastHorizontalValue = horizontal;
+      this.m_LastVerticalValue = vertical;
+      if ((double) vertical > 0.0 && verticalWasZero)
         return VRInput.SwipeDirection.UP;
-      if ((double) axis2 < 0.0 && flag2)
+      if ((double) vertical < 0.0 && verticalWasZero)
         return VRInput.SwipeDirection.DOWN;
-      if ((double) axis1 > 0.0 && flag1)
+      if ((double) horizontal > 0.0 && horizontalWasZero)
         return VRInput.SwipeDirection.RIGHT;
-      return (double) axis1 < 0.0 && flag1 ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
+      return (double) horizontal < 0.0 && horizontalWasZero ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
     }
 
     private bool isLongSwipe()
@@ -373,36 +373,36 @@ namespace VRStandardAssets.Utils
     /// </summary>
     private VRInput.SLIDESTATE GetCurrentSLidState(Vector2 originData)
     {
-      float num = 0.0f;
+      float offset = 0.0f;
       if (this.IsLongSwipeLR())
       {
-        num = Math.Abs(originData.x);
-        if ((double) num >= 200.0)
+        offset = Math.Abs(originData.x);
+        if ((double) offset >= 200.0)
         {
           if ((double) originData.x < 0.0)
-            this.m_MouseDownPosition.x -= num - 200f;
+            this.m_MouseDownPosition.x -= offset - 200f;
           else
-            this.m_MouseDownPosition.x += num - 200f;
+            this.m_MouseDownPosition.x += offset - 200f;
         }
       }
       else if (this.IsLongSwipeUD())
       {
-        num = Math.Abs(originData.y);
-        if ((double) num >= 200.0)
+        offset = Math.Abs(originData.y);
+        if ((double) offset >= 200.0)
         {
           if ((double) originData.y < 0.0)
-            this.m_MouseDownPosition.y -= num - 200f;
+            this.m_MouseDownPosition.y -= offset - 200f;
           else
-            this.m_MouseDownPosition.y += num - 200f;
+            this.m_MouseDownPosition.y += offset - 200f;
         }
       }
       // Bands: under 45 none, under 105 slow (1.8 s), under 150 general (0.4 s), otherwise fast
       // (0.3 s).
-      if ((double) num < 45.0)
+      if ((double) offset < 45.0)
         return VRInput.SLIDESTATE.NO_SLID;
-      if ((double) num < 105.0)
+      if ((double) offset < 105.0)
         return VRInput.SLIDESTATE.LOW_SLID;
-      return (double) num < 150.0 ? VRInput.SLIDESTATE.GENERAL_SLID : VRInput.SLIDESTATE.FAST_SLID;
+      return (double) offset < 150.0 ? VRInput.SLIDESTATE.GENERAL_SLID : VRInput.SLIDESTATE.FAST_SLID;
     }
 
     /// <summary>
@@ -433,20 +433,20 @@ namespace VRStandardAssets.Utils
 
     private VRInput.SwipeDirection DetectSwipeVive()
     {
-      Vector2 vector2 = this.m_MouseUpPosition - this.m_MouseDownPosition;
-      if ((double) vector2.magnitude < 0.13)
+      Vector2 swipeData = this.m_MouseUpPosition - this.m_MouseDownPosition;
+      if ((double) swipeData.magnitude < 0.13)
         return VRInput.SwipeDirection.NONE;
-      Vector2 normalized = vector2.normalized;
+      Vector2 normalized = swipeData.normalized;
       // The y axis is inverted here: positive y gives DOWN.
-      bool flag1 = (double) Mathf.Abs(normalized.x) < (double) Mathf.Abs(normalized.y) || (double) Mathf.Abs(normalized.y) > 0.4 && (double) Mathf.Abs(normalized.x) < 0.7;
-      bool flag2 = (double) Mathf.Abs(normalized.x) > (double) Mathf.Abs(normalized.y);
-      if ((double) normalized.y > 0.0 && flag1)
+      bool nearlyVertical = (double) Mathf.Abs(normalized.x) < (double) Mathf.Abs(normalized.y) || (double) Mathf.Abs(normalized.y) > 0.4 && (double) Mathf.Abs(normalized.x) < 0.7;
+      bool nearlyHorizontal = (double) Mathf.Abs(normalized.x) > (double) Mathf.Abs(normalized.y);
+      if ((double) normalized.y > 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.DOWN;
-      if ((double) normalized.y < 0.0 && flag1)
+      if ((double) normalized.y < 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.UP;
-      if ((double) normalized.x > 0.0 && flag2)
+      if ((double) normalized.x > 0.0 && nearlyHorizontal)
         return VRInput.SwipeDirection.RIGHT;
-      return (double) normalized.x < 0.0 && flag2 ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
+      return (double) normalized.x < 0.0 && nearlyHorizontal ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
     }
 
     private void CheckInputOculus()
@@ -570,9 +570,9 @@ namespace VRStandardAssets.Utils
         TimeSpan timeSpan = DateTime.UtcNow - this.backBtnDownTimestemp;
         // Milliseconds from the Seconds and Milliseconds parts, so 1.25 s gives 1250. Under 1500
         // counts as a back press.
-        long num = timeSpan.Seconds * 1000 + timeSpan.Milliseconds;
-        Debug.Log((object) ("点击的时长是：" + num.ToString()));
-        if (num < 1500L)
+        long pressMillis = timeSpan.Seconds * 1000 + timeSpan.Milliseconds;
+        Debug.Log((object) ("点击的时长是：" + pressMillis.ToString()));
+        if (pressMillis < 1500L)
         {
           // isBackBtnClicked is set only when nobody listens to OnCancel, and it is never reset
           // here.
