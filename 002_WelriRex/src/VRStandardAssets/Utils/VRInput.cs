@@ -107,22 +107,22 @@ namespace VRStandardAssets.Utils
         VRInput.SwipeDirection swipingDirection = this.DetectSwiping(new Vector2(Input.mousePosition.x, Input.mousePosition.y), this.m_MouseLastPosition);
         if (swipingDirection != VRInput.SwipeDirection.NONE && this.OnSwiping != null)
           this.OnSwiping(swipingDirection);
-        this.m_MouseLastPosition = (Vector2) Input.mousePosition;
+        this.m_MouseLastPosition = Input.mousePosition;
       }
       if (Input.GetButtonDown("Fire1"))
       {
-        SingletonMono<DebugPanel>.Instance.log("down===" + (object) Input.mousePosition.x + "||" + (object) Input.mousePosition.y);
+        SingletonMono<DebugPanel>.Instance.log("down===" + Input.mousePosition.x + "||" + Input.mousePosition.y);
         this.m_MouseDownTime = Time.time;
         this.m_MouseIsPress = true;
-        this.m_MouseDownPosition = (Vector2) Input.mousePosition;
-        this.m_MouseLastPosition = (Vector2) Input.mousePosition;
+        this.m_MouseDownPosition = Input.mousePosition;
+        this.m_MouseLastPosition = Input.mousePosition;
         if (this.OnDown != null)
           this.OnDown();
       }
       // A Space release also ends the press, but OnUp below fires only for Fire1.
       if (Input.GetButtonUp("Fire1") || Input.GetKeyUp(KeyCode.Space))
       {
-        SingletonMono<DebugPanel>.Instance.log("up===" + (object) Input.mousePosition.x + "||" + (object) Input.mousePosition.y);
+        SingletonMono<DebugPanel>.Instance.log("up===" + Input.mousePosition.x + "||" + Input.mousePosition.y);
         // A release that ends a long swipe sends only the matching cancel, with no click or swipe,
         // so listeners can stop repeating.
         if (this.isLongSwipe() && this.m_MouseIsPress)
@@ -523,19 +523,19 @@ namespace VRStandardAssets.Utils
       if (controller.IsButtonUp(HVRCORE.ButtonType.kVolumeAddKey))
       {
         float currentVolume = GalnetixAudioManager.Instance.getCurrentVolume();
-        Debug.Log((object) ("当前的音量是：" + currentVolume.ToString()));
+        Debug.Log("当前的音量是：" + currentVolume.ToString());
         // A step of 0.067 takes about 15 presses from 0 to 1. The result is clamped to the range 0
         // to 1.
         float volume = Math.Min(currentVolume + 0.067f, 1f);
-        Debug.Log((object) ("变化后的音量是：" + volume.ToString()));
+        Debug.Log("变化后的音量是：" + volume.ToString());
         GalnetixAudioManager.Instance.setVolume(volume);
       }
       if (controller.IsButtonUp(HVRCORE.ButtonType.kVolumeDecrementKey))
       {
         float currentVolume = GalnetixAudioManager.Instance.getCurrentVolume();
-        Debug.Log((object) ("当前的音量是：" + currentVolume.ToString()));
+        Debug.Log("当前的音量是：" + currentVolume.ToString());
         float volume = Math.Max(currentVolume - 0.067f, 0.0f);
-        Debug.Log((object) ("变化后的音量是：" + volume.ToString()));
+        Debug.Log("变化后的音量是：" + volume.ToString());
         GalnetixAudioManager.Instance.setVolume(volume);
       }
       if (controller.IsTouchpadTouchDown())
@@ -571,7 +571,7 @@ namespace VRStandardAssets.Utils
         // Milliseconds from the Seconds and Milliseconds parts, so 1.25 s gives 1250. Under 1500
         // counts as a back press.
         long pressMillis = timeSpan.Seconds * 1000 + timeSpan.Milliseconds;
-        Debug.Log((object) ("点击的时长是：" + pressMillis.ToString()));
+        Debug.Log("点击的时长是：" + pressMillis.ToString());
         if (pressMillis < 1500L)
         {
           // isBackBtnClicked is set only when nobody listens to OnCancel, and it is never reset
