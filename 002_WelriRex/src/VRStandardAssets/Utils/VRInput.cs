@@ -179,7 +179,7 @@ namespace VRStandardAssets.Utils
     private VRInput.SwipeDirection DetectSwipe()
     {
       Vector2 swipeData = this.m_MouseUpPosition - this.m_MouseDownPosition;
-      return (double) swipeData.magnitude < 25.0 ? VRInput.SwipeDirection.NONE : this.JudgeDirection(swipeData.normalized);
+      return swipeData.magnitude < 25.0 ? VRInput.SwipeDirection.NONE : this.JudgeDirection(swipeData.normalized);
     }
 
     /// <summary>
@@ -187,15 +187,15 @@ namespace VRStandardAssets.Utils
     /// </summary>
     private VRInput.SwipeDirection JudgeDirection(Vector2 swipeData)
     {
-      bool nearlyVertical = (double) Mathf.Abs(swipeData.x) < (double) this.m_SwipeWidth;
-      bool nearlyHorizontal = (double) Mathf.Abs(swipeData.y) < (double) this.m_SwipeWidth;
-      if ((double) swipeData.y > 0.0 && nearlyVertical)
+      bool nearlyVertical = Mathf.Abs(swipeData.x) < this.m_SwipeWidth;
+      bool nearlyHorizontal = Mathf.Abs(swipeData.y) < this.m_SwipeWidth;
+      if (swipeData.y > 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.UP;
-      if ((double) swipeData.y < 0.0 && nearlyVertical)
+      if (swipeData.y < 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.DOWN;
-      if ((double) swipeData.x > 0.0 && nearlyHorizontal)
+      if (swipeData.x > 0.0 && nearlyHorizontal)
         return VRInput.SwipeDirection.RIGHT;
-      return (double) swipeData.x < 0.0 && nearlyHorizontal ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
+      return swipeData.x < 0.0 && nearlyHorizontal ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
     }
 
     /// <summary>
@@ -204,15 +204,15 @@ namespace VRStandardAssets.Utils
     /// </summary>
     private VRInput.SwipeDirection JudgeDirectionCoocaa(Vector2 swipeData)
     {
-      bool nearlyVertical = (double) Mathf.Abs(swipeData.x) < (double) this.m_SwipeWidth;
-      bool nearlyHorizontal = (double) Mathf.Abs(swipeData.y) < (double) this.m_SwipeWidth;
-      if ((double) swipeData.y > 0.0 && nearlyVertical)
+      bool nearlyVertical = Mathf.Abs(swipeData.x) < this.m_SwipeWidth;
+      bool nearlyHorizontal = Mathf.Abs(swipeData.y) < this.m_SwipeWidth;
+      if (swipeData.y > 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.LEFT;
-      if ((double) swipeData.y < 0.0 && nearlyVertical)
+      if (swipeData.y < 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.RIGHT;
-      if ((double) swipeData.x > 0.0 && nearlyHorizontal)
+      if (swipeData.x > 0.0 && nearlyHorizontal)
         return VRInput.SwipeDirection.DOWN;
-      return (double) swipeData.x < 0.0 && nearlyHorizontal ? VRInput.SwipeDirection.UP : VRInput.SwipeDirection.NONE;
+      return swipeData.x < 0.0 && nearlyHorizontal ? VRInput.SwipeDirection.UP : VRInput.SwipeDirection.NONE;
     }
 
     /// <summary>
@@ -227,13 +227,13 @@ namespace VRStandardAssets.Utils
       bool verticalWasZero = Mathf.Abs(this.m_LastVerticalValue) < Single.Epsilon;
       this.m_LastHorizontalValue = horizontal;
       this.m_LastVerticalValue = vertical;
-      if ((double) vertical > 0.0 && verticalWasZero)
+      if (vertical > 0.0 && verticalWasZero)
         return VRInput.SwipeDirection.UP;
-      if ((double) vertical < 0.0 && verticalWasZero)
+      if (vertical < 0.0 && verticalWasZero)
         return VRInput.SwipeDirection.DOWN;
-      if ((double) horizontal > 0.0 && horizontalWasZero)
+      if (horizontal > 0.0 && horizontalWasZero)
         return VRInput.SwipeDirection.RIGHT;
-      return (double) horizontal < 0.0 && horizontalWasZero ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
+      return horizontal < 0.0 && horizontalWasZero ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
     }
 
     private bool isLongSwipe()
@@ -260,7 +260,7 @@ namespace VRStandardAssets.Utils
       if ((double) Time.time - (double) this.m_MouseDownTime > 0.800000011920929)
       {
         Vector2 originData = (Vector2) Input.mousePosition - this.m_MouseDownPosition;
-        if ((double) originData.magnitude < 45.0)
+        if (originData.magnitude < 45.0)
           return VRInput.LongSwipeAction.NO_SWIPE;
         // Must run before GetCurrentSLidState, which measures only along the axis this call locks.
         // With no lock it yields NO_SLID.
@@ -268,7 +268,7 @@ namespace VRStandardAssets.Utils
         VRInput.SLIDESTATE currentSlidState = this.GetCurrentSLidState(originData);
         if (currentDirection == this.lastAction && this.LastSlidState == currentSlidState)
         {
-          if ((double) Time.time >= (double) this.m_TargetSendTime && this.isLongSwipe())
+          if (Time.time >= this.m_TargetSendTime && this.isLongSwipe())
           {
             this.CalTargetSendTime(originData, currentSlidState, false);
             this.lastAction = currentDirection;
@@ -303,15 +303,15 @@ namespace VRStandardAssets.Utils
       {
         if (this.IsLongSwipeLR())
         {
-          if ((double) originData.x < -45.0)
+          if (originData.x < -45.0)
             return VRInput.LongSwipeAction.LONG_SWIPE_LEFT;
-          return (double) originData.x > 45.0 ? VRInput.LongSwipeAction.LONG_SWIPE_RIGHT : VRInput.LongSwipeAction.NO_SWIPE;
+          return originData.x > 45.0 ? VRInput.LongSwipeAction.LONG_SWIPE_RIGHT : VRInput.LongSwipeAction.NO_SWIPE;
         }
-        if ((double) originData.y > 45.0)
+        if (originData.y > 45.0)
           return VRInput.LongSwipeAction.LONG_SWIPE_UP;
-        return (double) originData.y < -45.0 ? VRInput.LongSwipeAction.LONG_SWIPE_DOWN : VRInput.LongSwipeAction.NO_SWIPE;
+        return originData.y < -45.0 ? VRInput.LongSwipeAction.LONG_SWIPE_DOWN : VRInput.LongSwipeAction.NO_SWIPE;
       }
-      if ((double) Math.Abs(originData.x) > 45.0 || (double) Math.Abs(originData.y) > 45.0)
+      if (Math.Abs(originData.x) > 45.0 || Math.Abs(originData.y) > 45.0)
       {
         switch (this.JudgeDirection(originData.normalized))
         {
@@ -377,9 +377,9 @@ namespace VRStandardAssets.Utils
       if (this.IsLongSwipeLR())
       {
         offset = Math.Abs(originData.x);
-        if ((double) offset >= 200.0)
+        if (offset >= 200.0)
         {
-          if ((double) originData.x < 0.0)
+          if (originData.x < 0.0)
             this.m_MouseDownPosition.x -= offset - 200f;
           else
             this.m_MouseDownPosition.x += offset - 200f;
@@ -388,9 +388,9 @@ namespace VRStandardAssets.Utils
       else if (this.IsLongSwipeUD())
       {
         offset = Math.Abs(originData.y);
-        if ((double) offset >= 200.0)
+        if (offset >= 200.0)
         {
-          if ((double) originData.y < 0.0)
+          if (originData.y < 0.0)
             this.m_MouseDownPosition.y -= offset - 200f;
           else
             this.m_MouseDownPosition.y += offset - 200f;
@@ -398,11 +398,11 @@ namespace VRStandardAssets.Utils
       }
       // Bands: under 45 none, under 105 slow (1.8 s), under 150 general (0.4 s), otherwise fast
       // (0.3 s).
-      if ((double) offset < 45.0)
+      if (offset < 45.0)
         return VRInput.SLIDESTATE.NO_SLID;
-      if ((double) offset < 105.0)
+      if (offset < 105.0)
         return VRInput.SLIDESTATE.LOW_SLID;
-      return (double) offset < 150.0 ? VRInput.SLIDESTATE.GENERAL_SLID : VRInput.SLIDESTATE.FAST_SLID;
+      return offset < 150.0 ? VRInput.SLIDESTATE.GENERAL_SLID : VRInput.SLIDESTATE.FAST_SLID;
     }
 
     /// <summary>
@@ -434,19 +434,19 @@ namespace VRStandardAssets.Utils
     private VRInput.SwipeDirection DetectSwipeVive()
     {
       Vector2 swipeData = this.m_MouseUpPosition - this.m_MouseDownPosition;
-      if ((double) swipeData.magnitude < 0.13)
+      if (swipeData.magnitude < 0.13)
         return VRInput.SwipeDirection.NONE;
       Vector2 normalized = swipeData.normalized;
       // The y axis is inverted here: positive y gives DOWN.
-      bool nearlyVertical = (double) Mathf.Abs(normalized.x) < (double) Mathf.Abs(normalized.y) || (double) Mathf.Abs(normalized.y) > 0.4 && (double) Mathf.Abs(normalized.x) < 0.7;
-      bool nearlyHorizontal = (double) Mathf.Abs(normalized.x) > (double) Mathf.Abs(normalized.y);
-      if ((double) normalized.y > 0.0 && nearlyVertical)
+      bool nearlyVertical = Mathf.Abs(normalized.x) < Mathf.Abs(normalized.y) || Mathf.Abs(normalized.y) > 0.4 && Mathf.Abs(normalized.x) < 0.7;
+      bool nearlyHorizontal = Mathf.Abs(normalized.x) > Mathf.Abs(normalized.y);
+      if (normalized.y > 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.DOWN;
-      if ((double) normalized.y < 0.0 && nearlyVertical)
+      if (normalized.y < 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.UP;
-      if ((double) normalized.x > 0.0 && nearlyHorizontal)
+      if (normalized.x > 0.0 && nearlyHorizontal)
         return VRInput.SwipeDirection.RIGHT;
-      return (double) normalized.x < 0.0 && nearlyHorizontal ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
+      return normalized.x < 0.0 && nearlyHorizontal ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
     }
 
     private void CheckInputOculus()
