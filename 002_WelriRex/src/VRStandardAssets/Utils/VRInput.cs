@@ -635,14 +635,14 @@ namespace VRStandardAssets.Utils
     private void OnDestroy()
     {
       // Drops subscribers so destroyed listeners are not called.
-      this.OnSwipe = (Action<VRInput.SwipeDirection>) null;
-      this.OnClick = (Action) null;
-      this.OnDoubleClick = (Action) null;
-      this.OnDown = (Action) null;
-      this.OnUp = (Action) null;
-      this.OnLongSwipe = (Action<VRInput.LongSwipeAction, VRInput.SLIDESTATE>) null;
-      this.OnCancel = (Action) null;
-      this.OnNothingClick = (Action) null;
+      this.OnSwipe = null;
+      this.OnClick = null;
+      this.OnDoubleClick = null;
+      this.OnDown = null;
+      this.OnUp = null;
+      this.OnLongSwipe = null;
+      this.OnCancel = null;
+      this.OnNothingClick = null;
     }
 
     public enum SwipeDirection
