@@ -91,7 +91,7 @@ namespace VRStandardAssets.Utils
 
     private void CheckInput()
     {
-      VRInput.SwipeDirection direction1 = VRInput.SwipeDirection.NONE;
+      VRInput.SwipeDirection direction = VRInput.SwipeDirection.NONE;
       // Runs before the press and release handling below. On the press frame m_MouseIsPress is
       // still false, and on the release frame it is still true.
       if (this.m_MouseIsPress)
@@ -104,25 +104,25 @@ namespace VRStandardAssets.Utils
       {
         // Frame-to-frame movement. No movement normalizes to a zero vector, which JudgeDirection
         // maps to NONE.
-        VRInput.SwipeDirection direction2 = this.DetectSwiping(new Vector2(Input.mousePosition.x, Input.mousePosition.y), this.m_MouseLastPosition);
-        if (direction2 != VRInput.SwipeDirection.NONE && this.OnSwiping != null)
-          this.OnSwiping(direction2);
-        this.m_MouseLastPosition = (Vector2) Input.mousePosition;
+        VRInput.SwipeDirection swipingDirection = this.DetectSwiping(new Vector2(Input.mousePosition.x, Input.mousePosition.y), this.m_MouseLastPosition);
+        if (swipingDirection != VRInput.SwipeDirection.NONE && this.OnSwiping != null)
+          this.OnSwiping(swipingDirection);
+        this.m_MouseLastPosition = Input.mousePosition;
       }
       if (Input.GetButtonDown("Fire1"))
       {
-        SingletonMono<DebugPanel>.Instance.log("down===" + (object) Input.mousePosition.x + "||" + (object) Input.mousePosition.y);
+        SingletonMono<DebugPanel>.Instance.log("down===" + Input.mousePosition.x + "||" + Input.mousePosition.y);
         this.m_MouseDownTime = Time.time;
         this.m_MouseIsPress = true;
-        this.m_MouseDownPosition = (Vector2) Input.mousePosition;
-        this.m_MouseLastPosition = (Vector2) Input.mousePosition;
+        this.m_MouseDownPosition = Input.mousePosition;
+        this.m_MouseLastPosition = Input.mousePosition;
         if (this.OnDown != null)
           this.OnDown();
       }
       // A Space release also ends the press, but OnUp below fires only for Fire1.
       if (Input.GetButtonUp("Fire1") || Input.GetKeyUp(KeyCode.Space))
       {
-        SingletonMono<DebugPanel>.Instance.log("up===" + (object) Input.mousePosition.x + "||" + (object) Input.mousePosition.y);
+        SingletonMono<DebugPanel>.Instance.log("up===" + Input.mousePosition.x + "||" + Input.mousePosition.y);
         // A release that ends a long swipe sends only the matching cancel, with no click or swipe,
         // so listeners can stop repeating.
         if (this.isLongSwipe() && this.m_MouseIsPress)
@@ -138,15 +138,15 @@ namespace VRStandardAssets.Utils
         else
         {
           this.m_MouseUpPosition = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-          direction1 = this.DetectSwipe();
+          direction = this.DetectSwipe();
           // Timed from the previous release, not the press. Within 0.3 s this raises OnDoubleClick
           // instead of OnClick, never both.
           if ((double) Time.time - (double) this.m_LastMouseUpTime < (double) this.m_DoubleClickTime)
           {
-            if (this.OnDoubleClick != null && direction1 == VRInput.SwipeDirection.NONE)
+            if (this.OnDoubleClick != null && direction == VRInput.SwipeDirection.NONE)
               this.OnDoubleClick();
           }
-          else if (this.OnClick != null && direction1 == VRInput.SwipeDirection.NONE)
+          else if (this.OnClick != null && direction == VRInput.SwipeDirection.NONE)
             this.OnClick();
         }
         this.m_LastMouseUpTime = Time.time;
@@ -155,11 +155,11 @@ namespace VRStandardAssets.Utils
         this.LongSlidAction = VRInput.LongSwipeAction.NO_SWIPE;
       }
       // Keyboard axes can supply a direction only when the pointer produced none.
-      if (direction1 == VRInput.SwipeDirection.NONE)
-        direction1 = this.DetectKeyboardEmulatedSwipe();
+      if (direction == VRInput.SwipeDirection.NONE)
+        direction = this.DetectKeyboardEmulatedSwipe();
       // Raised every frame, usually with NONE, so subscribers must ignore NONE.
       if (this.OnSwipe != null)
-        this.OnSwipe(direction1);
+        this.OnSwipe(direction);
       if (Input.GetButtonUp("Fire1") && this.OnUp != null)
         this.OnUp();
       if (!Input.GetButtonDown("Cancel") || this.OnCancel == null)
@@ -179,7 +179,7 @@ namespace VRStandardAssets.Utils
     private VRInput.SwipeDirection DetectSwipe()
     {
       Vector2 swipeData = this.m_MouseUpPosition - this.m_MouseDownPosition;
-      return (double) swipeData.magnitude < 25.0 ? VRInput.SwipeDirection.NONE : this.JudgeDirection(swipeData.normalized);
+      return swipeData.magnitude < 25.0 ? VRInput.SwipeDirection.NONE : this.JudgeDirection(swipeData.normalized);
     }
 
     /// <summary>
@@ -187,15 +187,15 @@ namespace VRStandardAssets.Utils
     /// </summary>
     private VRInput.SwipeDirection JudgeDirection(Vector2 swipeData)
     {
-      bool flag1 = (double) Mathf.Abs(swipeData.x) < (double) this.m_SwipeWidth;
-      bool flag2 = (double) Mathf.Abs(swipeData.y) < (double) this.m_SwipeWidth;
-      if ((double) swipeData.y > 0.0 && flag1)
+      bool nearlyVertical = Mathf.Abs(swipeData.x) < this.m_SwipeWidth;
+      bool nearlyHorizontal = Mathf.Abs(swipeData.y) < this.m_SwipeWidth;
+      if (swipeData.y > 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.UP;
-      if ((double) swipeData.y < 0.0 && flag1)
+      if (swipeData.y < 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.DOWN;
-      if ((double) swipeData.x > 0.0 && flag2)
+      if (swipeData.x > 0.0 && nearlyHorizontal)
         return VRInput.SwipeDirection.RIGHT;
-      return (double) swipeData.x < 0.0 && flag2 ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
+      return swipeData.x < 0.0 && nearlyHorizontal ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
     }
 
     /// <summary>
@@ -204,15 +204,15 @@ namespace VRStandardAssets.Utils
     /// </summary>
     private VRInput.SwipeDirection JudgeDirectionCoocaa(Vector2 swipeData)
     {
-      bool flag1 = (double) Mathf.Abs(swipeData.x) < (double) this.m_SwipeWidth;
-      bool flag2 = (double) Mathf.Abs(swipeData.y) < (double) this.m_SwipeWidth;
-      if ((double) swipeData.y > 0.0 && flag1)
+      bool nearlyVertical = Mathf.Abs(swipeData.x) < this.m_SwipeWidth;
+      bool nearlyHorizontal = Mathf.Abs(swipeData.y) < this.m_SwipeWidth;
+      if (swipeData.y > 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.LEFT;
-      if ((double) swipeData.y < 0.0 && flag1)
+      if (swipeData.y < 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.RIGHT;
-      if ((double) swipeData.x > 0.0 && flag2)
+      if (swipeData.x > 0.0 && nearlyHorizontal)
         return VRInput.SwipeDirection.DOWN;
-      return (double) swipeData.x < 0.0 && flag2 ? VRInput.SwipeDirection.UP : VRInput.SwipeDirection.NONE;
+      return swipeData.x < 0.0 && nearlyHorizontal ? VRInput.SwipeDirection.UP : VRInput.SwipeDirection.NONE;
     }
 
     /// <summary>
@@ -221,19 +221,19 @@ namespace VRStandardAssets.Utils
     /// </summary>
     private VRInput.SwipeDirection DetectKeyboardEmulatedSwipe()
     {
-      float axis1 = Input.GetAxis("Horizontal");
-      float axis2 = Input.GetAxis("Vertical");
-      bool flag1 = Mathf.Abs(this.m_LastHorizontalValue) < Single.Epsilon;
-      bool flag2 = Mathf.Abs(this.m_LastVerticalValue) < Single.Epsilon;
-      this.m_LastHorizontalValue = axis1;
-      this.m_LastVerticalValue = axis2;
-      if ((double) axis2 > 0.0 && flag2)
+      float horizontal = Input.GetAxis("Horizontal");
+      float vertical = Input.GetAxis("Vertical");
+      bool horizontalWasZero = Mathf.Abs(this.m_LastHorizontalValue) < Single.Epsilon;
+      bool verticalWasZero = Mathf.Abs(this.m_LastVerticalValue) < Single.Epsilon;
+      this.m_LastHorizontalValue = horizontal;
+      this.m_LastVerticalValue = vertical;
+      if (vertical > 0.0 && verticalWasZero)
         return VRInput.SwipeDirection.UP;
-      if ((double) axis2 < 0.0 && flag2)
+      if (vertical < 0.0 && verticalWasZero)
         return VRInput.SwipeDirection.DOWN;
-      if ((double) axis1 > 0.0 && flag1)
+      if (horizontal > 0.0 && horizontalWasZero)
         return VRInput.SwipeDirection.RIGHT;
-      return (double) axis1 < 0.0 && flag1 ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
+      return horizontal < 0.0 && horizontalWasZero ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
     }
 
     private bool isLongSwipe()
@@ -260,7 +260,7 @@ namespace VRStandardAssets.Utils
       if ((double) Time.time - (double) this.m_MouseDownTime > 0.800000011920929)
       {
         Vector2 originData = (Vector2) Input.mousePosition - this.m_MouseDownPosition;
-        if ((double) originData.magnitude < 45.0)
+        if (originData.magnitude < 45.0)
           return VRInput.LongSwipeAction.NO_SWIPE;
         // Must run before GetCurrentSLidState, which measures only along the axis this call locks.
         // With no lock it yields NO_SLID.
@@ -268,7 +268,7 @@ namespace VRStandardAssets.Utils
         VRInput.SLIDESTATE currentSlidState = this.GetCurrentSLidState(originData);
         if (currentDirection == this.lastAction && this.LastSlidState == currentSlidState)
         {
-          if ((double) Time.time >= (double) this.m_TargetSendTime && this.isLongSwipe())
+          if (Time.time >= this.m_TargetSendTime && this.isLongSwipe())
           {
             this.CalTargetSendTime(originData, currentSlidState, false);
             this.lastAction = currentDirection;
@@ -303,15 +303,15 @@ namespace VRStandardAssets.Utils
       {
         if (this.IsLongSwipeLR())
         {
-          if ((double) originData.x < -45.0)
+          if (originData.x < -45.0)
             return VRInput.LongSwipeAction.LONG_SWIPE_LEFT;
-          return (double) originData.x > 45.0 ? VRInput.LongSwipeAction.LONG_SWIPE_RIGHT : VRInput.LongSwipeAction.NO_SWIPE;
+          return originData.x > 45.0 ? VRInput.LongSwipeAction.LONG_SWIPE_RIGHT : VRInput.LongSwipeAction.NO_SWIPE;
         }
-        if ((double) originData.y > 45.0)
+        if (originData.y > 45.0)
           return VRInput.LongSwipeAction.LONG_SWIPE_UP;
-        return (double) originData.y < -45.0 ? VRInput.LongSwipeAction.LONG_SWIPE_DOWN : VRInput.LongSwipeAction.NO_SWIPE;
+        return originData.y < -45.0 ? VRInput.LongSwipeAction.LONG_SWIPE_DOWN : VRInput.LongSwipeAction.NO_SWIPE;
       }
-      if ((double) Math.Abs(originData.x) > 45.0 || (double) Math.Abs(originData.y) > 45.0)
+      if (Math.Abs(originData.x) > 45.0 || Math.Abs(originData.y) > 45.0)
       {
         switch (this.JudgeDirection(originData.normalized))
         {
@@ -373,36 +373,36 @@ namespace VRStandardAssets.Utils
     /// </summary>
     private VRInput.SLIDESTATE GetCurrentSLidState(Vector2 originData)
     {
-      float num = 0.0f;
+      float offset = 0.0f;
       if (this.IsLongSwipeLR())
       {
-        num = Math.Abs(originData.x);
-        if ((double) num >= 200.0)
+        offset = Math.Abs(originData.x);
+        if (offset >= 200.0)
         {
-          if ((double) originData.x < 0.0)
-            this.m_MouseDownPosition.x -= num - 200f;
+          if (originData.x < 0.0)
+            this.m_MouseDownPosition.x -= offset - 200f;
           else
-            this.m_MouseDownPosition.x += num - 200f;
+            this.m_MouseDownPosition.x += offset - 200f;
         }
       }
       else if (this.IsLongSwipeUD())
       {
-        num = Math.Abs(originData.y);
-        if ((double) num >= 200.0)
+        offset = Math.Abs(originData.y);
+        if (offset >= 200.0)
         {
-          if ((double) originData.y < 0.0)
-            this.m_MouseDownPosition.y -= num - 200f;
+          if (originData.y < 0.0)
+            this.m_MouseDownPosition.y -= offset - 200f;
           else
-            this.m_MouseDownPosition.y += num - 200f;
+            this.m_MouseDownPosition.y += offset - 200f;
         }
       }
       // Bands: under 45 none, under 105 slow (1.8 s), under 150 general (0.4 s), otherwise fast
       // (0.3 s).
-      if ((double) num < 45.0)
+      if (offset < 45.0)
         return VRInput.SLIDESTATE.NO_SLID;
-      if ((double) num < 105.0)
+      if (offset < 105.0)
         return VRInput.SLIDESTATE.LOW_SLID;
-      return (double) num < 150.0 ? VRInput.SLIDESTATE.GENERAL_SLID : VRInput.SLIDESTATE.FAST_SLID;
+      return offset < 150.0 ? VRInput.SLIDESTATE.GENERAL_SLID : VRInput.SLIDESTATE.FAST_SLID;
     }
 
     /// <summary>
@@ -433,20 +433,20 @@ namespace VRStandardAssets.Utils
 
     private VRInput.SwipeDirection DetectSwipeVive()
     {
-      Vector2 vector2 = this.m_MouseUpPosition - this.m_MouseDownPosition;
-      if ((double) vector2.magnitude < 0.13)
+      Vector2 swipeData = this.m_MouseUpPosition - this.m_MouseDownPosition;
+      if (swipeData.magnitude < 0.13)
         return VRInput.SwipeDirection.NONE;
-      Vector2 normalized = vector2.normalized;
+      Vector2 normalized = swipeData.normalized;
       // The y axis is inverted here: positive y gives DOWN.
-      bool flag1 = (double) Mathf.Abs(normalized.x) < (double) Mathf.Abs(normalized.y) || (double) Mathf.Abs(normalized.y) > 0.4 && (double) Mathf.Abs(normalized.x) < 0.7;
-      bool flag2 = (double) Mathf.Abs(normalized.x) > (double) Mathf.Abs(normalized.y);
-      if ((double) normalized.y > 0.0 && flag1)
+      bool nearlyVertical = Mathf.Abs(normalized.x) < Mathf.Abs(normalized.y) || Mathf.Abs(normalized.y) > 0.4 && Mathf.Abs(normalized.x) < 0.7;
+      bool nearlyHorizontal = Mathf.Abs(normalized.x) > Mathf.Abs(normalized.y);
+      if (normalized.y > 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.DOWN;
-      if ((double) normalized.y < 0.0 && flag1)
+      if (normalized.y < 0.0 && nearlyVertical)
         return VRInput.SwipeDirection.UP;
-      if ((double) normalized.x > 0.0 && flag2)
+      if (normalized.x > 0.0 && nearlyHorizontal)
         return VRInput.SwipeDirection.RIGHT;
-      return (double) normalized.x < 0.0 && flag2 ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
+      return normalized.x < 0.0 && nearlyHorizontal ? VRInput.SwipeDirection.LEFT : VRInput.SwipeDirection.NONE;
     }
 
     private void CheckInputOculus()
@@ -523,19 +523,19 @@ namespace VRStandardAssets.Utils
       if (controller.IsButtonUp(HVRCORE.ButtonType.kVolumeAddKey))
       {
         float currentVolume = GalnetixAudioManager.Instance.getCurrentVolume();
-        Debug.Log((object) ("当前的音量是：" + currentVolume.ToString()));
+        Debug.Log("当前的音量是：" + currentVolume.ToString());
         // A step of 0.067 takes about 15 presses from 0 to 1. The result is clamped to the range 0
         // to 1.
         float volume = Math.Min(currentVolume + 0.067f, 1f);
-        Debug.Log((object) ("变化后的音量是：" + volume.ToString()));
+        Debug.Log("变化后的音量是：" + volume.ToString());
         GalnetixAudioManager.Instance.setVolume(volume);
       }
       if (controller.IsButtonUp(HVRCORE.ButtonType.kVolumeDecrementKey))
       {
         float currentVolume = GalnetixAudioManager.Instance.getCurrentVolume();
-        Debug.Log((object) ("当前的音量是：" + currentVolume.ToString()));
+        Debug.Log("当前的音量是：" + currentVolume.ToString());
         float volume = Math.Max(currentVolume - 0.067f, 0.0f);
-        Debug.Log((object) ("变化后的音量是：" + volume.ToString()));
+        Debug.Log("变化后的音量是：" + volume.ToString());
         GalnetixAudioManager.Instance.setVolume(volume);
       }
       if (controller.IsTouchpadTouchDown())
@@ -570,9 +570,9 @@ namespace VRStandardAssets.Utils
         TimeSpan timeSpan = DateTime.UtcNow - this.backBtnDownTimestemp;
         // Milliseconds from the Seconds and Milliseconds parts, so 1.25 s gives 1250. Under 1500
         // counts as a back press.
-        long num = timeSpan.Seconds * 1000 + timeSpan.Milliseconds;
-        Debug.Log((object) ("点击的时长是：" + num.ToString()));
-        if (num < 1500L)
+        long pressMillis = timeSpan.Seconds * 1000 + timeSpan.Milliseconds;
+        Debug.Log("点击的时长是：" + pressMillis.ToString());
+        if (pressMillis < 1500L)
         {
           // isBackBtnClicked is set only when nobody listens to OnCancel, and it is never reset
           // here.
@@ -635,14 +635,14 @@ namespace VRStandardAssets.Utils
     private void OnDestroy()
     {
       // Drops subscribers so destroyed listeners are not called.
-      this.OnSwipe = (Action<VRInput.SwipeDirection>) null;
-      this.OnClick = (Action) null;
-      this.OnDoubleClick = (Action) null;
-      this.OnDown = (Action) null;
-      this.OnUp = (Action) null;
-      this.OnLongSwipe = (Action<VRInput.LongSwipeAction, VRInput.SLIDESTATE>) null;
-      this.OnCancel = (Action) null;
-      this.OnNothingClick = (Action) null;
+      this.OnSwipe = null;
+      this.OnClick = null;
+      this.OnDoubleClick = null;
+      this.OnDown = null;
+      this.OnUp = null;
+      this.OnLongSwipe = null;
+      this.OnCancel = null;
+      this.OnNothingClick = null;
     }
 
     public enum SwipeDirection
