@@ -164,13 +164,13 @@ public class DataReportAdapter
 		// 播发网络错误
 		try
 		{
-			string key16 = "error|" + error;
-			Umeng.Analytics.Event("koovrVideoPlayer", key16);
+			string key = "error|" + error;
+			Umeng.Analytics.Event("koovrVideoPlayer", key);
 
 			// 埋点- 播发器 按类型分类
-			Dictionary<string, string> dict9 = new Dictionary<string, string>();
-			dict9.Add(GetCurrentVideoType(), key16);
-			Umeng.Analytics.Event("koovrVideoPlayerByType", dict9);
+			Dictionary<string, string> dict1 = new Dictionary<string, string>();
+			dict1.Add(GetCurrentVideoType(), key);
+			Umeng.Analytics.Event("koovrVideoPlayerByType", dict1);
 		}
 		catch (Exception e)
 		{
