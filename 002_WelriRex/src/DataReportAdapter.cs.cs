@@ -45,7 +45,7 @@ public class DataReportAdapter
 		{ // 直播
 			// A trailer needs both status 0 and the trailer scene flag. Status 0 without the flag,
 			// status 2 and other values report "unknown".
-			if (curPlayItem.liveStatus == 0 && LorsaNex.LorsaNexManager.PLAY_LIVE_TRAILER_SCENE)
+			if (curPlayItem.liveStatus == ContentItemVO.LIVE_NOT_READY && LorsaNex.LorsaNexManager.PLAY_LIVE_TRAILER_SCENE)
 			{
 				type = "trailer";
 			}

@@ -141,7 +141,7 @@ namespace WelriRex
         {
             if (cardData == null || !isAllowPreview) return;
 
-            if (cardData.data.liveStatus == 0 && PlatformManager.instance.Config().NeedFeatureCardHoverVideoPlay())
+            if (cardData.data.liveStatus == ContentItemVO.LIVE_NOT_READY && PlatformManager.instance.Config().NeedFeatureCardHoverVideoPlay())
             {
                 //直播预告有直播才显示
                 SingletonMono<LivePreviewPlayerManager>.Instance.resetScreenPositionAndPlayVideo(YKImage.transform.position, YKImage.gameObject.transform.rotation, YKImage.gameObject, cardData);
@@ -150,7 +150,7 @@ namespace WelriRex
 
         private void stopLivePreview()
         {
-            if (cardData.data.liveStatus == 0 && PlatformManager.instance.Config().NeedFeatureCardHoverVideoPlay())
+            if (cardData.data.liveStatus == ContentItemVO.LIVE_NOT_READY && PlatformManager.instance.Config().NeedFeatureCardHoverVideoPlay())
             {
                 //直播预告有直播才显示
                 SingletonMono<LivePreviewPlayerManager>.Instance.HideScreenAndStopPlayer(true);
