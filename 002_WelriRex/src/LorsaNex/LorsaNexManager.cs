@@ -258,15 +258,15 @@ namespace LorsaNex
             {//直播屋
                 // Only status 1 plays, using the first stream; statuses 0, 2 and 3 hide loading,
                 // and any other value does nothing.
-                if (video.liveHouseStatus == 1)
+                if (video.liveHouseStatus == ContentItemVO.LIVE_HOUSE_PLAYING)
                 {
                     //直播播放
                     GoPlay(video.streams[0].address);
                 }
                 else if (
-                    (video.liveHouseStatus == 2)
-                    || (video.liveHouseStatus == 0)
-                    || (video.liveHouseStatus == 3)
+                    (video.liveHouseStatus == ContentItemVO.LIVE_HOUSE_ENDING)
+                    || (video.liveHouseStatus == ContentItemVO.LIVE_HOUSE_NOT_READY)
+                    || (video.liveHouseStatus == ContentItemVO.LIVE_HOUSE_CLOSED_CAPTIONING)
                     )
                 {
                     //解码中，预告未开始，结束 ，则不播放

@@ -100,7 +100,7 @@ namespace WelriRex
 				liveHouseContent = note.Body as ContentItemVO;
 				// Status 1 means live; the fade to black and back masks the switch from waiting
 				// room to stream.
-				if(liveHouseContent.liveHouseStatus==1){
+				if(liveHouseContent.liveHouseStatus==ContentItemVO.LIVE_HOUSE_PLAYING){
 					GalnetixScreenFadeOut.FadeOutToBlack(1f);
 					GalnetixScreenFadeOut.FadeInFromBlack(1f);
 				}
@@ -176,7 +176,7 @@ namespace WelriRex
 			updateLiveHouseInfo();
 			// When the show is already live at entry, timing starts here; updateLiveHouseInfo
 			// above may also set it, and the later value wins.
-			if(liveHouseContent.liveHouseStatus ==1){
+			if(liveHouseContent.liveHouseStatus ==ContentItemVO.LIVE_HOUSE_PLAYING){
 				this.reportPlaytimeStart = CommonUtils.currentUnixTimeNumber();
 			}
 		}
@@ -198,11 +198,11 @@ namespace WelriRex
 		public void updateLiveHouseInfo(){
 			View.ChangeLiveHouseInfo(liveHouseContent);
 			// Status 0: not started yet, so show the countdown and mark nothing as playing.
-			if(liveHouseContent.liveHouseStatus == 0) {//尚未开始
+			if(liveHouseContent.liveHouseStatus == ContentItemVO.LIVE_HOUSE_NOT_READY) {//尚未开始
 				View.ShowPanel();
 				LorsaNexManager.PLAYING = false;
 				LorsaNexManager.Instance.startLiveCountDownTimer(liveHouseContent.countDown);
-			}else if(liveHouseContent.liveHouseStatus == 1 && !LorsaNexManager.PLAYING ) {//直播中
+			}else if(liveHouseContent.liveHouseStatus == ContentItemVO.LIVE_HOUSE_PLAYING && !LorsaNexManager.PLAYING ) {//直播中
 				LoadingView.Hidden();
 				this.reportPlaytimeStart = CommonUtils.currentUnixTimeNumber();
 				LorsaNexManager.Instance.GoPlay(liveHouseContent.streams[0].address);
@@ -210,7 +210,7 @@ namespace WelriRex
 					GalnetixReportManager.ReportVodVV("LiveHouse");
 					NeedReportVodvv = false;
 				}
-			} else if (liveHouseContent.liveHouseStatus == 3 || liveHouseContent.liveHouseStatus == 2) {//已结束  不可播放
+			} else if (liveHouseContent.liveHouseStatus == ContentItemVO.LIVE_HOUSE_CLOSED_CAPTIONING || liveHouseContent.liveHouseStatus == ContentItemVO.LIVE_HOUSE_ENDING) {//已结束  不可播放
 				LorsaNexManager.PLAYING = false;
 				LorsaNexManager.Instance.stopLive();
 				View.ShowPanel();
