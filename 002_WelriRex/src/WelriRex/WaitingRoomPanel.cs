@@ -347,7 +347,7 @@ public class WaitingRoomPanel : YKUIParent
 				string captions = liveHouseContent.captions;
 				// Captions of up to 8 lines fit in the small text. Longer ones scroll in the
 				// masked text.
-				if (captions.Split ('\n').Count () <= 8) {
+				if (captions.Split ('\n').Count () <= CAPTION_MAX_LINES) {
 					IntrodutionMask.SetActive (false);
 					CaptionSmallText.gameObject.SetActive (true);
 					CaptionSmallText.text = captions;
