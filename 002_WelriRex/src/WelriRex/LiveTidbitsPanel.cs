@@ -170,7 +170,7 @@ namespace WelriRex
             {
                 // This uses integer division, so 12 videos give (12 - 1) / 5 + 1 = 3. Totals from 1 to
                 // 5 give 1.
-                TotalPage = (tidbits.data.videoTotal - 1) / 5 + 1;
+                TotalPage = (tidbits.data.videoTotal - 1) / TidbitsSelectionProxy.LIST_TIDBITS_PER_PAGE + 1;
             }
             else
             {
