@@ -328,10 +328,10 @@ public class YKVRButton : MonoBehaviour
         CircleControl.Instance.loadingCircleWhite.GetComponent<GazeAnimation>().Reset();
         if (isLoop)
         {
-            InvokeRepeating("HandleClickEvent", 2.5f, 2.5f);
+            InvokeRepeating("HandleClickEvent", GazeCirclePanel.GAZE_DURATION, GazeCirclePanel.GAZE_DURATION);
         }
         else
-            Invoke("HandleClickEvent", 2.5f);
+            Invoke("HandleClickEvent", GazeCirclePanel.GAZE_DURATION);
     }
 
     void OnGazeIn()
@@ -348,9 +348,9 @@ public class YKVRButton : MonoBehaviour
                 // Dwelling 2.5 s clicks once; with isLoop the click repeats every 2.5 s until gaze
                 // leaves.
                 if (isLoop)
-                    InvokeRepeating("HandleClickEvent", 2.5f, 2.5f);
+                    InvokeRepeating("HandleClickEvent", GazeCirclePanel.GAZE_DURATION, GazeCirclePanel.GAZE_DURATION);
                 else
-                    Invoke("HandleClickEvent", 2.5f);
+                    Invoke("HandleClickEvent", GazeCirclePanel.GAZE_DURATION);
             }
             else
             {
