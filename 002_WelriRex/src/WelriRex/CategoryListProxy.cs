@@ -78,7 +78,7 @@ namespace WelriRex
 
         IEnumerator DelayLoadCoroutine()
         {
-            yield return new WaitForSeconds(5f);
+            yield return new WaitForSeconds(GlobalConfig.RETRY_TIME);
             LoadCategoryData();
         }
 
