@@ -220,13 +220,13 @@ namespace WelriRex
             // Tweens the material's "_Lerp" value to 0 over 0.2 s. FadeIn tweens the same value
             // back to 1.
             Material mat = YKImage.GetComponent<RawImage>().material;
-            mat.DOFloat(0f, "_Lerp", 0.2f).SetEase(DG.Tweening.Ease.OutQuart);
+            mat.DOFloat(0f, "_Lerp", GlobalConfig.CARD_FADE_TIME).SetEase(DG.Tweening.Ease.OutQuart);
         }
 
         public virtual void FadeIn()
         {
             Material mat = YKImage.GetComponent<RawImage>().material;
-            mat.DOFloat(1f, "_Lerp", 0.2f).SetEase(DG.Tweening.Ease.InQuart);
+            mat.DOFloat(1f, "_Lerp", GlobalConfig.CARD_FADE_TIME).SetEase(DG.Tweening.Ease.InQuart);
         }
     }
 }
