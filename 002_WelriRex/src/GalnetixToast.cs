@@ -97,14 +97,14 @@ public class GalnetixToast : MonoBehaviour
                 InternalShow(TOAST_NET_CONNECT_FAIL, 5);
                 break;
             case ToastType.DATA_EMPTY:
-                InternalShow(TOAST_EMPTY_DATA, 2);
+                InternalShow(TOAST_EMPTY_DATA, DUARATION);
                 break;
             default:
                 break;
         }
     }
 
-    public static void Show(string msg, float duration = 2)
+    public static void Show(string msg, float duration = DUARATION)
     {
         // Free text clears the type, so HideLoading or HideDataFail will not close it.
         currentType = ToastType.NONE;
@@ -112,7 +112,7 @@ public class GalnetixToast : MonoBehaviour
     }
 
 
-    private static void InternalShow(string msg, float duration = 2)
+    private static void InternalShow(string msg, float duration = DUARATION)
     {
         // The toast page is shown before _instance is used, because _instance is only set in this
         // component's Awake.
@@ -145,7 +145,7 @@ public class GalnetixToast : MonoBehaviour
     }
 
 
-    void ShowToast(string msg, float time = 2)
+    void ShowToast(string msg, float time = DUARATION)
     {
         txtMsg.text = msg;
 		noteGo.gameObject.SetActive(true);
