@@ -275,7 +275,7 @@ namespace WelriRex
                         // Absolute position assumes six cards per page, with pages counted from 1.
                         // For example, page 3, slot 2 gives (3 - 1) * 6 + 2 = 14, while page 1 or
                         // 0 gives just i.
-                        GalnetixUtReportManager.card_position = (GalnetixDataManager.currentActiveCategory.CurrentPageNum - 1 <= 0 ? 0 : GalnetixDataManager.currentActiveCategory.CurrentPageNum - 1) * 6 + i;
+                        GalnetixUtReportManager.card_position = (GalnetixDataManager.currentActiveCategory.CurrentPageNum - 1 <= 0 ? 0 : GalnetixDataManager.currentActiveCategory.CurrentPageNum - 1) * CardListProxy.ITEM_COUNT_PER_PAGE + i;
 
                         // Analytics are sent on every click, even one the double-click lock then
                         // drops.
@@ -393,7 +393,7 @@ namespace WelriRex
                 }
                 else
                 {
-                    int normalCount = normalLiveCard.Count > 0 ? normalLiveCard.Count : Math.Min(cardCounnts, 6);
+                    int normalCount = normalLiveCard.Count > 0 ? normalLiveCard.Count : Math.Min(cardCounnts, CardListProxy.ITEM_COUNT_PER_PAGE);
                     for (int i = 0; i < normalCount; ++i)
                     {
                         var item = CreateItem(i + 1);
@@ -418,7 +418,7 @@ namespace WelriRex
                 for (int i = itemCounts; i < cardCounnts; ++i)
                 {
                     // Only six slots exist, so cards past the sixth are never created.
-                    if (i >= 6)
+                    if (i >= CardListProxy.ITEM_COUNT_PER_PAGE)
                     {
                         return;
                     }
