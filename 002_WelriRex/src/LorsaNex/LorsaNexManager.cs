@@ -701,12 +701,12 @@ namespace LorsaNex
             movieCtrl.Play();
             // The duration is reported in seconds, taken from the controller's milliseconds.
             WelriRex.ApplicationFacade.Instance.SendNotification("LIVE_DURATION", movieCtrl.GetDuration() / 1000);
-            screenManager.ResetUVOnVideoReady((int)movieCtrl.GetVideoWidth(), (int)movieCtrl.GetVideoHeight());
+            screenManager.ResetUVOnVideoReady(movieCtrl.GetVideoWidth(), movieCtrl.GetVideoHeight());
             //对视频库的视频，需要校正宽高
             if (CurrentPlayVideo.isMovieLibraryVideo && movieCtrl.GetVideoWidth() != 0 && movieCtrl.GetVideoHeight() != 0)
             {
-                CurrentPlayVideo.data.width = (int)movieCtrl.GetVideoWidth();
-                CurrentPlayVideo.data.height = (int)movieCtrl.GetVideoHeight();
+                CurrentPlayVideo.data.width = movieCtrl.GetVideoWidth();
+                CurrentPlayVideo.data.height = movieCtrl.GetVideoHeight();
                 SelectScreen(CurrentPlayVideo);
             }
 		}
@@ -897,7 +897,7 @@ namespace LorsaNex
             // gives 2.370.
             if (video.threeD == 3)
             {
-                width = (int)(width / 2);
+                width = width / 2;
                 scale = (float)width / (float)height;
                 if (Mathf.Abs(scale - 21.0f / 9.0f) < 0.2f)
                 {
@@ -949,7 +949,7 @@ namespace LorsaNex
 			}
 			// The seek position is in milliseconds, and this whole-second value is what gets saved
 			// and reported.
-			return (int)(movieCtrl.GetSeekPosition () / 1000);
+			return movieCtrl.GetSeekPosition () / 1000;
 		}
 
         /// <summary>
