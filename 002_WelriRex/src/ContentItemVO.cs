@@ -627,10 +627,10 @@ public class ContentItemVO
     public string CountDownWording()
     {
         // countDown is in seconds; 90061 is 1 day, 1 hour, 1 minute, 1 second and shows "1天后".
-        long day = countDown / (long)(60 * 60 * 24);
-        long hour = (countDown - day * (long)(60 * 60 * 24)) / (long)(60 * 60);
-        long minute = (countDown - day * (long)(60 * 60 * 24) - hour * (long)(60 * 60)) / (long)(60);
-        long second = (countDown) % (long)60;
+        long day = countDown / (60 * 60 * 24);
+        long hour = (countDown - day * (60 * 60 * 24)) / (60 * 60);
+        long minute = (countDown - day * (60 * 60 * 24) - hour * (60 * 60)) / 60;
+        long second = (countDown) % 60;
         if (day > 0)
         {
             return string.Format("{0:D}天后", day);
