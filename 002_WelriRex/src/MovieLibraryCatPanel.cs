@@ -276,8 +276,7 @@ public class MovieLibraryCatPanel : UnityEngine.MonoBehaviour
     }
     private YKMovieLibreryCategoryItem CreateItemVersion2(int number)
     {
-        YKMovieLibreryCategoryItem item = tabItemList05[number].GetComponentInChildren<YKMovieLibreryCategoryItem>();
-        return item;
+        return tabItemList05[number].GetComponentInChildren<YKMovieLibreryCategoryItem>();
     }
 
     private void ClearItems()

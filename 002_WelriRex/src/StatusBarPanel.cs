@@ -185,8 +185,7 @@ public class StatusBarPanel : MonoBehaviour
             AndroidJavaClass aj = new AndroidJavaClass("com.galnetix.vr.commonutils.CommonUtils");
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-            int level = aj.CallStatic<int>("getBatteryLevel", jo);
-            return level;
+            return aj.CallStatic<int>("getBatteryLevel", jo);
         }
         catch (Exception e)
         {

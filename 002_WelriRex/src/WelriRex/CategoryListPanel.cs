@@ -247,8 +247,7 @@ namespace WelriRex
 
         YKCategoryItem CreateItemVersion2(int number)
         {
-            YKCategoryItem item = tabItemList[number].GetComponentInChildren<YKCategoryItem>();
-            return item;
+            return tabItemList[number].GetComponentInChildren<YKCategoryItem>();
         }
 
         bool ItemListIsEmpty()
