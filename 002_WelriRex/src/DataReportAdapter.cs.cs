@@ -45,7 +45,7 @@ public class DataReportAdapter
 		{ // 直播
 			// A trailer needs both status 0 and the trailer scene flag. Status 0 without the flag,
 			// status 2 and other values report "unknown".
-			if (curPlayItem.liveStatus == 0 && LorsaNex.LorsaNexManager.PLAY_LIVE_TRAILER_SCENE)
+			if (curPlayItem.liveStatus == ContentItemVO.LIVE_NOT_READY && LorsaNex.LorsaNexManager.PLAY_LIVE_TRAILER_SCENE)
 			{
 				type = "trailer";
 			}
@@ -164,13 +164,13 @@ public class DataReportAdapter
 		// 播发网络错误
 		try
 		{
-			string key16 = "error|" + error;
-			Umeng.Analytics.Event("koovrVideoPlayer", key16);
+			string key = "error|" + error;
+			Umeng.Analytics.Event("koovrVideoPlayer", key);
 
 			// 埋点- 播发器 按类型分类
-			Dictionary<string, string> dict9 = new Dictionary<string, string>();
-			dict9.Add(GetCurrentVideoType(), key16);
-			Umeng.Analytics.Event("koovrVideoPlayerByType", dict9);
+			Dictionary<string, string> dict1 = new Dictionary<string, string>();
+			dict1.Add(GetCurrentVideoType(), key);
+			Umeng.Analytics.Event("koovrVideoPlayerByType", dict1);
 		}
 		catch (Exception e)
 		{
