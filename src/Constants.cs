@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The backend's address, read once from the settings TextAsset "BackendSettings"
-/// (002_WelriRex/Resources/BackendSettings.json: {"domain": "http://127.0.0.1:8650"}), and the
+/// (Resources/BackendSettings.json: {"domain": "http://127.0.0.1:8650"}), and the
 /// offset between the backend's clock and the device's.
 /// </summary>
 public static class Constants

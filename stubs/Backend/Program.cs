@@ -1,6 +1,6 @@
 // Stand-in for the app's backend (the server behind Constants.GetBelteTecDomain()): the command-line
 // entry. `dotnet run --project stubs/Backend [-- <port>]` (default 8650, the port the app's
-// settings 002_WelriRex/Resources/BackendSettings.json name) serves until Ctrl+C.
+// settings Resources/BackendSettings.json name) serves until Ctrl+C.
 using System;
 using System.Threading;
 

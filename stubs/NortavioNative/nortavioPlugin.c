@@ -1,5 +1,5 @@
 /* Stand-in for the headset's native library nortavioPlugin (libnortavioPlugin.so on the device),
- * which the headset SDK (001_IVR: IVRCameraConfig, IVRStruct, UnityPluginSender) calls through
+ * which the headset SDK (src/IVR: IVRCameraConfig, IVRStruct, UnityPluginSender) calls through
  * DllImport. It answers as a headset at rest that is started and connected: the identity pose, an
  * ordinary eye profile (IPD 0.064 m), successful results; it has no sensor, surface or tracer.
  * Only the functions the code imports are here, with the signatures its DllImport lines give:

@@ -1,6 +1,6 @@
 #!/bin/sh
 # Starts the backend replacement (stubs/Backend on 127.0.0.1:8650, where the app's
-# 002_WelriRex/Resources/BackendSettings.json points), waits until it answers, runs the app in the
+# Resources/BackendSettings.json points), waits until it answers, runs the app in the
 # Player (stubs/Player) on a fresh device (new PlayerPrefs and data folder) with the user's actions
 # from the file given (default: stubs/Player/example.txt; - for standard input) and the launch intent's extras given after it
 # as name=value, then stops the backend. The device's data folder (where `screen` writes pictures) is kept.

@@ -1,4 +1,4 @@
-// Stand-in for the headset store's server that the IVR store SDK (001_IVR ISDK) posts to: an HTTP
+// Stand-in for the headset store's server that the IVR store SDK (src/IVR ISDK) posts to: an HTTP
 // server on 127.0.0.1 serving ISDK's paths from its data file store.json (users, apps). Replies are
 // JSON with a "code" (200 success, 400 not logged in, 403 wrong password, 404 no such user or app,
 // 402 refused). It is a store with nothing paid: no app is owned and every purchase is refused,

@@ -7,7 +7,7 @@
 // values keep what the code initialises. Once a blank prefab is in the scene, GameObject.Find of a
 // name no object has gives a blank object at the top (the app expects it in a prefab or in the
 // scene, neither of which exists here). Where a prefab's path has a description beside it in
-// 002_WelriRex/Resources (<path>.prefab.json), the prefab is built from it: its parts, their start
+// Resources (<path>.prefab.json), the prefab is built from it: its parts, their start
 // state and components with the values given (a reference by its path in the prefab, "" the top);
 // the rest stays blank as above. A part is {"name", "active", "components": {type: {field: value}},
 // "children": [parts]}; the top takes the prefab's name.

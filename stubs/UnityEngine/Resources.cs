@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's UnityEngine.Resources: loads assets by path from
-// 002_WelriRex/Resources: a TextAsset from <path>.json, .txt or .bytes, a texture (or sprite) from
+// Resources: a TextAsset from <path>.json, .txt or .bytes, a texture (or sprite) from
 // <path>.png or .jpg. Other assets (prefabs, most images, clips) don't exist here and load as blank
 // placeholders: a blank GameObject for a prefab or an untyped load (see EngineBlank; built from
 // its description <path>.prefab.json where there is one), a new
@@ -49,7 +49,7 @@ namespace UnityEngine
             string name = path.Substring(path.LastIndexOf('/') + 1);
             if (type.IsAssignableFrom(typeof(TextAsset)))
             {
-                string folder = Path.Combine(RepoRoot, "002_WelriRex", "Resources");
+                string folder = Path.Combine(RepoRoot, "Resources");
                 foreach (string extension in TextExtensions)
                 {
                     string file = Path.Combine(folder, path + extension);
@@ -63,7 +63,7 @@ namespace UnityEngine
             {
                 foreach (string extension in ImageExtensions)
                 {
-                    string file = Path.Combine(RepoRoot, "002_WelriRex", "Resources", path + extension);
+                    string file = Path.Combine(RepoRoot, "Resources", path + extension);
                     if (!File.Exists(file))
                         continue;
                     Texture2D texture = new Texture2D(2, 2);
@@ -78,7 +78,7 @@ namespace UnityEngine
             }
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject prefab = EngineBlank.MakePrefab(name, Path.Combine(RepoRoot, "002_WelriRex", "Resources", path + ".prefab.json"));
+                GameObject prefab = EngineBlank.MakePrefab(name, Path.Combine(RepoRoot, "Resources", path + ".prefab.json"));
                 return type == typeof(Object) || type == typeof(GameObject) ? (Object)prefab : prefab.GetComponent(type);
             }
             if (type.IsAbstract)

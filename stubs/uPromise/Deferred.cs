@@ -1,5 +1,5 @@
 // Stand-in for uPromise's non-generic Deferred (namespace uPromise), written from the calls in
-// 002_WelriRex/src/uPromise/Promise.cs. Resolve runs the callbacks registered through its promise in
+// src/uPromise/Promise.cs. Resolve runs the callbacks registered through its promise in
 // the order registered (also those registered later): a Then function's result becomes the value the
 // following callbacks get, and if that result is a Promise they wait until it is resolved. Notify hands
 // a progress value to the Progress callbacks while it is still pending.

@@ -1,5 +1,5 @@
 // Stand-in for uPromise's non-generic Promise (namespace uPromise), written from the calls in
-// 002_WelriRex/src/uPromise/Promise.cs: the reading side of a Deferred, where callbacks are registered.
+// src/uPromise/Promise.cs: the reading side of a Deferred, where callbacks are registered.
 using System;
 
 namespace uPromise
