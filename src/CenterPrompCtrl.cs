@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using LitJson;
 
 /// <summary>
 /// Central prompt display. One message shows at a time and the rest wait in static queues. Because
@@ -268,6 +269,14 @@ public class CenterPrompCtrl : MonoBehaviour
         else if (m_message.type == CenterPrompType.Temprature)
         {
             m_tempratureObj.SetActive(true);
+        }
+        else if (m_message.type == CenterPrompType.Normal || m_message.type == CenterPrompType.Immediate)
+        {
+            // Content is {"name": the sender's name, "content": the text}.
+            JsonData json = JsonMapper.ToObject(m_message.content);
+            m_normalObj.SetActive(true);
+            m_normalObj.transform.Find("Name").GetComponent<Text>().text = (string)json["name"];
+            m_normalObj.transform.Find("Text").GetComponent<Text>().text = (string)json["content"];
         }
 
         // Counts unscaled time, so the prompt lasts showTime seconds even when Time.timeScale is 0

@@ -56,6 +56,14 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void NormalPromptShowsItsSenderAndText()
+        {
+            StartApp();
+            EngineHost.Key(KeyCode.F1);
+            Until(() => Shows("Name", "应用名称") && Shows("Text", "normal"));
+        }
+
+        [Fact]
         public void StartedWithoutNetworkShowsTheLocalVideos()
         {
             EngineHost.InternetReachability = NetworkReachability.NotReachable;
