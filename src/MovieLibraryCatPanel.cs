@@ -9,7 +9,7 @@ using LitJson;
 
 /// <summary>
 /// Category tabs and their filter options for the video library. Selecting a tab rebuilds that
-/// tab's option buttons, and picking an option records it per tab slot.
+/// tab's option buttons, and picking an option records it for that tab's category.
 /// </summary>
 [ExecuteInEditMode]
 public class MovieLibraryCatPanel : UnityEngine.MonoBehaviour
@@ -145,7 +145,8 @@ public class MovieLibraryCatPanel : UnityEngine.MonoBehaviour
         this.datas = datas;
         CategoryCounts = datas.Count;
         // One tab for each fixed slot in tabItemList05; slots past the last category are blanked
-        // and stay out of itemList.
+        // and stay out of itemList. A slot already listed, from an earlier library, keeps its one
+        // click handler.
         for (var i = 0; i < tabItemList05.Length; i++)
         {
             var item = CreateItemVersion2(i);
@@ -156,6 +157,8 @@ public class MovieLibraryCatPanel : UnityEngine.MonoBehaviour
                 continue;
             }
             item.UpdateData(datas[i], i);
+            if (itemList.Contains(item))
+                continue;
             itemList.Add(item);
 
             // A click calls MoveToPosition with the item's ItemId, and the modulo there turns that
@@ -330,13 +333,13 @@ public class MovieLibraryCatPanel : UnityEngine.MonoBehaviour
 
             for (int j = 0; j < itemList.Count; j++)
             {
-                // The choice is stored under the slot index j of the current tab, not under the
-                // category's id.
+                // The choice is stored under the category's place in the whole list, as the
+                // filters are seeded: the page times the slots, plus the slot.
                 if (itemList[j] == CurrentSelectItem)
                 {
                     itemList[j].SetItemTitleLabel(opions[i][0]);
                     //column_id筛选字段
-                    MovieLibrarySelectProxy.Instance.UpdateCurrentSelectopions(j, opions[i][1]);
+                    MovieLibrarySelectProxy.Instance.UpdateCurrentSelectopions(CategoryPage * itemList.Count + j, opions[i][1]);
                 }
             }
 

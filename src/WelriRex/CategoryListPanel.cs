@@ -144,7 +144,7 @@ namespace WelriRex
         {
             CategoryCounts = datas.Count;
             // Binds one data entry per tab slot and blanks the slots past the last entry, which stay
-            // out of itemList. Calling this again subscribes the click handlers a second time.
+            // out of itemList. A slot already listed keeps its one click handler.
             for (int i = 0; i < tabItemList.Length; ++i)
             {
                 var item = CreateItemVersion2(i);
@@ -155,6 +155,8 @@ namespace WelriRex
                     continue;
                 }
                 item.UpdateData(datas[i], i);
+                if (itemList.Contains(item))
+                    continue;
                 itemList.Add(item);
 
                 item.GetComponent<VRInteractiveItem>().OnClick += () =>

@@ -109,6 +109,28 @@ namespace WelriRex.Tests
         }
 
         [Fact]
+        public void CategoriesLoadedTwiceAfterFailedLoadsStillPageFiveAtATime()
+        {
+            bool failing = true;
+            Backend.Fail = (path, p) => failing && path == "/v1/home/vr";
+            Launch();
+            Until(() => Shows("txtMsg", GalnetixToast.TOAST_DATA_FAIL));
+            // Away while the 5 s retry comes due: the load is marked broken off.
+            TapTab("巨幕");
+            EngineHost.RunSeconds(6);
+            // Back, the broken-off load fails again and waits 5 s; away and back before then loads once more.
+            TapTab("360°");
+            EngineHost.RunSeconds(1);
+            failing = false;
+            TapTab("巨幕");
+            TapTab("360°");
+            Until(() => Shows("YKText", "风景"));
+            EngineHost.RunSeconds(6);
+            TapOn(ViewOf<CategoryListPanel>("CategoryListMediator").nextBT.gameObject);
+            Until(() => Shows("YKText", "旅行"));
+        }
+
+        [Fact]
         public void AlbumOpensItsCardListPagesAndGoesBack()
         {
             Launch();
