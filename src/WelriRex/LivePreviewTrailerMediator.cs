@@ -194,8 +194,9 @@ namespace WelriRex
         private void OnVideoContentRefreshFail(string error)
         {
             //接口请求失败，继续请求
-
-            countDownMediator.RetriggerCountDownFinishEvent(1);
+            // Not after HideView has cleared the item: hiding drops the pending retrigger too.
+            if (_currentVideoVO != null)
+                countDownMediator.RetriggerCountDownFinishEvent(1);
         }
 
         void TryUpdateVideoContent()
