@@ -860,6 +860,7 @@ public class HttpAPIManager : MonoBehaviour
 
                     Constants.diffTime = m.seconds - stamp;
                     Debug.Log(Constants.diffTime);
+                    success(msg);
 
                 },
                 (string msg) =>
