@@ -42,7 +42,7 @@ namespace WelriRex
 			YKImageHead.gameObject.SetActive(false);
 		}
 
-		public void UpdateData(ContentItemVO data) {
+		public override void UpdateData(ContentItemVO data) {
 			base.UpdateData (data);
 			HideAllTags ();
 			this.gameObject.SetActive (true);

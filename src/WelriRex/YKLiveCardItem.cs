@@ -157,7 +157,7 @@ namespace WelriRex
             }
         }
 
-        public void UpdateData(ContentItemVO data) {
+        public override void UpdateData(ContentItemVO data) {
 			base.UpdateData (data);
 
             if (data.data.liveStatus == 1)
